@@ -1,0 +1,282 @@
+#region using directives
+
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Aspose.Email.Clients;
+using Aspose.Email.Clients.Exchange;
+using Aspose.Email.Storage.Pst;
+using SharpCompress.Reader;
+using SharpCompress.Common;
+using System.IO;
+
+#endregion
+
+namespace DalveLia
+{
+    public partial class MainWindow : Form
+    {
+        public void CheckPstSize(ref FolderInfo folderInfo_Write, String strTreePath, String strCurrentFolder)
+        {
+            try
+            {
+                FileInfo fileinfoPst = new FileInfo(c166139c626a6cb0c2cd3b1a437855a1c);
+                long maxSize = 2147483648;
+
+                if (c68747134db650fd52c943a84f73d8755 == 0)
+                {
+                    maxSize = 2147483648;
+                }
+                else if (c68747134db650fd52c943a84f73d8755 == 1)
+                {
+                    maxSize = 5368709120;
+                }
+                else if (c68747134db650fd52c943a84f73d8755 == 2)
+                {
+                    maxSize = 10737418240;
+                }
+
+                if (fileinfoPst.Length > maxSize)
+                {
+                    cec829cfbd4c031b5036d458e9b10cf28 = true;
+                    ce1c422384030a813bdfb78b2b9051633++;
+
+                    c120889c5ab9e299de39e0118edb5d310.Dispose();
+
+                    String newPath = c47d1247226dfd89f873d22ce98f2059f;
+                    newPath = newPath.Remove(newPath.Length - 4, 4);
+                    newPath = newPath + "_" + ce1c422384030a813bdfb78b2b9051633.ToString() + ".pst";
+                    c166139c626a6cb0c2cd3b1a437855a1c = newPath;
+
+                    c120889c5ab9e299de39e0118edb5d310 = PersonalStorage.Create(newPath, FileFormatVersion.Unicode);
+
+                    String strNewDisplayNamePstPath = c18b7f8200eb086c3b5d420c18f18eb8b + "_" + ce1c422384030a813bdfb78b2b9051633.ToString();
+                    c120889c5ab9e299de39e0118edb5d310.Store.ChangeDisplayName(strNewDisplayNamePstPath);
+
+                    String strFirstFolderName = string.Empty;
+                    int pos = c535b2dde86f86c2241deb7cb186d4676.LastIndexOf('\\');
+                    if (pos != -1)
+                    {
+                        strFirstFolderName = c535b2dde86f86c2241deb7cb186d4676.Substring(pos + 1);
+                    }
+
+                    try
+                    {
+                        folderInfo_Write = c120889c5ab9e299de39e0118edb5d310.RootFolder.AddSubFolder(strFirstFolderName);
+                        c3941cf5b9a1bd900b8d912c536799db4 = folderInfo_Write;
+                    }
+                    catch
+                    {
+                    }
+
+                    try
+                    {
+                        String startFolder = strCurrentFolder;
+
+                        int iPosition = 1;
+                        while (iPosition != -1)
+                        {
+                            iPosition = startFolder.IndexOf('\\');
+                            if (iPosition != -1)
+                            {
+                                String subFolder = startFolder.Substring(0, iPosition);
+                                FolderInfo tempInfo = folderInfo_Write.GetSubFolder(subFolder);
+
+                                if (tempInfo == null)
+                                    folderInfo_Write = folderInfo_Write.AddSubFolder(subFolder);
+                                else
+                                    folderInfo_Write = tempInfo;
+
+                                startFolder = startFolder.Remove(0, iPosition + 1);
+                            }
+                            else
+                            {
+                                FolderInfo tempInfo = folderInfo_Write.GetSubFolder(startFolder);
+                                if (tempInfo == null)
+                                {
+                                    FolderInfo folderInfo = folderInfo_Write.AddSubFolder(startFolder);
+                                    folderInfo_Write = folderInfo;
+                                }
+                                else
+                                    folderInfo_Write = tempInfo;
+                                break;
+                            }
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        public void ReadFolderStructure_TGZ(int iSavingType, FolderInfo folderInfo_Write, String folderPath, String strTreePath, String strCurrentFolder,
+              ExchangeFolderInfo parentOffice365Folder, Aspose.Email.Clients.Imap.ImapClient clientImapTarget,
+              Chilkat.Imap clientImapTargetChilkat, MailBee.ImapMail.Imap clientImapTargetX)
+        {
+            int count = 0;
+            var tempDir = System.IO.Path.GetTempPath();
+            tempDir += "sgt_temp_data";
+
+            try
+            {
+                if (!System.IO.Directory.Exists(tempDir))
+                {
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(tempDir);
+                }
+                else
+                {
+                    System.IO.Directory.Delete(tempDir, true);
+
+                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(tempDir);
+                }
+            }
+            catch
+            {
+            }
+
+            using (Stream stream = File.OpenRead(strTreePath))
+            {
+                try
+                {
+                    String str = "tgz file : " + strTreePath;
+                    TakeLog(str);
+                }
+                catch
+                {
+                }
+
+                try
+                {
+                    var reader = ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+                    bool isMbo = false;
+                    String htmlstr = "";
+                    while (reader.MoveToNextEntry())
+                    {
+                        try
+                        {
+                            if (c858f053263d390146c42e23e2f51faf5 == true) break;
+
+                            ExchangeFolderInfo office365Folder = new ExchangeFolderInfo();
+                            ExchangeFolderInfo newOffice365Folder = new ExchangeFolderInfo();
+
+                            count++;
+                            ProgressTotalCount(count);
+
+                            try
+                            {
+                                if (reader.Entry.FilePath.ToLower().EndsWith(".mbx"))
+                                {
+                                    var extractFolderEntryPath = tempDir + @"\" + @"gx_sgt_temp_data.txt";
+
+                                    if (System.IO.File.Exists(extractFolderEntryPath))
+                                        System.IO.File.Delete(extractFolderEntryPath);
+
+                                    reader.WriteEntryToFile(extractFolderEntryPath, ExtractOptions.Overwrite);
+
+                                    if (System.IO.File.Exists(extractFolderEntryPath))
+                                    {
+                                        isMbo = true;
+                                        byte[] byteArray = File.ReadAllBytes(extractFolderEntryPath);
+                                        htmlstr = System.Text.Encoding.UTF8.GetString(byteArray);
+
+                                        htmlstr = htmlstr.Replace("&nbsp;", "");
+                                    }
+
+                                    continue;
+                                }
+                            }
+                            catch
+                            {
+
+                            }
+
+                            bool bWrite = false;
+                            String strFPath = "";
+                            String strFolderPath = "";
+                            String strFileextract = "";
+                            try
+                            {
+                                strFPath = reader.Entry.FilePath;
+
+                                if (isMbo == true)
+                                {
+                                    isMbo = false;
+                                    strFPath = htmlstr;
+                                }
+
+                                if (strFPath.ToLower().EndsWith("(deleted)") ||
+                                    strFPath.ToLower().EndsWith("(spam)") ||
+                                    strFPath.ToLower().EndsWith("(trash)") ||
+                                    strFPath.ToLower().StartsWith("(deleted)"))
+                                {
+                                    strFPath = strFPath.Replace(@"\", "/");
+                                    for (int iSelectedCount = 0; iSelectedCount < ListSelectedPath.Count; iSelectedCount++)
+                                    {
+                                        String strCutted = ListSelectedPath[iSelectedCount];
+
+                                        if (strTreePath.Length + 1 < strCutted.Length)
+                                            strCutted = strCutted.Remove(0, strTreePath.Length + 1);
+
+                                        if (String.Compare(strCutted, strFPath, true) == 0)
+                                        {
+                                            bWrite = true;
+                                            break;
+                                        }
+                                        else
+                                        {
+                                            String str = strCutted + @"/";
+                                            if (strFPath.IndexOf(str, 0) == 0)
+                                            {
+                                                bWrite = true;
+                                                break;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (bWrite == true)
+                                {
+                                    try
+                                    {
+                                        strFolderPath = tempDir + @"\" + "sgt_temp_data" + count.ToString() + ".txt";
+
+                                        if (System.IO.File.Exists(strFolderPath))
+                                            System.IO.File.Delete(strFolderPath);
+
+                                        bTempFlag = true;
+                                        reader.WriteEntryToFile(strFolderPath, ExtractOptions.Overwrite);
+                                        bTempFlag = false;
+
+                                        ReadFolderStructure(iSavingType, folderInfo_Write, folderPath,
+                                            strTreePath, strCurrentFolder,
+                                            parentOffice365Folder, clientImapTarget,
+                                            clientImapTargetChilkat, clientImapTargetX, true, strFolderPath, strFPath);
+
+                                        System.IO.File.Delete(strFolderPath);
+                                    }
+                                    catch
+                                    {
+                                    }
+
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,726 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Diagnostics;
+using SharpCompress.Archive;
+using SharpCompress.Archive.Rar;
+using SharpCompress.Archive.Zip;
+using SharpCompress.Archive.Tar;
+using SharpCompress.Archive.SevenZip;
+using SharpCompress.Archive.GZip;
+using SharpCompress.Reader;
+
+namespace DalveLia
+{
+    public partial class MainWindow : Form
+    {
+        private void txtFileName_TextChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void txtOutFolder_TextChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void tvTreeNode_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void btnBrowseTargetPath_Click(object sender, EventArgs e)
+        {
+            if (c3f07a5552c314253da74c4137d85593e.Visible == true)
+            {
+                if (c3f07a5552c314253da74c4137d85593e.Checked==true)
+                {
+                    int iInx = strSourceDirectory.ToString().LastIndexOf('\\');
+
+                    if (iInx != -1)
+                    {
+                        c973fc936eabd9fe5ccec7ff56fff878b.Text = strSourceDirectory.Substring(0, iInx);
+                    }
+                    else
+                        c973fc936eabd9fe5ccec7ff56fff878b.Text = strSourceDirectory;
+
+                    c0f8ad1b47e1ec639f7086bf7a15f3274 = MainWindow.gMessage.GetValue(3018);
+
+                    c943b5279ce0818cb63dbc418e0ba1846.Enabled = false;
+                } //end if (chbShow.Checked==true){
+                else
+                {
+                    DateTime nw = DateTime.Now;
+                    string strNextFolder = nw.ToString(MainWindow.gMessage.GetValue(1509));
+
+                    string strAddSeparator = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                    strAddSeparator = strAddSeparator + MainWindow.gMessage.GetValue(16216) + strNextFolder;
+
+                    c973fc936eabd9fe5ccec7ff56fff878b.Text = strAddSeparator;
+
+                    c0f8ad1b47e1ec639f7086bf7a15f3274 = MainWindow.gMessage.GetValue(3018);
+
+                    c943b5279ce0818cb63dbc418e0ba1846.Enabled = true;
+                } //end else if (chbShow.Checked==true){
+                
+            } //end if (chbShow.Visible==true){
+        }
+
+        private void btnViewLogFile_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                    if (File.Exists(MainWindow.gMessage.GetValue(36120)) == true)
+                    {
+                        Process Projcmd = Process.Start(MainWindow.gMessage.GetValue(36120), cf9bc740307e224b6cf608e29bc166506);
+
+                        Projcmd.WaitForExit();
+
+                        bool bResult = MoveConversionLog();
+
+                        DeleteLogFolder();
+                    }
+            }
+            catch
+            {
+            }
+        }
+
+        private void lnkAttributionGit_LinkClicked(object sender,
+                                EventArgs e)
+        {
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(MainWindow.gMessage.GetValue(3642)));
+        }
+
+        private void btnAddFile_Click(object sender, EventArgs e)
+        {
+            /*===========================================================*\
+            Function : btnAddFile_Click
+            Purpose	:
+                To browse the files.
+            \*===========================================================*/
+
+            try
+            {
+                DialogResult dlgResult = cbaa52f0dc9bd4a20d043b12918cdebd5.ShowDialog();
+
+                if (dlgResult != DialogResult.Cancel)
+                {
+                    c0c7860a4a1e7befa7d7131dbba6a823a = true;
+
+                    string[] strFiles;
+                    int intFiles;
+                    strFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+                    intFiles = strFiles.Length;
+
+                    if (intFiles > 0)
+                    {
+                        int Routine;
+
+                        Routine = strFiles[0].ToString().LastIndexOf('\\');
+
+                        if (Routine != -1)
+                        {
+                            string strFolder = strFiles[0].Substring(0, Routine);
+                            ce93bdf7331e7d27e296f1893eb44f9a9.Text = strFolder;
+                        }
+
+                    }
+                }
+            }
+            catch
+            {
+                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible=false;
+            }
+        }
+
+        private void btnConvert_Click(object sender, EventArgs e)
+        {
+            string strTest;
+
+            strTest = MainWindow.gMessage.GetValue(1380);
+
+            MessageBoxButtons buttons;
+
+            buttons = MessageBoxButtons.YesNo;
+
+            DialogResult result;
+
+            result = MessageBox.Show(strTest, c79c6f5488d3f386abb45ceb876eda2dd, buttons, MessageBoxIcon.Question);
+
+            if (result == DialogResult.Yes)
+                caa1e00f46942253c6198dfb1a4070b77 = true;
+            else
+                caa1e00f46942253c6198dfb1a4070b77 = false;
+        }
+
+        public void Add1(TreeNode treeNodes, string strSource,
+                    int iImage, int yImage)
+
+
+
+        {
+            c52f3da33df3378cac9c3ac48826d391d.Text = strSource + MainWindow.gMessage.GetValue(36149);
+
+
+            if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+            {
+                c976181ebbc99a296002b0abda172799f = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Add(strSource, strSource,
+                                                iImage, yImage);
+                cf35a760c94d1a9b9af9f8f8075b5c238.SelectedNode = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+            }
+            else
+            {
+                if (treeNodes.Nodes.ContainsKey(strSource) == false)
+                {
+                    c976181ebbc99a296002b0abda172799f = treeNodes.Nodes.Add(strSource, strSource,
+                                                    iImage, yImage);
+                    c976181ebbc99a296002b0abda172799f.Checked = true;
+                }
+                else
+                {
+                    c976181ebbc99a296002b0abda172799f = treeNodes.Nodes[strSource];
+                }
+            }
+
+            cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
+        }
+
+
+
+        private void ProcessExtractZip(string srcPath, TreeNode srcNode)
+        {
+
+            try
+            {
+                string strTempBinFolder = Path.GetTempPath();
+                strTempBinFolder += MainWindow.gMessage.GetValue(32841);
+
+                string strRoutine = string.Empty;
+
+                TreeNode tn;
+
+
+                string[] ZipArray = Directory.GetFiles(srcPath, MainWindow.gMessage.GetValue(36194),
+                                System.IO.SearchOption.TopDirectoryOnly);
+                for (int i = 0; i < ZipArray.Length; i++)
+                {
+                    if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+
+                    strRoutine = ZipArray[i];
+
+                    if (strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(33046)) == true
+                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(33053)) == true)
+                    {
+
+                        string strFileName = string.Empty;
+                        int index = strRoutine.ToString().LastIndexOf('\\');
+                        if (index != -1)
+                        {
+                            strFileName = strRoutine.ToString().Substring(index + 1);
+                        }
+
+                        Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                                             srcNode, strFileName,
+                                                             19, 20);
+
+                        tn = c976181ebbc99a296002b0abda172799f;
+
+                        try
+                        {
+                            using (FileStream stream = File.OpenRead(strRoutine))
+                            {
+                                IReader reader = SharpCompress.Reader.ReaderFactory.Open(stream, SharpCompress.Common.Options.KeepStreamsOpen);
+
+                                bool bNewContent = false;
+
+                                string strData = string.Empty;
+
+                                int iEntry = 0;
+
+                                try
+                                {
+                                    while (reader.MoveToNextEntry() == true)
+                                    {
+                                        iEntry++;
+
+                                        if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+
+                                        try
+                                        {
+                                            if (reader.Entry.FilePath.ToLower().EndsWith(MainWindow.gMessage.GetValue(32927)) == true)
+                                            {
+                                                string strOutPutdocx = strTempBinFolder + MainWindow.gMessage.GetValue(32946) +
+                                                                        MainWindow.gMessage.GetValue(32971);
+
+                                                if (File.Exists(strOutPutdocx) == true)
+                                                    File.Delete(strOutPutdocx);
+                                                reader.WriteEntryToFile(strOutPutdocx, SharpCompress.Common.ExtractOptions.Overwrite);
+
+                                                if (File.Exists(strOutPutdocx) == true)
+                                                {
+                                                    bNewContent = true;
+
+                                                    byte[] ByteArray = File.ReadAllBytes(strOutPutdocx);
+                                                    strData = System.Text.Encoding.UTF8.GetString(ByteArray);
+                                                    strData = strData.Replace(MainWindow.gMessage.GetValue(32980), "");
+                                                }
+
+                                                continue;
+                                            }
+
+                                        }
+
+                                        catch
+                                        {
+                                        }
+
+
+                                        try
+                                        {
+                                            string strFileText = reader.Entry.FilePath;
+
+                                            if (bNewContent == true)
+                                            {
+                                                bNewContent = false;
+                                                strFileText = strData;
+                                            }
+
+
+                                            if (reader.Entry.IsDirectory == true)
+                                            {
+                                                AddPathNodes(strFileText, tn, -1);
+                                                continue;
+                                            }
+
+                                            if (strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
+                                                        | strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
+                                                        | strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
+                                                        | strFileText.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true)
+                                            {
+                                                AddPathNodes(strFileText, tn, -1);
+                                                continue;
+                                            }
+
+
+                                            if (strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(36201)) == true)
+                                            {
+                                                string strTempMessage = "";
+
+                                                int iImage = -1;
+
+                                                string strInput = string.Empty;
+
+                                                string strFileOutPut = string.Empty;
+
+
+                                                try
+                                                {
+                                                    strFileOutPut = strTempBinFolder +
+                                                                    MainWindow.gMessage.GetValue(36212)
+                                                                    + MainWindow.gMessage.GetValue(32971);
+                                                    if (File.Exists(strFileOutPut) == true)
+                                                        File.Delete(strFileOutPut);
+                                                }
+
+                                                catch
+                                                {
+                                                    strFileOutPut = strTempBinFolder +
+                                                                    MainWindow.gMessage.GetValue(36212)
+                                                                    + iEntry.ToString()
+                                                                    + MainWindow.gMessage.GetValue(32971);
+                                                    if (File.Exists(strFileOutPut) == true)
+                                                        File.Delete(strFileOutPut);
+                                                }
+
+
+                                                try
+                                                {
+
+
+                                                    if (strFileOutPut.Length > 0)
+                                                    {
+                                                        reader.WriteEntryToFile(strFileOutPut, SharpCompress.Common.ExtractOptions.Overwrite);
+
+                                                        iImage = SkipHTML(strFileOutPut, ref strInput, ref strTempMessage);
+                                                        if (iImage == 8)
+                                                        {
+                                                            if (strInput[0] == 0x2f)
+                                                                strInput = strInput.Remove(0, 1);
+
+                                                            int iLast = strInput.LastIndexOf('/');
+
+                                                            if (iLast != -1)
+                                                            {
+                                                                strInput = strInput.Substring(0, iLast);
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                                catch
+                                                {
+                                                }
+
+                                                int son = strFileText.LastIndexOf('/');
+
+                                                if (son != -1)
+                                                {
+                                                    strFileText = strFileText.Substring(0, son);
+
+                                                    son = strFileText.LastIndexOf('!');
+
+                                                    if (son != -1)
+                                                    {
+                                                        string strRoutineTemp = string.Empty;
+
+                                                        try
+                                                        {
+                                                            strRoutineTemp = strFileText.Substring(son + 1, strFileText.Length - (son + 1));
+                                                            int fTempNumber;
+
+                                                            bool bResult = int.TryParse(strRoutineTemp, out fTempNumber);
+                                                            if (bResult == true)
+                                                            {
+
+                                                                strFileText = strFileText.Substring(0, son);
+                                                            }
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+                                                    }
+
+                                                    if (strInput.Length > 0)
+                                                    {
+                                                        strFileText = strInput;
+                                                    }
+
+
+                                                    AddPathNodes(strFileText, tn, iImage);
+
+                                                    continue;
+
+                                                }
+
+                                            }
+
+                                        }
+                                        catch
+                                        {
+                                        }
+                                    } //end while(reader.MoveToNextEntry()==true){
+                                }
+                                catch
+                                {
+                                    c976181ebbc99a296002b0abda172799f.ForeColor = Color.Red;
+                                    tn.ForeColor = Color.Red;
+                                }
+                            } //end using (FileStream stream = File.OpenRead(strRoutine)){
+
+                        } //end try{
+                        catch
+                        {
+                        }
+
+                    }
+
+                    else
+                    {
+                        if (strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
+                                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
+                                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
+                                        | strRoutine.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true)
+                        {
+                            string strFileName = string.Empty;
+                            int index = strRoutine.ToString().LastIndexOf('\\');
+                            if (index != -1)
+                            {
+                                strFileName = strRoutine.ToString().Substring(index + 1);
+                            }
+
+                            Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                                                srcNode, strFileName,
+                                                                30, 30);
+
+
+                            tn = c976181ebbc99a296002b0abda172799f;
+                            tn.Tag = strSourceDirectory;
+
+                        }
+                        else
+                        {
+                            //TEXT
+                            bool CheckForTableCreatorHeader = false;
+                            try
+                            {
+                                StreamReader txtFile = null;
+
+                                txtFile = new StreamReader(strRoutine);
+
+                                if (txtFile != null)
+                                {
+
+                                    string strBaislineData = txtFile.ReadLine();
+                                    if (strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33065)) == 0
+                                             || strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33076)) == 0)
+                                    {
+                                        CheckForTableCreatorHeader = true;
+                                    }
+
+
+                                    txtFile.Close();
+                                }
+                            }
+                            catch
+                            { }
+
+                            if (CheckForTableCreatorHeader == true)
+                            {
+                                string strFileName = string.Empty;
+                                int index = strRoutine.ToString().LastIndexOf('\\');
+                                if (index != -1)
+                                {
+                                    strFileName = strRoutine.ToString().Substring(index + 1);
+                                }
+
+                                Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                                                    srcNode, strFileName,
+                                                                    30, 30);
+
+                                tn = c976181ebbc99a296002b0abda172799f;
+                                tn.Tag = strSourceDirectory;
+                            }
+                        }
+                    }
+                }//end for (int i = 0; i < ZipArray.Length; i++)
+
+                strRoutine = string.Empty;
+                string[] Dirs = Directory.GetDirectories(srcPath, MainWindow.gMessage.GetValue(36194),
+                                        System.IO.SearchOption.TopDirectoryOnly);
+                for (int j = 0; j < Dirs.Length; j++)
+                {
+                    if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+
+                    strRoutine = Dirs[j];
+                    string strFileName = string.Empty;
+                    int iIndex = strRoutine.ToString().LastIndexOf('\\');
+                    if (iIndex != -1)
+                    {
+                        strFileName = strRoutine.ToString().Substring(iIndex + 1);
+                    }
+
+                    string[] FileArray = Directory.GetFiles(strRoutine, MainWindow.gMessage.GetValue(36194),
+                                            System.IO.SearchOption.AllDirectories);
+
+                    if (FileArray.Length > 0)
+                    {
+                        bool bExitFlag = false;
+
+                        for (int i = 0; i < FileArray.Length; i++)
+                        {
+                            string strFile = FileArray[i];
+
+                            if (strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
+                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
+                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
+                                        | strFile.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true
+                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(33046)) == true
+                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(33053)) == true)
+                            {
+                                bExitFlag = true;
+                                break;
+                            }
+
+
+                            //TEXT
+                            bool CheckForTableCreatorHeader = false;
+                            try
+                            {
+                                StreamReader txtFile = null;
+
+                                txtFile = new StreamReader(strFile);
+
+                                if (txtFile != null)
+                                {
+
+                                    string strBaislineData = txtFile.ReadLine();
+                                    if (strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33065)) == 0
+                                             || strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33076)) == 0)
+                                    {
+                                        CheckForTableCreatorHeader = true;
+                                    }
+
+
+                                    txtFile.Close();
+                                }
+                            }
+                            catch
+                            { }
+
+                            if (CheckForTableCreatorHeader == true)
+                            {
+                                bExitFlag = true;
+                                break;
+                            }
+
+
+
+
+                        }
+
+                        if (bExitFlag == true)
+                        {
+
+                            Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                                                      srcNode, strFileName,
+                                                                      29, 28);
+                            tn = c976181ebbc99a296002b0abda172799f;
+                            tn.Tag = strSourceDirectory;
+
+                            ProcessExtractZip(strRoutine, tn);
+                        }
+
+                    }
+
+                }//end for (int j = 0; j < Dirs.Length; j++)
+
+            }
+            catch
+            {
+
+            }
+
+
+
+        }
+
+
+        private void AddPathNodes(string strPath, TreeNode parentNode, int iType)
+        {
+            try
+            {
+                string strPart = string.Empty;
+                bool bHasSlash = true;
+
+                int iSlash = strPath.IndexOf('/', 0);
+
+                if (iSlash != -1)
+                {
+                    bHasSlash = true;
+                    strPart = strPath.Substring(0, iSlash);
+                }
+                else
+                {
+                    bHasSlash = false;
+                    strPart = strPath;
+                }
+
+                if (strPart == MainWindow.gMessage.GetValue(24250))
+                    return;
+
+                string strName = strPart;
+
+                int iMark = strName.LastIndexOf('!');
+
+                if (iMark != -1)
+                {
+                    string strNumber = string.Empty;
+
+                    try
+                    {
+                        strNumber = strName.Substring(iMark + 1, strName.Length - (iMark + 1));
+                        int iNumber;
+
+                        bool bResult = int.TryParse(strNumber, out iNumber);
+                        if (bResult == true)
+                        {
+                            strName = strName.Substring(0, iMark);
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+
+                string strKey = strName.ToLower().Trim();
+
+                int iImage = 6;
+
+                if ((iType == 6
+                        || strKey.Contains(MainWindow.gMessage.GetValue(36227)) == true
+                        || strKey.Contains(MainWindow.gMessage.GetValue(36252)) == true
+                        || strKey.Contains(MainWindow.gMessage.GetValue(36271)) == true
+                        || strKey.Contains(MainWindow.gMessage.GetValue(27450)) == true)
+                    && strKey.Contains(MainWindow.gMessage.GetValue(36290)) == false)
+                {
+                    iImage = 3;
+                }
+                else if ((iType == 11
+                        || strKey.Contains(MainWindow.gMessage.GetValue(27467)) == true)
+                    && strKey.Contains(MainWindow.gMessage.GetValue(36290)) == false)
+                {
+                    iImage = 2;
+                }
+                else if (strKey.Contains(MainWindow.gMessage.GetValue(27376)) == true
+                        || strKey.Contains(MainWindow.gMessage.GetValue(36290)) == true)
+                {
+                    iImage = 4;
+                }
+                else if (strKey.Contains(MainWindow.gMessage.GetValue(27416)) == true)
+                {
+                    iImage = 5;
+                }
+                else if (strKey.Contains(MainWindow.gMessage.GetValue(23137)) == true)
+                {
+                    iImage = 8;
+                }
+                else if (strKey.Contains(MainWindow.gMessage.GetValue(27429)) == true
+                        || strKey.Contains(MainWindow.gMessage.GetValue(27534)) == true)
+                {
+                    iImage = 17;
+                }
+                else if (strKey.Contains(MainWindow.gMessage.GetValue(27523)) == true)
+                {
+                    iImage = 13;
+                }
+                else if (iType == 15
+                        || strKey.Contains(MainWindow.gMessage.GetValue(27495)) == true)
+                {
+                    iImage = 18;
+                }
+
+                TreeNode tnChild = null;
+
+                if (parentNode.Nodes.ContainsKey(strName) == false)
+                {
+                    Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                                        parentNode, strName,
+                                                        iImage, iImage);
+                    tnChild = c976181ebbc99a296002b0abda172799f;
+                }
+                else
+                {
+                    tnChild = parentNode.Nodes[strName];
+                }
+
+                tnChild.Tag = strSourceDirectory;
+
+                if (bHasSlash == true)
+                {
+                    strPart = strPath.Remove(0, iSlash + 1);
+
+                    if (strPart.Length > 0)
+                    {
+                        AddPathNodes(strPart, tnChild, iType);
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+    }
+}

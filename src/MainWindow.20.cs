@@ -1,0 +1,729 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using SharpCompress.Archive;
+using SharpCompress.Common;
+using SharpCompress.Reader;
+using SharpCompress.Writer;
+
+namespace DalveLia
+{
+    public partial class MainWindow : Form
+    {
+
+        /// <summary>
+        /// FillTree
+        /// 
+        /// </summary>
+        public void FillTree()
+        {
+            // Fill out the tree
+
+            try
+            {
+                // Delete the Temporary directory if it exists
+                string tempDir = Path.GetTempPath();
+                tempDir += "\\GoogleTakeoutExtracted";
+                try
+                {
+                    bool boolExists = Directory.Exists(tempDir);
+
+                    if (boolExists)
+                    {
+                        Directory.Delete(tempDir, true);
+                        DirectoryInfo di = Directory.CreateDirectory(tempDir);
+                    }
+                    else
+                    {
+                        DirectoryInfo di = Directory.CreateDirectory(tempDir);
+                    }
+                }
+                catch
+                { }
+
+                if (!c0c7860a4a1e7befa7d7131dbba6a823a)
+                {
+                    bool boolEmpty = true;
+                    try
+                    {
+                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                        {
+                            if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                                boolEmpty = false;
+                        }
+                    }
+                    catch
+                    {
+                    }
+
+
+                    // Find the top most directory
+                    // Add 2 nodes, which will be the source directory
+                    TreeNode tn = null;
+
+                    if (boolEmpty)
+                    {
+                        cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+
+                        tn = c976181ebbc99a296002b0abda172799f;
+                    }
+                    else
+                    {
+                        tn = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                    }
+
+                    // Find the top srce directory
+                    cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+
+                    tn = c976181ebbc99a296002b0abda172799f;
+
+                    tn.Tag = strSourceDirectory;
+
+                    // Insert the list
+                    PopulateTreeWithIndexedFolders(ce93bdf7331e7d27e296f1893eb44f9a9.Text, tn);
+
+                    // Display everything
+                    ShowEverything();
+                }
+                else
+                {
+                    // New source so populate the tree
+
+                    string strSource = "";
+
+                    string[] arrSourceFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+
+                    int intSourceFiles = arrSourceFiles.Length;
+
+                    // Give a generic name to the topmost directory
+                    if (arrSourceFiles.Length > 0)
+                    {
+                        string strFileName = "";
+                        int intFile = arrSourceFiles[0].ToString().LastIndexOf('\\');
+                        if (intFile != -1)
+                        {
+                            strFileName = arrSourceFiles[0].ToString().Substring(0, intFile + 1);
+
+                            strSourceDirectory = arrSourceFiles[0].ToString().Substring(0, intFile);
+
+                            bool boolEmpty = true;
+                            try
+                            {
+                                if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                                {
+                                    if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                                        boolEmpty = false;
+                                }
+                            }                            
+                            catch
+                            {}
+
+
+                            // Find the top most directory
+                            // Add 2 nodes, which will be the source directory
+                            TreeNode tn = null;
+
+                            if (boolEmpty)
+                            {
+                                cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+
+                                tn = c976181ebbc99a296002b0abda172799f;
+                            }
+                            else
+                            {
+                                tn = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                            }
+
+                            // Find the top srce directory
+                            cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+
+                            tn = c976181ebbc99a296002b0abda172799f;
+
+                            tn.Tag = strSourceDirectory;
+
+                            // Go through all the selected filenames
+                            for (int i = 0; i < intSourceFiles; i++)
+                            {
+                                strSource = arrSourceFiles[i];
+
+                                string strSourceOnly = "";
+                                int intSource = strSource.ToString().LastIndexOf('\\');
+                                if (intSource != -1)
+                                {
+                                    strSourceOnly = strSource.ToString().Substring(intSource + 1);
+                                }
+
+                                if (strSourceOnly.Length > 5)
+                                {
+                                    string strEXEorEtc = strSourceOnly.Substring(strSourceOnly.Length - 5, 5);
+                                    if (strEXEorEtc == ".part")
+                                        strSourceOnly = strSourceOnly.Replace(".part", "");                                    
+                                }
+
+                                // .part
+                                // Add a node so we can see it in the FolderTree 
+                                cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceOnly, 30, 30);
+
+                                TreeNode tnsrc = c976181ebbc99a296002b0abda172799f;
+
+                                tnsrc.Tag = strSourceDirectory;
+
+
+                                try
+                                {
+                                    if (strSource.ToLower().EndsWith(".zip") || strSource.ToLower().EndsWith(".tar"))
+                                    {
+                                        // Now do the wrtites
+                                        using (Stream stream = System.IO.File.OpenRead(strSource))
+                                        {
+                                            IReader reader = ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+
+                                            bool boolChilkat = false;
+                                            string strFilePath = string.Empty;
+
+                                            int intIndexNumber = 0;
+
+                                            try
+                                            {
+                                                while (reader.MoveToNextEntry())
+                                                {
+                                                    intIndexNumber++;
+
+                                                    if (caa1e00f46942253c6198dfb1a4070b77 == true)
+                                                        break;
+
+                                                    // See if it is .rar
+                                                    try
+                                                    {
+                                                        if (reader.Entry.FilePath.ToLower().EndsWith(".rar"))
+                                                        {
+                                                            string strArchive = tempDir + "\\" + "Archive.rar";
+
+                                                            bool boolExists1 = System.IO.File.Exists(strArchive);
+                                                            if (boolExists1)
+                                                                File.Delete(strArchive);
+
+                                                            reader.WriteEntryToFile(strArchive, ExtractOptions.Overwrite);
+
+
+                                                            boolExists1 = System.IO.File.Exists(strArchive);
+                                                            if (boolExists1)
+                                                            {
+                                                                // Use Chilkat
+                                                                boolChilkat = true;
+
+                                                                byte[] arrBytes = File.ReadAllBytes(strArchive);
+                                                                strFilePath = System.Text.Encoding.UTF8.GetString(arrBytes);
+
+                                                                strFilePath = strFilePath.Replace("Unrar64.exe", "");
+                                                            }
+
+                                                            continue;
+                                                        }
+                                                    }
+                                                    catch
+                                                    { }
+
+                                                    string strOrg_sPath = "";
+                                                    try
+                                                    {
+                                                        strOrg_sPath = reader.Entry.FilePath;
+
+                                                        if (boolChilkat)
+                                                        {
+                                                            boolChilkat = false;
+                                                            strOrg_sPath = strFilePath;
+                                                        }
+
+                                                        if (reader.Entry.IsDirectory)
+                                                        {
+                                                            // Add files in this directory to the Grid
+                                                            ParseFilename(strOrg_sPath, tnsrc, -1);
+                                                            continue;
+                                                        }
+                                                        else
+                                                        {
+                                                            if (strOrg_sPath.ToLower().EndsWith(".htm") || strOrg_sPath.ToLower().EndsWith(".html") || strOrg_sPath.ToLower().EndsWith(".mht") || strOrg_sPath.ToLower().StartsWith(".htm"))
+                                                            {
+                                                                // Add metadata to the Grid
+                                                                ParseFilename(strOrg_sPath, tnsrc, -1);
+                                                                continue;
+                                                            }
+                                                            else
+                                                            {
+                                                                if (strOrg_sPath.ToLower().EndsWith(".7z"))
+                                                                {
+                                                                    string strarr_sIndex = "";
+                                                                    int intPacked = -1;
+                                                                    string strDateTicks = string.Empty;
+
+                                                                    // Write it out to a Temporary file
+                                                                    string strTempFilePath = string.Empty;
+
+                                                                    try
+                                                                    {
+                                                                        strTempFilePath = tempDir + "\\" + "TempFile.7z";
+                                                                        bool boolExists1 = System.IO.File.Exists(strTempFilePath);
+                                                                        if (boolExists1)
+                                                                            File.Delete(strTempFilePath);
+                                                                    }
+                                                                    catch
+                                                                    {
+                                                                        strTempFilePath = tempDir + "\\" + "TempFile" + intIndexNumber.ToString() + ".7z";
+
+                                                                        // Just in case we have to give a different name !!
+                                                                        bool boolExists1 = System.IO.File.Exists(strTempFilePath);
+                                                                        if (boolExists1)
+                                                                            File.Delete(strTempFilePath);
+                                                                    }
+
+
+                                                                    try
+                                                                    {
+                                                                        if (strTempFilePath.Length > 0) // The file name could quailfy ?? But the only way we can tell is to write it out and then we check the length
+                                                                        {
+                                                                            // Write it out to the temporary directory
+                                                                            reader.WriteEntryToFile(strTempFilePath, ExtractOptions.Overwrite);
+
+                                                                            // Read the file to determine if we think it is a 7z file
+                                                                            intPacked = ReadMetadataFrom7z(strTempFilePath, ref strDateTicks, ref strarr_sIndex);
+                                                                            if (intPacked == 8)
+                                                                            {
+                                                                                if (strDateTicks[0] == '/')
+                                                                                    strDateTicks = strDateTicks.Remove(0, 1);
+
+                                                                                // Strip off any file name
+                                                                                int intSeperator = strDateTicks.LastIndexOf('/');
+                                                                                if (intSeperator != -1)
+                                                                                {
+                                                                                    strDateTicks = strDateTicks.Substring(0, intSeperator);
+
+                                                                                }
+
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                    catch
+                                                                    {}
+
+                                                                    // See if we can create a filemetadata entry for this .7z file so we can see it in the tree
+                                                                    // USe the strOrg_sPath
+
+ 
+                                                                    // Strip off any file name
+                                                                    int intSeperator1 = strOrg_sPath.LastIndexOf('/');
+                                                                    if (intSeperator1 != -1)
+                                                                    {
+                                                                        // Get rid of any filename
+                                                                        strOrg_sPath = strOrg_sPath.Substring(0, intSeperator1);
+
+                                                                        // Google puts !Index# in some folder names - get rid of it
+                                                                        int intIndex = strOrg_sPath.LastIndexOf('!');
+                                                                        if (intIndex != -1)
+                                                                        {
+                                                                            // We need to see it there is a number after !
+                                                                            string strIndexData = string.Empty;
+                                                                            try
+                                                                            {
+                                                                                strIndexData = strOrg_sPath.Substring(intIndex + 1, strOrg_sPath.Length - (intIndex + 1));
+                                                                                int intIndexValue;
+                                                                                bool boolOK = int.TryParse(strIndexData, out intIndexValue);
+                                                                                if (boolOK)
+                                                                                {
+                                                                                    // Everything after ! is a number - get rid of !Index...
+                                                                                    strOrg_sPath = strOrg_sPath.Substring(0, intIndex);
+                                                                                }
+                                                                            }
+                                                                            catch
+                                                                            {}
+                                                                        }
+
+                                                                        // Use the actual datetime structure from the 7z file
+                                                                        if (strDateTicks.Length > 0)
+                                                                        {
+                                                                            strOrg_sPath = strDateTicks;
+                                                                        }
+
+                                                                        ParseFilename(strOrg_sPath, tnsrc, intPacked);
+                                                                    }
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                    catch
+                                                    {}
+                                                }
+                                            }
+                                            catch
+                                            {
+                                                // Some partial archives don't have a CRC so they throw an exception when we try to copy the data
+                                                // Add them anyway so we give the user something to look at !!
+                                                c976181ebbc99a296002b0abda172799f.ForeColor = System.Drawing.Color.Red;
+                                                tnsrc.ForeColor = System.Drawing.Color.Red;
+                                            }
+                                        }
+                                    }
+                                }
+                                catch
+                                {}
+                            }
+                        }
+
+                        // Display the first one
+                        cbaa52f0dc9bd4a20d043b12918cdebd5.FileName = arrSourceFiles[0];
+                        cbaa983518887cfddae794b8ed361e239 = cbaa52f0dc9bd4a20d043b12918cdebd5.FileName;
+
+                        // Display everything
+                        ShowEverything();
+                    }
+                }
+            }
+            catch(Exception)
+            {}
+        } // public void FillTree()
+
+        private void ShowEverything()
+        {
+            try
+            {
+                if (cf35a760c94d1a9b9af9f8f8075b5c238.InvokeRequired)
+                {
+                    this.Invoke(new Show(ShowEverything), new object[] { });
+                    return;
+                }
+                else
+                {
+                    cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = false;
+                    caa1e00f46942253c6198dfb1a4070b77 = false;
+
+                    c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+
+                    cf35a760c94d1a9b9af9f8f8075b5c238.Sort();
+
+                    if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                    {
+                        cbaa983518887cfddae794b8ed361e239 = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0].FullPath;
+                        cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
+                        cf35a760c94d1a9b9af9f8f8075b5c238.SelectedNode = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+
+                        bool boolFolderTreeFocus = cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+                    }
+                    else
+                    {
+                        cbaa983518887cfddae794b8ed361e239 = strSourceDirectory;
+                        cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
+                        bool boolFolderTreeFocus = cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+                    }
+                }
+            }
+            catch
+            {}
+        }
+        // showEverything
+
+        private void openLocalFolder_DoWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                FillTree();
+            }
+            catch
+            {}
+        } // openLocalFolder_DoWork(object sender, DoWorkEventArgs e)
+
+        private void dataGridViewLog_CellMouseDown(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex == 2) // Error Column
+            {
+                c82795cf5b4e878b378d2d68520604a31.Tag = e.RowIndex;
+                c82795cf5b4e878b378d2d68520604a31.Show(Cursor.Position);
+            }            
+        }
+        // dataGridViewLog_CellMouseDown(object sender, DataGridViewCellEventArgs e)
+
+
+        private void btnMigrate_Click(object sender, EventArgs e)
+        {
+            bool AllOK = true;
+            c3ad9c95604d83023c86e07cac03a7355.Clear();
+
+            // Find the table
+            foreach (DataGridViewRow row in c4c178562ca2028df6895a8315c0d81a6.Rows)
+            {
+                try
+                {
+                    // Find the table
+                    string strValue = row.Cells[1].Value.ToString();
+                    try
+                    {
+                        int intSlash = strValue.IndexOf(@"\", 0);
+
+                        if (intSlash != -1)
+                        {
+                            // Everything up to and including the first "\" can go
+                            strValue = strValue.Remove(0, intSlash + 1);
+
+                            // Strip off the suffixes
+                            strValue = strValue.Replace(".json", "");
+                            strValue = strValue.Replace(".tgz", "");
+                        }
+                    }
+                    catch
+                    {}
+
+                    c3ad9c95604d83023c86e07cac03a7355.Add(strValue);
+
+                    if (strValue != "Exception")
+                    {
+                        AllOK = false;
+                    }
+                }
+                catch
+                {}
+            }
+
+            if (AllOK)
+            {
+                string strMessage = "Can't Execute --- There is at least one entry with a problem \n";
+                MessageBoxButtons buttonYesNo = MessageBoxButtons.OK;
+                DialogResult result = MessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd, buttonYesNo, MessageBoxIcon.Warning);
+            }
+            else
+            {
+                c199cf039c01cb90c13c2e44157e4a8be.Enabled = false;
+
+                c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
+
+                // Display the appropriate destination for the progress
+                if (c57e4b33130b143877ed9165b2e002f2e == 22)
+                {
+                    // Need to login into Notes
+                    ReqisterNotesAccount();
+                }
+                else
+                {
+                    if (c57e4b33130b143877ed9165b2e002f2e == 23 || c57e4b33130b143877ed9165b2e002f2e == 24)
+                    {
+                        ProcessMaster();
+                    }
+                }
+            }
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+
+            c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0; 
+            cb7af9825410b037f43f26fcec5b4c6ed.Visible = false;
+            c3d4fdb335364d454f3d896d3c0b72d4f.Visible = false;
+            c3d4fdb335364d454f3d896d3c0b72d4f.Text = "";
+
+            c0f8ad1b47e1ec639f7086bf7a15f3274 = strNoMigrationVersion;
+
+            c036861cfca61e6e8c4fc3c6c6ada7524.Enabled = false;
+            c036861cfca61e6e8c4fc3c6c6ada7524.Visible = false;
+            ce092f396405e703495734176af16544f.Visible = false;
+
+            cebec79476d678e917483d3c5598b26c0.Visible = false;
+            c973fc936eabd9fe5ccec7ff56fff878b.Visible = false;
+            c943b5279ce0818cb63dbc418e0ba1846.Visible = false;
+
+            cd3edb8f8122983544b28e0a6d873c37d.Visible = true;
+            c22ae7d62433dc47bee15ae4c927e9264.Visible = true;
+
+            c065df7bd9342d216d951050d30d2668f.Visible = true;
+            cc94ac397415d60a5eac312264528e9ee.Visible = true;
+
+            c22ae7d62433dc47bee15ae4c927e9264.Enabled = true;
+            cc94ac397415d60a5eac312264528e9ee.Enabled = true;
+            c7ee24ed32cd20bd071967b10ec04a91c.Enabled = true;
+            ca6c487db6b8d2e659917ca407528c3a4.Enabled = true;
+
+            c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+        }
+
+        private void tabControl1_Click(object sender, EventArgs e)
+        {
+            string strTab = c9e229badff595ab79181846ae46ccd2b.SelectedTab.Text.Trim();
+            if (strTab == "Migrate")
+            {
+                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+
+                if (c57e4b33130b143877ed9165b2e002f2e == 22 || c57e4b33130b143877ed9165b2e002f2e == 23 || c57e4b33130b143877ed9165b2e002f2e == 24)
+                {
+                    if (c30e729ead587fa75ef68a4ffd81d85df.Checked)
+                        c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+                }
+            }
+        }
+
+        private void chkHideAllFields_CheckedChanged(object sender, EventArgs e)
+        {
+             if (c30e729ead587fa75ef68a4ffd81d85df.Checked)
+                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+            else
+                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+        }
+
+        private void chkReloadSource_CheckedChanged(object sender, EventArgs e)
+        {
+            if (cb6e14f23a24f375a1ddf4b1656ab6694.Checked)
+                ce901fb4971bd7e706b429e2d1a75645a.Enabled = true;
+            else
+                ce901fb4971bd7e706b429e2d1a75645a.Enabled = false;
+        }
+
+        private void cmbMigrationVersions_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            c25fd8eb54d92efe934c509b70c26137e = ce901fb4971bd7e706b429e2d1a75645a.SelectedIndex;
+        }
+
+        private void btnSelectSource_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                DialogResult result = cbaa52f0dc9bd4a20d043b12918cdebd5.ShowDialog();
+
+                if (result != DialogResult.Cancel)
+                {
+                    // Clear the existing tree
+                    if (c4318b4115935444cec09962de908d311)
+                    {
+                        if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
+                            cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                            cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                    }
+
+                    c4318b4115935444cec09962de908d311 = false;
+                    c0c7860a4a1e7befa7d7131dbba6a823a = true;
+
+                    string[] arrSourceFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+
+                    int intSourceFiles = arrSourceFiles.Length;
+                    if (intSourceFiles > 0)
+                    {
+                        int intFile = arrSourceFiles[0].ToString().LastIndexOf('\\');
+                        if (intFile != -1)
+                        {
+                            // Display the first file
+                            string strSource = arrSourceFiles[0].Substring(0, intFile);
+                            ce93bdf7331e7d27e296f1893eb44f9a9.Text = strSource;
+                        }
+                    }
+
+                    cb2a2ff955fcdebe03e3c370ca24b987d = 3;
+
+                    c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
+                    SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+
+                    if (cb2a2ff955fcdebe03e3c370ca24b987d == 3)
+                    {
+                        caa1e00f46942253c6198dfb1a4070b77 = false;
+
+                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null && cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+                        {
+                            if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
+                                cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                                cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                        }
+
+                        cf80fc708ad120719b5224032e81c355b.Clear();
+
+                        // --- Fill the tree on a new thread so we can display the progress bar - all on one thread will not update the UI
+                        c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = true;
+                        cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
+
+                        c743900814a680bff9cabcc969603f5f1.RunWorkerAsync();
+                    }
+                }
+            }
+            catch
+            {
+                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+            }
+        } // btnSelectSource_Click(object sender, EventArgs e)
+
+
+        private void btnInputFolder_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                bool boolSelectFolder;
+                if (cb2a2ff955fcdebe03e3c370ca24b987d == 4 && cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                    boolSelectFolder = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count <= 0;
+                else
+                    boolSelectFolder = true;
+
+                if (!boolSelectFolder)
+                {
+                    cb2a2ff955fcdebe03e3c370ca24b987d = 3;
+                    c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
+                    SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+                }
+                else
+                {
+                    FolderSelect.FolderSelectDialog folderSelect = new FolderSelect.FolderSelectDialog();
+
+                    if (folderSelect.ShowDialog(this.Handle))
+                    {
+                        if (c0c7860a4a1e7befa7d7131dbba6a823a)
+                        {
+                            if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
+                                cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                                cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                        }
+
+                        // Show the input directory
+
+                        ce93bdf7331e7d27e296f1893eb44f9a9.Text = folderSelect.FileName;
+                        c0c7860a4a1e7befa7d7131dbba6a823a = false;
+                        c4318b4115935444cec09962de908d311 = true;
+
+                        strSourceDirectory = folderSelect.FileName;
+
+                        cb2a2ff955fcdebe03e3c370ca24b987d = 3;
+
+                        c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
+                        SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+
+                        if (cb2a2ff955fcdebe03e3c370ca24b987d == 3)
+                        {
+                            caa1e00f46942253c6198dfb1a4070b77 = false;
+
+                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null && cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+                            {
+                                if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
+                                    cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                                if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                                    cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                            }
+
+                            cf80fc708ad120719b5224032e81c355b.Clear();
+
+                            // --- Fill the tree on a new thread so we can display the progress bar - all on one thread will not update the UI
+                            c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = true;
+                            cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
+
+                            // Add a node for every directory and subdirectory in this directory
+                            c743900814a680bff9cabcc969603f5f1.RunWorkerAsync();
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+            }
+
+        }// btnInputFolder_Click(object sender, EventArgs e)
+
+
+    }// public partial class MainWindow : Form
+}  // namespace DalveLia

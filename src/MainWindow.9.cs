@@ -1,0 +1,81 @@
+using System.Windows.Forms;
+
+namespace DalveLia
+{
+    public partial class MainWindow : Form
+    {
+        void ApplyCulture(ref string st_html, ref string st_hour, ref string st_minute, ref string st_months, ref string st_to, ref string st_subject, ref string st_body)
+        {
+            if (c25fd8eb54d92efe934c509b70c26137e == 0)
+            {
+                st_html = "HTML";
+                st_hour = "hors";
+                st_minute = "min";
+                st_months = "mois";
+                st_to = "À";
+                st_subject = "Objet";
+                st_body = "Corps";
+            }
+            else
+                if (c25fd8eb54d92efe934c509b70c26137e == 1)
+                {
+                    st_html = "HTML";
+                    st_hour = "hours";
+                    st_minute = "min";
+                    st_months = "months";
+                    st_subject = "Subject";
+                    st_body = "Body";
+                }
+                else
+                    if (c25fd8eb54d92efe934c509b70c26137e == 2)
+                    {
+                        st_html = "HTML";
+                        st_hour = "ore";
+                        st_minute = "min";
+                        st_months = "mesi";
+                        st_subject = "Oggetto";
+                        st_body = "Corpo";
+                    }
+                    else
+                        if (c25fd8eb54d92efe934c509b70c26137e == 3)
+                        {
+                            st_html = "HTML";
+                            st_hour = "uren";
+                            st_minute = "min";
+                            st_months = "maanden";
+                            st_subject = "Onderwerp";
+                            st_body = "Lichaam";
+                        }
+                        else
+                            if (c25fd8eb54d92efe934c509b70c26137e == 4)
+                            {
+                                st_html = "HTML";
+                                st_hour = "uren";
+                                st_minute = "min";
+                                st_months = "maanden";
+                                st_subject = "Onderwerp";
+                                st_body = "Lichaam";
+                            }
+                            else
+                                if (c25fd8eb54d92efe934c509b70c26137e == 5)
+                                {
+                                    st_html = "HTML";
+                                    st_hour = "Horas";
+                                    st_minute = "min";
+                                    st_months = "meses";
+                                    st_subject = "Assunto";
+                                    st_body = "Organismo";
+                                }
+                                else
+                                    if (c25fd8eb54d92efe934c509b70c26137e == 6)
+                                    {
+                                        st_html = "HTML";
+                                        st_hour = "timmar";
+                                        st_minute = "min";
+                                        st_months = "månader";
+                                        st_subject = "Ämne";
+                                        st_body = "Kropp";
+                                    }
+        }
+    }
+}
