@@ -7,7 +7,6 @@ using System.IO;
 
 using System.Text.RegularExpressions;
 using System.IO.Compression;
-using Ultilities;
 
 using System.Security.Cryptography;
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Storage.Pst;
-using SharpCompress.Reader;
+using SharpCompress.Readers;
 using SharpCompress.Common;
 using System.IO;
 
@@ -151,7 +151,7 @@ namespace DalveLia
 
                 try
                 {
-                    var reader = ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+                    var reader = ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
                     bool isMbo = false;
                     String htmlstr = "";
                     while (reader.MoveToNextEntry())
@@ -175,7 +175,7 @@ namespace DalveLia
                                     if (System.IO.File.Exists(extractFolderEntryPath))
                                         System.IO.File.Delete(extractFolderEntryPath);
 
-                                    reader.WriteEntryToFile(extractFolderEntryPath, ExtractOptions.Overwrite);
+                                    reader.WriteEntryToFile(extractFolderEntryPath, new ExtractionOptions { Overwrite = true });
 
                                     if (System.IO.File.Exists(extractFolderEntryPath))
                                     {
@@ -248,7 +248,7 @@ namespace DalveLia
                                             System.IO.File.Delete(strFolderPath);
 
                                         bTempFlag = true;
-                                        reader.WriteEntryToFile(strFolderPath, ExtractOptions.Overwrite);
+                                        reader.WriteEntryToFile(strFolderPath, new ExtractionOptions { Overwrite = true });
                                         bTempFlag = false;
 
                                         ReadFolderStructure(iSavingType, folderInfo_Write, folderPath,

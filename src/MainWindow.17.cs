@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using SautinSoft.PdfVision;
+using static SautinSoft.PdfVision;
 using Aspose.Email.Mapi;
 using Aspose.Email.Mail;
 using Aspose.Email.Exchange;
 using MailBee.Mime;
 using MailBee.ImapMail;
-using MailBee.Global;
+using static MailBee.Global;
 using MailBee.AntiSpam;
 using MailBee;
 using System.IO.Compression;
@@ -19,7 +19,6 @@ namespace DalveLia
 {
     using iTextSharp.text;
     using iTextSharp.text.pdf;
-    using iTextSharp.text.pdf.parser;
     using System.Security.AccessControl;
 
     public partial class MainWindow : Form

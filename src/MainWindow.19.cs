@@ -6,13 +6,13 @@ using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Diagnostics;
-using SharpCompress.Archive;
-using SharpCompress.Archive.Rar;
-using SharpCompress.Archive.Zip;
-using SharpCompress.Archive.Tar;
-using SharpCompress.Archive.SevenZip;
-using SharpCompress.Archive.GZip;
-using SharpCompress.Reader;
+using SharpCompress.Archives;
+using SharpCompress.Archives.Rar;
+using SharpCompress.Archives.Zip;
+using SharpCompress.Archives.Tar;
+using SharpCompress.Archives.SevenZip;
+using SharpCompress.Archives.GZip;
+using SharpCompress.Readers;
 
 namespace DalveLia
 {
@@ -232,7 +232,7 @@ namespace DalveLia
                         {
                             using (FileStream stream = File.OpenRead(strRoutine))
                             {
-                                IReader reader = SharpCompress.Reader.ReaderFactory.Open(stream, SharpCompress.Common.Options.KeepStreamsOpen);
+                                IReader reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
                                 bool bNewContent = false;
 
@@ -257,7 +257,7 @@ namespace DalveLia
 
                                                 if (File.Exists(strOutPutdocx) == true)
                                                     File.Delete(strOutPutdocx);
-                                                reader.WriteEntryToFile(strOutPutdocx, SharpCompress.Common.ExtractOptions.Overwrite);
+                                                reader.WriteEntryToFile(strOutPutdocx, new SharpCompress.Common.ExtractionOptions { Overwrite = true });
 
                                                 if (File.Exists(strOutPutdocx) == true)
                                                 {
@@ -342,7 +342,7 @@ namespace DalveLia
 
                                                     if (strFileOutPut.Length > 0)
                                                     {
-                                                        reader.WriteEntryToFile(strFileOutPut, SharpCompress.Common.ExtractOptions.Overwrite);
+                                                        reader.WriteEntryToFile(strFileOutPut, new SharpCompress.Common.ExtractionOptions { Overwrite = true });
 
                                                         iImage = SkipHTML(strFileOutPut, ref strInput, ref strTempMessage);
                                                         if (iImage == 8)

@@ -25,11 +25,6 @@ namespace DalveLia
 		/// </summary>
 		private int exportMode;
 		/// <summary>
-		/// Holds the answer to the cancel prompt: true only after the user confirms with Yes, and
-		/// reset to false on No.
-		/// </summary>
-		private bool cancelRequested;
-		/// <summary>
 		/// Only assigned when a mode matches, and never cleared here, so a later click can still
 		/// see the thread from an earlier run.
 		/// </summary>
@@ -48,13 +43,7 @@ namespace DalveLia
 		private ProgressBar progressBar;
 		private TextBox sourceNameBox;
 		private TreeView folderTree;
-		private string basePath;
 		private string outputFilePath;
-		/// <summary>
-		/// Its Count becomes the progress bar maximum, and an empty list stops the start before
-		/// anything is logged.
-		/// </summary>
-		public System.Collections.ArrayList srcMboxFiles;
 		/// <summary>
 		/// Must be true for mode 17 to proceed; otherwise a warning is shown and no thread is
 		/// created.
@@ -68,16 +57,12 @@ namespace DalveLia
 		private string timestampedPath;
 		private string currentFolderName;
 		private string exportFormat;
-		private string appCaption;
 		/// <summary>
 		/// Zero-based wizard step: currentStep 3 is the fourth page, where an empty folder tree
 		/// blocks progress, and 4 or more means the export page.
 		/// </summary>
 		private int currentStep;
 		
-		#region Properties
-		public IEWSClient Client { get; set; }
-		#endregion
 		
 		private void HandleStartClick(object sender, EventArgs e)
 		{

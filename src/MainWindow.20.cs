@@ -5,10 +5,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using SharpCompress.Archive;
+using SharpCompress.Archives;
 using SharpCompress.Common;
-using SharpCompress.Reader;
-using SharpCompress.Writer;
+using SharpCompress.Readers;
+using SharpCompress.Writers;
 
 namespace DalveLia
 {
@@ -180,7 +180,7 @@ namespace DalveLia
                                         // Now do the wrtites
                                         using (Stream stream = System.IO.File.OpenRead(strSource))
                                         {
-                                            IReader reader = ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+                                            IReader reader = ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
                                             bool boolChilkat = false;
                                             string strFilePath = string.Empty;
@@ -207,7 +207,7 @@ namespace DalveLia
                                                             if (boolExists1)
                                                                 File.Delete(strArchive);
 
-                                                            reader.WriteEntryToFile(strArchive, ExtractOptions.Overwrite);
+                                                            reader.WriteEntryToFile(strArchive, new ExtractionOptions { Overwrite = true });
 
 
                                                             boolExists1 = System.IO.File.Exists(strArchive);
@@ -287,7 +287,7 @@ namespace DalveLia
                                                                         if (strTempFilePath.Length > 0) // The file name could quailfy ?? But the only way we can tell is to write it out and then we check the length
                                                                         {
                                                                             // Write it out to the temporary directory
-                                                                            reader.WriteEntryToFile(strTempFilePath, ExtractOptions.Overwrite);
+                                                                            reader.WriteEntryToFile(strTempFilePath, new ExtractionOptions { Overwrite = true });
 
                                                                             // Read the file to determine if we think it is a 7z file
                                                                             intPacked = ReadMetadataFrom7z(strTempFilePath, ref strDateTicks, ref strarr_sIndex);

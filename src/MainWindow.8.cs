@@ -42,7 +42,6 @@ namespace DalveLia
     /// </summary>
     private Aspose.Email.Clients.Exchange.ExchangeFolderInfo folderInfo = null;    
  
-    public string strSourceDirectory;
     /// <summary>
     /// Checked before each file; once set, the loop stops and the completion message speaks of
     /// folder structures instead of message boxes.
@@ -50,7 +49,6 @@ namespace DalveLia
     private bool cancelRequested = false;
     private bool showCompletionNotice = false;
 
-    private TextBox folderNameTextBox;
     private CheckBox existingFolderCheckBox;
     private CheckBox confirmCheckBox;
     private string basePath = string.Empty;
@@ -61,19 +59,8 @@ namespace DalveLia
     private List<string> mailboxNameKeys = new List<string>();
     private List<string> mailboxAddresses = new List<string>();
 
-    /// <summary>
-    /// Full paths of the archive files. srcMboxSourceDirPath holds the source root for the same
-    /// index, and an empty entry makes the import derive a root from the file path.
-    /// </summary>
-    public ArrayList srcMboxFiles;
-    public ArrayList srcMboxSourceDirPath;
     private string appCaption = string.Empty;
 
-    /// <summary>
-    /// Exchange Web Services client used for impersonation, mailbox lookup and folder calls; an
-    /// impersonation set for one file stays on it for later files.
-    /// </summary>
-    public Aspose.Email.Clients.Exchange.WebService.IEWSClient Client { get; set; } 
         
     /// <summary>
     /// Imports every file in srcMboxFiles in order. strSourceDirectory must be non-null on entry,

@@ -29,7 +29,7 @@ using Aspose.Email;
 using Chilkat;
 using MailBee.ImapMail;
 using MailBee.Pop3Mail;
-using MailBee.Global;
+using static MailBee.Global;
 
 namespace DalveLia
 {

@@ -1,0 +1,4 @@
+namespace NReco.PdfGenerator
+{
+    public class HtmlToPdfConverter { }
+}

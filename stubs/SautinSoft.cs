@@ -1,0 +1,5 @@
+namespace SautinSoft
+{
+    public class PdfVision { }
+    public class UseOffice { }
+}
