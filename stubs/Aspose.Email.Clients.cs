@@ -26,3 +26,8 @@ namespace Aspose.Email.Clients.Pop3
     internal static class Namespace { }
 }
 
+namespace Aspose.Email.PersonalInfo
+{
+    public class Contact { }
+}
+

@@ -44,11 +44,6 @@ namespace Aspose.Email.Mime
     internal static class Namespace { }
 }
 
-namespace Aspose.Email.PersonalInfo
-{
-    public class Contact { }
-}
-
 namespace Aspose.Email.Printing
 {
     public class MailPrinter { }
