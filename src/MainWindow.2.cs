@@ -203,6 +203,7 @@ namespace DalveLia
 						// Called once with -1 before any work is dispatched; logging failures
 						// above are swallowed so they never block this point.
 						UpdateProgress(-1);
+						exportTimeWatch.Restart();
 
 
 
@@ -251,7 +252,7 @@ namespace DalveLia
 						      
 						    	if(exportMode == 2 || exportMode == 3)
 								{
-						    		exportThread = new Thread(new ThreadStart(DoWorkForOlPst));
+						    		exportThread = new Thread(new ThreadStart(ConvertMboxEmlFiles));
 						    	}		 
 						    	else	
 						            if(exportMode == 1 )
@@ -260,39 +261,39 @@ namespace DalveLia
 						        }
 						        else if(exportMode == 4)
 						        {
-						        	exportThread = new Thread(new ThreadStart(DoWorkForEML));       
+						        	exportThread = new Thread(new ThreadStart(btnStart_DocX_Click));       
 						        }
 						        else if(exportMode == 5)
 								{
-						        	exportThread = new Thread(new ThreadStart(DoWorkForMSG));
+						        	exportThread = new Thread(new ThreadStart(btnMboxFile_Click));
 						        }
 						        else if(exportMode == 6 || exportMode == 7)
 								{
-						        	exportThread = new Thread(new ThreadStart(DoWorkForMBOX));
+						        	exportThread = new Thread(new ThreadStart(btnConvertOnlyMBoxFile_Click));
 						    	}		   
 						        else if(exportMode == 8)
 						    	{
-						    		exportThread = new Thread(new ThreadStart(DoWorkForNSF));
+						    		exportThread = new Thread(new ThreadStart(ExportToNotesDatabaseUsingLotus));
 						        }		    	
 						        else if(exportMode == 9)
 						        {
-						    		exportThread = new Thread(new ThreadStart(workerThreadDoWorkForCloudToCloud));
+						    		exportThread = new Thread(new ThreadStart(CreateSingleUploadFile));
 						        }
 						        else if(exportMode == 10)
 						        {
-						        	exportThread = new Thread(new ThreadStart(workerThreadDoWorkFromIMAPToIMAP));
+						        	exportThread = new Thread(new ThreadStart(btnConvert_DocX_Click));
 						        }	
 						        if(exportMode == 11 )
 						        {
-						           exportThread = new Thread(new ThreadStart(DoWorkForOlPst));
+						           exportThread = new Thread(new ThreadStart(ConvertMboxEmlFiles));
 						        }
 						        else if(exportMode == 12)
 						        {
-						        	exportThread = new Thread(new ThreadStart(DoWorkForSingleOutlookPSTFormat));
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxVCFFiles));
 						        }
 						        else if(exportMode == 13)
 						        {
-						    		exportThread = new Thread(new ThreadStart(DoWorkForSingleEmailDomino));
+						    		exportThread = new Thread(new ThreadStart(ExportToNotesDatabaseUsingLotus));
 						        }
 						        else if(exportMode == 15)
 						        {
@@ -310,7 +311,7 @@ namespace DalveLia
 						        }
 						        else if(exportMode == 16)
 						        {
-						        	exportThread = new Thread(new ThreadStart(DoWorkFromValidateFilters));
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxPSTFiles));
 						        }
 						        else if(exportMode == 17)
 						        {
@@ -348,11 +349,11 @@ namespace DalveLia
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date+StringResources.GetString(3290);
 									DirectoryInfo dirCreator = System.IO.Directory.CreateDirectory(outputFilePath);
 						        	folderNameTextBox.Text = outputFilePath;
-                                    exportThread = new Thread(new ThreadStart(DoWorkForAllMailBox));
+                                    exportThread = new Thread(new ThreadStart(btnConvert_Click));
                                 }
                                 else if(exportMode == 18)
                                 {
-                                    exportThread = new Thread(new ThreadStart(searcher_DoWork));
+                                    exportThread = new Thread(new ThreadStart(ConvertMboxPDFFiles));
                                 }
 						   
 								// The controls are locked only when some mode produced a thread,
@@ -378,7 +379,7 @@ namespace DalveLia
 								if(exportMode == 0 )
 							    	exportThread = new Thread(new ThreadStart(ExportMboxFilesToPst));
 						        else if(exportMode == 14)
-						    		exportThread = new Thread(new ThreadStart(ExportMboxFilesToSinglePst));
+						    		exportThread = new Thread(new ThreadStart(ExportMboxFilesToPst));
 						        
 						        if(exportThread != null)
 								{							
@@ -447,7 +448,7 @@ namespace DalveLia
 					// Going back only lowers the step counter and redraws the matching tab; no
 					// state set on later pages is undone.
 					currentStep--;
-					SelecteTabFunc(currentStep); //Method for display appropriate view oftab
+					ChangeTab(currentStep); //Method for display appropriate view oftab
 				}
 			}
 		}
@@ -459,6 +460,51 @@ namespace DalveLia
 			// .NET Framework, so its associated program opens it.
 			ProcessStartInfo pStartInfo=new ProcessStartInfo(StringResources.GetString(3642));
 			System.Diagnostics.Process pProcess=System.Diagnostics.Process.Start(pStartInfo);
+		}
+
+		private void WriteLogForGenerate(string strLine)
+		{
+			try
+			{
+				File.AppendAllText(this.basePath + StringResources.GetString(1480), strLine + Environment.NewLine);
+			}
+			catch{}
+		}
+
+		private void DoWorkFor64PST()
+		{
+			for(int i = 0; i < srcMboxFiles.Count; i++)
+			{
+				if(cancelRequested)
+					break;
+				try
+				{
+					string strMBoxFileName = srcMboxFiles[i].ToString().Substring(srcMboxFiles[i].ToString().LastIndexOf('\\') + 1);
+					string strMBoxDirPath = folderNameTextBox.Text + "\\" + strMBoxFileName;
+					System.IO.Directory.CreateDirectory(strMBoxDirPath);
+					ReadFolderStructure(1, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
+				}
+				catch{}
+			}
+			ResetUiState();
+		}
+
+		private void DoWorkForFromPSTToIMAP()
+		{
+			for(int i = 0; i < srcMboxFiles.Count; i++)
+			{
+				if(cancelRequested)
+					break;
+				try
+				{
+					string strMBoxFileName = srcMboxFiles[i].ToString().Substring(srcMboxFiles[i].ToString().LastIndexOf('\\') + 1);
+					string strMBoxDirPath = folderNameTextBox.Text + "\\" + strMBoxFileName;
+					System.IO.Directory.CreateDirectory(strMBoxDirPath);
+					ReadFolderStructure(5, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
+				}
+				catch{}
+			}
+			ResetUiState();
 		}
 
 		/// <summary>

@@ -42,7 +42,7 @@ namespace DalveLia
                 // sources before trying again.
                 currentStep = 3;
                 mainTabs.SelectedIndex = 0;
-                ShowStep(currentStep);
+                ChangeTab(currentStep);
                 return false;
             }
             // These three lists are rebuilt from scratch on every call, so entries from an earlier

@@ -111,6 +111,16 @@ namespace DalveLia
             return sslPolicyErrors == SslPolicyErrors.None;
         }
 
+        private string setupArguments;
+
+        /// <summary>
+        /// Shows wizard step iStep; UpdateTabs lays out steps 3 and 4.
+        /// </summary>
+        private void ChangeTab(int iStep)
+        {
+            UpdateTabs(iStep);
+        }
+
         #region Click Handlers
 
         /// <summary>
@@ -523,6 +533,42 @@ namespace DalveLia
             catch
             {
 
+            }
+        }
+
+        /// <summary>
+        /// Moves the run log from basePath into the output folder; false when there is none.
+        /// </summary>
+        private bool blConvertGoogleContacts()
+        {
+            try
+            {
+                string strLogFile = basePath + StringResources.GetString(1480);
+                if (!System.IO.File.Exists(strLogFile))
+                    return false;
+                string strTarget = folderNameTextBox.Text.Trim() + strLogFile.Substring(strLogFile.LastIndexOf('\\'));
+                System.IO.File.Move(strLogFile, strTarget);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Removes the log folder once it is empty; a folder that still holds files is kept.
+        /// </summary>
+        private bool blConvertGoogleCalendar()
+        {
+            try
+            {
+                System.IO.Directory.Delete(basePath);
+                return true;
+            }
+            catch
+            {
+                return false;
             }
         }
 

@@ -17,6 +17,8 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private static RemoteCertificateValidationCallback bypassCertificateCallback;
+
         /// <summary>
         /// Walks the tree depth-first, parent before children, and visits the children whether or
         /// not the parent is ticked. Each ticked node that is not a directory adds its stripped
@@ -118,6 +120,11 @@ namespace DalveLia
         private static bool ValidateCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             return sslPolicyErrors == SslPolicyErrors.None;
+        }
+
+        private bool CheckSettings()
+        {
+            return Directory.Exists(Properties.Settings.Default.last_used_directory);
         }
 
         private void OnExportClick(object sender, EventArgs e)

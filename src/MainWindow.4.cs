@@ -17,6 +17,8 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private int selectedFormatIndex;
+
         /// <summary>
         /// Rebuilds the visible layout from scratch on every change of formatPicker. Because the
         /// shared reset at the top always runs first, each branch below only has to turn on what

@@ -23,6 +23,11 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private Aspose.Email.PersonalInfo.Contact[] arrMailExchange;
+        private bool folderCreated;
+        private string progressPrefix = string.Empty;
+        private List<string> strSelected_S_FIDs = new List<string>();
+
         #region ThreadingDelegates
         /// <summary>
         /// Drives the scan display in stages chosen by _iParam. Any positive value also moves the

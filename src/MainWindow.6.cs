@@ -10,13 +10,19 @@ namespace DalveLia
 
     public partial class MainWindow : Form
     {
+        private string strLastErrorMsg = string.Empty;
+        private string strLastOutputDirPath = string.Empty;
+        private bool m_OutputFormatIMAP;
+        private bool m_OutputToNSF;
+        private bool m_OutputFormatExchange;
+
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                if ((((this.m_MBOXOutputFormatVal == 0x13) || (this.m_MBOXOutputFormatVal == 0x15)) || ((this.m_MBOXOutputFormatVal == 0x19) || (this.m_MBOXOutputFormatVal == 0x1a))) || ((this.m_MBOXOutputFormatVal == 0x1b) || (this.m_MBOXOutputFormatVal == 0x1c)))
+                if ((((this.exportMode == 0x13) || (this.exportMode == 0x15)) || ((this.exportMode == 0x19) || (this.exportMode == 0x1a))) || ((this.exportMode == 0x1b) || (this.exportMode == 0x1c)))
                 {
-                    if (!this.chkIMAP.Checked)
+                    if (!this.optionCheckBox.Checked)
                     {
                         this.GmailOption();
                     }
@@ -25,11 +31,11 @@ namespace DalveLia
                         this.IMAPOption();
                     }
                 }
-                else if ((this.m_MBOXOutputFormatVal == 20) || (this.m_MBOXOutputFormatVal == 0x16))
+                else if ((this.exportMode == 20) || (this.exportMode == 0x16))
                 {
                     this.Office365Option();
                 }
-                else if ((this.m_MBOXOutputFormatVal == 0x17) || (this.m_MBOXOutputFormatVal == 0x18))
+                else if ((this.exportMode == 0x17) || (this.exportMode == 0x18))
                 {
                     this.ExchangeServerOption();
                 }
@@ -39,43 +45,164 @@ namespace DalveLia
             }
         }
 
+        private void IMAPOption()
+        {
+            string domain = string.Empty;
+            if ((this.exportMode == 19) || (this.exportMode == 25))
+            {
+                domain = Embedded.StringResources.GetString(21346);
+                this.server = Embedded.StringResources.GetString(21367);
+                this.port = 993;
+            }
+            else if (this.exportMode == 21)
+            {
+                domain = Embedded.StringResources.GetString(21396);
+                this.server = Embedded.StringResources.GetString(21417);
+                this.port = 993;
+            }
+            else if (this.exportMode == 26)
+            {
+                this.server = Embedded.StringResources.GetString(21456);
+                this.port = 993;
+            }
+            else if (this.exportMode == 27)
+            {
+                this.server = Embedded.StringResources.GetString(21513);
+                this.port = 993;
+            }
+            else if (this.exportMode == 28)
+            {
+                this.server = this.codeTextBox.Text;
+                int.TryParse(this.portTextBox.Text, out this.port);
+            }
+            this.email = this.emailTextBox.Text;
+            this.password = this.accountBox.Text;
+            if (!this.email.ToLower().Trim().Contains(domain))
+            {
+                this.email = this.email + domain;
+            }
+            this.checkBoxForce.Checked = true;
+            this.StartWorkerAsync();
+        }
+
+        private void Office365Option()
+        {
+            try
+            {
+                this.SetBusyIndicator(true);
+                this.email = this.emailTextBox.Text;
+                this.password = this.accountBox.Text;
+                this.Client = Aspose.Email.Clients.Exchange.WebService.EWSClient.GetEWSClient(this.server, this.email, this.password);
+                this.SetBusyIndicator(false);
+                if (this.confirmCheckBox.Checked)
+                {
+                    this.ProcessSearchStep(0);
+                    this.arrMailExchange = this.Client.ResolveContacts(string.Empty);
+                    this.ProcessSearchStep(1);
+                    return;
+                }
+                this.mailboxInfo = this.Client.GetMailboxInfo(this.email);
+                if (this.exportMode == 20)
+                {
+                    this.StartImport();
+                }
+                else
+                {
+                    this.StartImportAlternate();
+                }
+            }
+            catch (Exception exception)
+            {
+                this.SetBusyIndicator(false);
+                DialogResult result = MessageBox.Show(exception.Message, this.appCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                this.ResetUiState();
+            }
+        }
+
+        private void ExchangeServerOption()
+        {
+            try
+            {
+                this.SetBusyIndicator(true);
+                this.server = this.codeTextBox.Text.Trim();
+                this.email = this.emailTextBox.Text;
+                this.password = this.accountBox.Text;
+                this.Client = Aspose.Email.Clients.Exchange.WebService.EWSClient.GetEWSClient(this.server, this.email, this.password);
+                this.SetBusyIndicator(false);
+                if (this.confirmCheckBox.Checked)
+                {
+                    this.ProcessSearchStep(0);
+                    this.arrMailExchange = this.Client.ResolveContacts(string.Empty);
+                    this.ProcessSearchStep(1);
+                    return;
+                }
+                this.mailboxInfo = this.Client.GetMailboxInfo(this.email);
+                if (this.exportMode == 23)
+                {
+                    this.StartImport();
+                }
+                else
+                {
+                    this.StartImportAlternate();
+                }
+            }
+            catch (Exception exception)
+            {
+                this.SetBusyIndicator(false);
+                DialogResult result = MessageBox.Show(exception.Message, this.appCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                this.ResetUiState();
+            }
+        }
+
+        private void ShowElasped()
+        {
+            if (this.lblElapsedTime.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(this.ShowElasped));
+                return;
+            }
+            this.exportTimeWatch.Stop();
+            this.lblElapsedTime.Text = this.exportTimeWatch.Elapsed.ToString(@"hh\:mm\:ss");
+            this.lblElapsedTime.Visible = true;
+        }
+
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            if ((this.m_MBOXOutputFormatVal != 0) && (this.m_MBOXOutputFormatVal != 14))
+            if ((this.exportMode != 0) && (this.exportMode != 14))
             {
                 if (this.FolderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 {
                     string str = DateTime.Now.ToString(@"yyyyMMddhhmmss");
                     string path = this.FolderBrowserDialog1.SelectedPath + @"\Gmail-" + str;
                     DirectoryInfo info = Directory.CreateDirectory(path);
-                    this.txtOutputPath.Text = path;
+                    this.folderNameTextBox.Text = path;
                     this.strLastErrorMsg = @"";
                 }
             }
             else
             {
-                if (this.m_MBOXOutputFormatVal == 0)
+                if (this.exportMode == 0)
                 {
                     string str2 = DateTime.Now.ToString(@"yyyyMMddhhmmss");
                     string str3 = @"Gmail-" + str2;
-                    this.SaveFileDialog1.FileName = str3;
-                    if (this.SaveFileDialog1.ShowDialog() == DialogResult.OK)
+                    this.outputFileDialog.FileName = str3;
+                    if (this.outputFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        this.txtOutputPath.Text = this.SaveFileDialog1.FileName;
+                        this.folderNameTextBox.Text = this.outputFileDialog.FileName;
                         this.strLastErrorMsg = @"";
-                        this.SaveFileDialog1.FileName = str3;
+                        this.outputFileDialog.FileName = str3;
                     }
                     return;
                 }
-                if (this.m_MBOXOutputFormatVal == 14)
+                if (this.exportMode == 14)
                 {
                     string str4 = DateTime.Now.ToString(@"yyyyMMddhhmmss");
                     string str5 = @"Gmail-" + str4;
-                    this.SaveFileDialog1.FileName = str5;
-                    this.SaveFileDialog1.Filter = @"Gmail NSF Archive File (*.NSF)|*.NSF";
-                    if (this.SaveFileDialog1.ShowDialog() == DialogResult.OK)
+                    this.outputFileDialog.FileName = str5;
+                    this.outputFileDialog.Filter = @"Gmail NSF Archive File (*.NSF)|*.NSF";
+                    if (this.outputFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        this.txtOutputPath.Text = this.SaveFileDialog1.FileName;
+                        this.folderNameTextBox.Text = this.outputFileDialog.FileName;
                         this.strLastErrorMsg = @"";
                     }
                 }
@@ -86,27 +213,27 @@ namespace DalveLia
         {
             try
             {
-                this.cmbMBox.SelectedIndex = 0;
-                this.m_FileSplitVal = 0;
-                this.cmbFormats.SelectedIndex = 0;
+                this.formatPicker.SelectedIndex = 0;
+                this.selectedFormatIndex = 0;
+                this.folderPicker.SelectedIndex = 0;
                 this.cmbCloudUploadFormats.SelectedIndex = 0;
-                this.m_MBOXOutputFormatVal = 0;
-                this.cmbFormats.Enabled = false;
-                this.userLabel.Visible = false;
-                this.cmbFormats.Visible = false;
-                this.txtOutputPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                this.SaveFileDialog1.InitialDirectory = this.txtOutputPath.Text;
+                this.exportMode = 0;
+                this.folderPicker.Enabled = false;
+                this.formatLabel.Visible = false;
+                this.folderPicker.Visible = false;
+                this.folderNameTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                this.outputFileDialog.InitialDirectory = this.folderNameTextBox.Text;
                 this.strLastErrorMsg = @"";
                 string str = DateTime.Now.ToString(@"yyyyMMddhhmmss");
                 string str2 = @"Gmail-" + str;
-                this.SaveFileDialog1.FileName = str2;
-                this.txtOutputPath.Text = this.txtOutputPath.Text + @"\" + str2 + @".eml";
-                this.chkSelectedFolderList.Visible = true;
-                this.chkSelectAllFolder.Visible = true;
-                this.cmbDateFilterOptions.Visible = true;
-                this.chkSelectedFolderList.Enabled = true;
-                this.chkSelectAllFolder.Enabled = true;
-                this.cmbDateFilterOptions.Enabled = true;
+                this.outputFileDialog.FileName = str2;
+                this.folderNameTextBox.Text = this.folderNameTextBox.Text + @"\" + str2 + @".eml";
+                this.perFileFolderCheckBox.Visible = true;
+                this.appendSuffixCheckBox.Visible = true;
+                this.extraOptionControl.Visible = true;
+                this.perFileFolderCheckBox.Enabled = true;
+                this.appendSuffixCheckBox.Enabled = true;
+                this.extraOptionControl.Enabled = true;
                 if (!this.m_OutputFormatIMAP || this.m_OutputToNSF)
                 {
                     if (!this.m_OutputFormatIMAP)
@@ -139,7 +266,7 @@ namespace DalveLia
                     this.OFTToolStripMenuItem.Visible = false;
                     this.WPDOCToolStripMenuItem.Visible = false;
                 }
-                this.cmbDateFilterOptions.SelectedIndex = 0;
+                this.extraOptionControl.SelectedIndex = 0;
             }
             catch
             {
@@ -220,43 +347,43 @@ namespace DalveLia
                 str4 = objMailMessage.Date.Minute.ToString();
                 str6 = objMailMessage.Date.Second.ToString();
             }
-            if (this.m_FileSplitVal == 0)
+            if (this.selectedFormatIndex == 0)
             {
                 str = str3 + '_' + str7 + '_' + str8 + '_' + str9;
             }
-            else if (this.m_FileSplitVal == 1)
+            else if (this.selectedFormatIndex == 1)
             {
                 str = str5 + '_' + str3 + '_' + str9 + '_' + str8 + '_' + str7;
             }
-            else if (this.m_FileSplitVal == 2)
+            else if (this.selectedFormatIndex == 2)
             {
                 str = str5 + '_' + str3 + '_' + str7 + '_' + str8 + '_' + str9;
             }
-            else if (this.m_FileSplitVal == 3)
+            else if (this.selectedFormatIndex == 3)
             {
                 str = str7 + '_' + str8 + '_' + str9 + '_' + str5 + '_' + str3;
             }
-            else if (this.m_FileSplitVal == 4)
+            else if (this.selectedFormatIndex == 4)
             {
                 str = str9 + '_' + str8 + '_' + str7 + '_' + str2 + '_' + str4 + '_' + str6 + '_' + str5 + '_' + str3;
             }
-            else if (this.m_FileSplitVal == 5)
+            else if (this.selectedFormatIndex == 5)
             {
                 str = str9 + '_' + str8 + '_' + str7 + '_' + str2 + str4;
             }
-            else if (this.m_FileSplitVal == 6)
+            else if (this.selectedFormatIndex == 6)
             {
                 str = str5 + '_' + str9 + '_' + str8 + '_' + str7 + '_' + str2 + str4;
             }
-            else if (this.m_FileSplitVal == 7)
+            else if (this.selectedFormatIndex == 7)
             {
                 str = str8 + '_' + str7 + '_' + str9 + '_' + str3 + '_' + str5;
             }
-            else if (this.m_FileSplitVal == 8)
+            else if (this.selectedFormatIndex == 8)
             {
                 str = str9 + '_' + str8 + '_' + str7 + '_' + str5 + '_' + str3;
             }
-            else if (this.m_FileSplitVal == 9)
+            else if (this.selectedFormatIndex == 9)
             {
                 str = imessagenumcount.ToString();
             }
@@ -274,7 +401,7 @@ namespace DalveLia
                 {
                     try
                     {
-                        if (this.m_OutputFormatPDF)
+                        if (this.cancelRequested)
                         {
                             break;
                         }
@@ -312,13 +439,13 @@ namespace DalveLia
                         }
 
                         string path = string.Empty;
-                        path = this.txtOutputPath.Text + @"\" + dirPath;
+                        path = this.folderNameTextBox.Text + @"\" + dirPath;
                         DirectoryInfo info = Directory.CreateDirectory(path);
 
                         ReadFolderStructure(9, null, path, this.srcMboxFiles[num2].ToString(), "", null, null, null, null, false, "", "");
                         try
                         {
-                            this.UpdateHostStatus(-1);
+                            this.UpdateStatusText(-1);
                             var archiveFile = new Chilkat.Tar();
 
                             bool success = archiveFile.UnlockComponent("YOUR-CHILKAT-UNLOCK-CODE");
@@ -333,12 +460,12 @@ namespace DalveLia
                                     if (num5 != -1)
                                         dirPath = dirPath.Remove(num5, dirPath.Length - num5);
 
-                                    string strTarDirectory = this.txtOutputPath.Text + @"\" + dirPath + @".tgz";
+                                    string strTarDirectory = this.folderNameTextBox.Text + @"\" + dirPath + @".tgz";
 
                                     success = archiveFile.WriteTarGz(strTarDirectory);
                                     if ((success))
                                     {
-                                        this.UpdateHostStatus(-2);
+                                        this.UpdateStatusText(-2);
                                         try
                                         {
                                             Directory.Delete(path, true);
@@ -362,7 +489,7 @@ namespace DalveLia
                     num2++;
                 }
                 string msg;
-                if (this.m_OutputFormatPDF)
+                if (this.cancelRequested)
                 {
                     msg = @"Conversion is completed.";
                 }
@@ -371,9 +498,9 @@ namespace DalveLia
                     msg = @"Conversion is completed.";
                 }
                 msg +=
-                    "\n\nPress 'OK' button to open destination folder." + this.txtOutputPath.Text.Trim();
+                    "\n\nPress 'OK' button to open destination folder." + this.folderNameTextBox.Text.Trim();
 
-                string path2 = this.txtOutputPath.Text;
+                string path2 = this.folderNameTextBox.Text;
 
                 int index = path2.LastIndexOf('\\');
                 if ((index != -1))
@@ -383,25 +510,25 @@ namespace DalveLia
                 try
                 {
                     string textB = @"Summary Log is generated at " + path2;
-                    this.InsertLog(textB);
-                    if (this.m_OutputFormatPDF)
+                    this.WriteLogForGenerate(textB);
+                    if (this.cancelRequested)
                     {
-                        this.InsertLog(@"Archiving is still in progress. Please do not cancel.");
+                        this.WriteLogForGenerate(@"Archiving is still in progress. Please do not cancel.");
                     }
                     else
                     {
-                        this.InsertLog(@"Archiving is done. Please verify output at given paths.");
+                        this.WriteLogForGenerate(@"Archiving is done. Please verify output at given paths.");
                     }
                 }
                 catch
                 {
                 }
                 this.ShowElasped();
-                DialogResult result2 = TopMostMessageBox.Show(msg, this.strProductName);
+                DialogResult result2 = TopMostMessageBox.Show(msg, this.appCaption);
                 if ((this.m_OutputFormatExchange))
                 {
                     msg = @"Your Gmail messages have been migrated to NSF format and migrated to an NSF file in the specified location. Cleanup and compacting of the file (to reduce file size) will be performed in the background and may take a minute or two to complete.";
-                    DialogResult result3 = TopMostMessageBox.Show(msg, this.strProductName);
+                    DialogResult result3 = TopMostMessageBox.Show(msg, this.appCaption);
                 }
                 string str8 = this.strLastOutputDirPath + @"C:\start.cmd";
                 if (System.IO.File.Exists(str8))

@@ -4,6 +4,8 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        int c25fd8eb54d92efe934c509b70c26137e;
+
         void ApplyCulture(ref string st_html, ref string st_hour, ref string st_minute, ref string st_months, ref string st_to, ref string st_subject, ref string st_body)
         {
             if (c25fd8eb54d92efe934c509b70c26137e == 0)

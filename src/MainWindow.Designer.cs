@@ -8,6 +8,12 @@ namespace DalveLia {
     
     public partial class MainWindow : System.Windows.Forms.Form {
         
+        private string server = string.Empty;
+        private int port;
+        private string email = string.Empty;
+        private string password = string.Empty;
+        private int exportStatus;
+
         private bool ValidateImapSettings()
         {
 
@@ -656,7 +662,7 @@ namespace DalveLia {
                 {
                 startButton.Enabled = true;
 
-                    exportThread = new Thread(new ThreadStart(RunExport));
+                    exportThread = new Thread(new ThreadStart(ExportMboxToIMAPPath));
 
                 if (exportThread != null)
                 {
@@ -695,7 +701,7 @@ namespace DalveLia {
                 {
                 startButton.Enabled = true;
 
-                    exportThread = new Thread(new ThreadStart(RunExport));
+                    exportThread = new Thread(new ThreadStart(ExportMboxToIMAPPath));
 
                 if (exportThread != null)
                 {

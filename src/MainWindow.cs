@@ -72,9 +72,9 @@ namespace DalveLia
         private string import;
         private string country;
         private string local;
-        Domino.NotesSession newSession;
+        Domino.NotesSession notesSession;
         Domino.NotesDatabase nAddr;
-        Domino.NotesDatabase nDB;
+        Domino.NotesDatabase notesDatabase;
         Domino.NotesDatabase nDBOut;
         string strServer;
         string strUsername;
@@ -98,7 +98,7 @@ namespace DalveLia
         private SautinSoft.PdfVision pdfSocket = null;
         private int iDefaultCalendar = 0;
         List<MapiTask> m_groupTask = new List<MapiTask>();
-        PersonalStorage ouputstore = null;
+        PersonalStorage currentPst = null;
         private int iMailSubFolderCount = 0;
         private string strImageExportFileName = string.Empty;
         public ArrayList srcMboxFiles = new ArrayList();
@@ -109,8 +109,8 @@ namespace DalveLia
         public bool blNsfURL = false;
         private string strServerName = string.Empty;
         private string strImportErrorMsg = string.Empty;
-        MboxrdStorageWriter objMboxrdStorageWriter = null;
-        SautinSoft.UseOffice objDocx;
+        MboxrdStorageWriter mboxDestination = null;
+        SautinSoft.UseOffice pdfVisionSautinLibrary;
 
         List<int> lstProcessedListNotesData = new List<int>();
         string strFileName = string.Empty;
@@ -391,13 +391,13 @@ namespace DalveLia
         {
             try
             {
-                if (!tabMain.InvokeRequired)
+                if (!mainTabs.InvokeRequired)
                 {
                     if (intSelTabNum == 3)
                     {
-                        tabMain.TabPages[0].Text = "Step 3: Export";
-                        tabMain.TabPages.Remove(tabPageCustomFolders);
-                        treeMain.Visible = true;
+                        mainTabs.TabPages[0].Text = "Step 3: Export";
+                        mainTabs.TabPages.Remove(tabPageCustomFolders);
+                        folderTree.Visible = true;
                         pnlAutoScan.Visible = true;
                         tbPath.Visible = false;
                         ebtnBrowseOutgoingFolder.Visible = false;
@@ -406,23 +406,23 @@ namespace DalveLia
                         rtbSummaryReport.Visible = false;
                         rtbDominoInfoLabel.Visible = false;
                         pnlProcessTab.Visible = false;
-                        ebtnProcessContinue.Visible = false;
+                        startButton.Visible = false;
                         ConnectedMailBoxSettings();
                     }
                     else if (intSelTabNum == 4)
                     {
-                        tabMain.TabPages[0].Text = "Step 4: Process";
+                        mainTabs.TabPages[0].Text = "Step 4: Process";
                         pnlProcessTab.Visible = true;
-                        treeMain.Visible = false;
+                        folderTree.Visible = false;
                         btnNext.Visible = false;
-                        ebtnProcessContinue.Visible = true;
-                        ebtnProcessContinue.Text = "Continue";
+                        startButton.Visible = true;
+                        startButton.Text = "Continue";
 
-                        if ((iSelRadioButtonProc == 22) || (iSelRadioButtonProc == 23) || (iSelRadioButtonProc == 24))
+                        if ((exportMode == 22) || (exportMode == 23) || (exportMode == 24))
                         {
-                            if (cbGenReport.Checked == true)
+                            if (confirmCheckBox.Checked == true)
                             {
-                                ebtnProcessContinue.Text = "Generate Report";
+                                startButton.Text = "Generate Report";
                             }
                         }
                     }
@@ -435,6 +435,18 @@ namespace DalveLia
                 }
             }
             catch (Exception) { }
+        }
+
+        delegate void UpdateTabs_Callback(int intSelTabNum);
+
+        private void ConnectedMailBoxSettings()
+        {
+            bool blConnected = blnIsImapConnected || blnIsExchangeConnected;
+            lblUserName.Visible = blConnected;
+            tbUserName.Visible = blConnected;
+            lblPassword.Visible = blConnected;
+            tbPassword.Visible = blConnected;
+            cbShowPassword.Visible = blConnected;
         }
         #endregion
     }
