@@ -47,42 +47,49 @@ namespace DalveLia
 
         private void IMAPOption()
         {
-            string domain = string.Empty;
-            if ((this.exportMode == 19) || (this.exportMode == 25))
+            try
             {
-                domain = Embedded.StringResources.GetString(21346);
-                this.server = Embedded.StringResources.GetString(21367);
-                this.port = 993;
+                string domain = string.Empty;
+                if ((this.exportMode == 19) || (this.exportMode == 25))
+                {
+                    domain = Embedded.StringResources.GetString(21346);
+                    this.server = Embedded.StringResources.GetString(21367);
+                    this.port = 993;
+                }
+                else if (this.exportMode == 21)
+                {
+                    domain = Embedded.StringResources.GetString(21396);
+                    this.server = Embedded.StringResources.GetString(21417);
+                    this.port = 993;
+                }
+                else if (this.exportMode == 26)
+                {
+                    this.server = Embedded.StringResources.GetString(21456);
+                    this.port = 993;
+                }
+                else if (this.exportMode == 27)
+                {
+                    this.server = Embedded.StringResources.GetString(21513);
+                    this.port = 993;
+                }
+                else if (this.exportMode == 28)
+                {
+                    this.server = this.codeTextBox.Text;
+                    int.TryParse(this.portTextBox.Text, out this.port);
+                }
+                this.email = this.emailTextBox.Text;
+                this.password = this.accountBox.Text;
+                if (!this.email.ToLower().Trim().Contains(domain))
+                {
+                    this.email = this.email + domain;
+                }
+                this.Invoke(new MethodInvoker(delegate { this.checkBoxForce.Checked = true; }));
+                this.StartWorkerAsync();
             }
-            else if (this.exportMode == 21)
+            catch
             {
-                domain = Embedded.StringResources.GetString(21396);
-                this.server = Embedded.StringResources.GetString(21417);
-                this.port = 993;
+                this.ResetUiState();
             }
-            else if (this.exportMode == 26)
-            {
-                this.server = Embedded.StringResources.GetString(21456);
-                this.port = 993;
-            }
-            else if (this.exportMode == 27)
-            {
-                this.server = Embedded.StringResources.GetString(21513);
-                this.port = 993;
-            }
-            else if (this.exportMode == 28)
-            {
-                this.server = this.codeTextBox.Text;
-                int.TryParse(this.portTextBox.Text, out this.port);
-            }
-            this.email = this.emailTextBox.Text;
-            this.password = this.accountBox.Text;
-            if (!this.email.ToLower().Trim().Contains(domain))
-            {
-                this.email = this.email + domain;
-            }
-            this.checkBoxForce.Checked = true;
-            this.StartWorkerAsync();
         }
 
         private void Office365Option()
