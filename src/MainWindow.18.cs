@@ -6,20 +6,22 @@ namespace DalveLia {
     /// </summary>
     public partial class MainWindow : System.Windows.Forms.Form {
         
+        private string cad11264bc4be16f9cd6dc45c61bd9f1d;
+        
         private void btnStart_DocX_Click() {
             try {
                 try {
-                    c6aabbec7de721f325ca1ec428c9cb1e0 = new SautinSoft.UseOffice();
-                    c6aabbec7de721f325ca1ec428c9cb1e0.Serial = AppResources.string_1413;
+                    pdfVisionSautinLibrary = new SautinSoft.UseOffice();
+                    pdfVisionSautinLibrary.Serial = AppResources.string_1413;
                 }
                 catch {
                 }
                 int intReturn;
                 try {
-                    intReturn = c6aabbec7de721f325ca1ec428c9cb1e0.InitWord();
+                    intReturn = pdfVisionSautinLibrary.InitWord();
                     if ((intReturn == 4)) {
                         string strWordMessage = AppResources.string_1438;
-                        MainWindow.TopMostMessageBox.Show(strWordMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                        MainWindow.TopMostMessageBox.Show(strWordMessage, appCaption);
                         return;
                     }
                 }
@@ -30,7 +32,7 @@ namespace DalveLia {
                 for (int i = 0; (i 
                             < this.srcMboxFiles.Count); i++) {
                     try {
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         try {
@@ -52,7 +54,7 @@ namespace DalveLia {
                         }
                         catch {
                         }
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         string strMBoxFileName = string.Empty;
@@ -62,7 +64,7 @@ namespace DalveLia {
                         }
                         // Create the mailbox folder.
                         string strMBoxDirPath = string.Empty;
-                        strMBoxDirPath = (this.c973fc936eabd9fe5ccec7ff56fff878b.Text + (AppResources.string_1388 + strMBoxFileName));
+                        strMBoxDirPath = (this.folderNameTextBox.Text + (AppResources.string_1388 + strMBoxFileName));
                         System.IO.DirectoryInfo objDestFolder;
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(8, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
@@ -71,34 +73,34 @@ namespace DalveLia {
                     }
                 }
                 try {
-                    this.c6aabbec7de721f325ca1ec428c9cb1e0.CloseWord();
+                    this.pdfVisionSautinLibrary.CloseWord();
                 }
                 catch {
                 }
                 // Show message when export process completed.
                 string strMessage;
-                if (this.c858f053263d390146c42e23e2f51faf5) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
-                strMessage = (strMessage + (AppResources.string_3906 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim()));
+                if (this.cancelRequested) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
+                strMessage = (strMessage + (AppResources.string_3906 + this.folderNameTextBox.Text.Trim()));
                 try {
-                    string strReportPath = (AppResources.string_3967 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim());
-                    this.GenerateReportFile(strReportPath);
-                    if ((this.c858f053263d390146c42e23e2f51faf5 == true)) {
-                        this.GenerateReportFile(AppResources.string_3161);
+                    string strReportPath = (AppResources.string_3967 + this.folderNameTextBox.Text.Trim());
+                    this.WriteLogForGenerate(strReportPath);
+                    if ((this.cancelRequested == true)) {
+                        this.WriteLogForGenerate(AppResources.string_3161);
                     }
                     else {
-                        this.GenerateReportFile(AppResources.string_1872);
+                        this.WriteLogForGenerate(AppResources.string_1872);
                     }
                 }
                 catch {
                 }
-                string strTargetPath = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                this.SaveSettings();
-                MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                string strTargetPath = this.folderNameTextBox.Text;
+                this.ResetUiState();
+                MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 if (this.c3719d296b73872718fe5e850980bcd9f) {
                     strMessage = AppResources.string_1566;
-                    MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                    MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
-                string strPDFDoc = (this.c428cd62952bb049f346bdfee494bb316 + AppResources.string_2054);
+                string strPDFDoc = (this.basePath + AppResources.string_2054);
                 if (System.IO.File.Exists(strPDFDoc)) {
                     System.Diagnostics.Process.Start(AppResources.string_2086, strPDFDoc);
                 }
@@ -114,17 +116,17 @@ namespace DalveLia {
         private void btnConvert_DocX_Click() {
             try {
                 try {
-                    c6aabbec7de721f325ca1ec428c9cb1e0 = new SautinSoft.UseOffice();
-                    c6aabbec7de721f325ca1ec428c9cb1e0.Serial = AppResources.string_1413;
+                    pdfVisionSautinLibrary = new SautinSoft.UseOffice();
+                    pdfVisionSautinLibrary.Serial = AppResources.string_1413;
                 }
                 catch {
                 }
                 int intReturn;
                 try {
-                    intReturn = c6aabbec7de721f325ca1ec428c9cb1e0.InitWord();
+                    intReturn = pdfVisionSautinLibrary.InitWord();
                     if ((intReturn == 4)) {
                         string strWordMessage = AppResources.string_1438;
-                        MainWindow.TopMostMessageBox.Show(strWordMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                        MainWindow.TopMostMessageBox.Show(strWordMessage, appCaption);
                         return;
                     }
                 }
@@ -135,7 +137,7 @@ namespace DalveLia {
                 for (int i = 0; (i 
                             < this.srcMboxFiles.Count); i++) {
                     try {
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         try {
@@ -157,7 +159,7 @@ namespace DalveLia {
                         }
                         catch {
                         }
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         string strMBoxFileName = string.Empty;
@@ -167,7 +169,7 @@ namespace DalveLia {
                         }
                         // Create the mailbox folder.
                         string strMBoxDirPath = string.Empty;
-                        strMBoxDirPath = (this.c973fc936eabd9fe5ccec7ff56fff878b.Text + (AppResources.string_1388 + strMBoxFileName));
+                        strMBoxDirPath = (this.folderNameTextBox.Text + (AppResources.string_1388 + strMBoxFileName));
                         System.IO.DirectoryInfo objDestFolder;
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(20, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
@@ -176,34 +178,34 @@ namespace DalveLia {
                     }
                 }
                 try {
-                    this.c6aabbec7de721f325ca1ec428c9cb1e0.CloseWord();
+                    this.pdfVisionSautinLibrary.CloseWord();
                 }
                 catch {
                 }
                 // Show message when export process completed.
                 string strMessage;
-                if (this.c858f053263d390146c42e23e2f51faf5) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
-                strMessage = (strMessage + (AppResources.string_3906 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim()));
+                if (this.cancelRequested) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
+                strMessage = (strMessage + (AppResources.string_3906 + this.folderNameTextBox.Text.Trim()));
                 try {
-                    string strReportPath = (AppResources.string_3967 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim());
-                    this.GenerateReportFile(strReportPath);
-                    if ((this.c858f053263d390146c42e23e2f51faf5 == true)) {
-                        this.GenerateReportFile(AppResources.string_3161);
+                    string strReportPath = (AppResources.string_3967 + this.folderNameTextBox.Text.Trim());
+                    this.WriteLogForGenerate(strReportPath);
+                    if ((this.cancelRequested == true)) {
+                        this.WriteLogForGenerate(AppResources.string_3161);
                     }
                     else {
-                        this.GenerateReportFile(AppResources.string_1872);
+                        this.WriteLogForGenerate(AppResources.string_1872);
                     }
                 }
                 catch {
                 }
-                string strTargetPath = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                this.SaveSettings();
-                MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                string strTargetPath = this.folderNameTextBox.Text;
+                this.ResetUiState();
+                MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 if (this.c3719d296b73872718fe5e850980bcd9f) {
                     strMessage = AppResources.string_1566;
-                    MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                    MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
-                string strPDFDoc = (this.c428cd62952bb049f346bdfee494bb316 + AppResources.string_2054);
+                string strPDFDoc = (this.basePath + AppResources.string_2054);
                 if (System.IO.File.Exists(strPDFDoc)) {
                     System.Diagnostics.Process.Start(AppResources.string_2086, strPDFDoc);
                 }
@@ -223,7 +225,7 @@ namespace DalveLia {
                 for (int i = 0; (i 
                             < this.srcMboxFiles.Count); i++) {
                     try {
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         try {
@@ -245,7 +247,7 @@ namespace DalveLia {
                         }
                         catch {
                         }
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         strFolderPath = string.Empty;
@@ -254,7 +256,7 @@ namespace DalveLia {
                         if ((intPosOfSlash != -1)) {
                             strMBoxFileName = srcMboxFiles[i].ToString().Substring((intPosOfSlash + 1));
                             strFolderPath = string.Concat(new object[] {
-                                    this.c973fc936eabd9fe5ccec7ff56fff878b.Text,
+                                    this.folderNameTextBox.Text,
                                     '\\',
                                     strMBoxFileName,
                                     AppResources.string_3290});
@@ -262,13 +264,13 @@ namespace DalveLia {
                                 // Create the mailbox folder.
                                 System.IO.DirectoryInfo objDestFolder;
                                 objDestFolder = System.IO.Directory.CreateDirectory(strFolderPath);
-                                this.c498d262ab24a17a0649e2d77f0a415c5 = string.Concat(this.c973fc936eabd9fe5ccec7ff56fff878b.Text, '\\', strMBoxFileName);
-                                if ((System.IO.File.Exists(this.c498d262ab24a17a0649e2d77f0a415c5) == false)) {
-                                    if ((this.c87b8c00b5ab939734f482173045385bd != null)) {
-                                        this.c87b8c00b5ab939734f482173045385bd.Dispose();
-                                        this.c87b8c00b5ab939734f482173045385bd = null;
+                                this.strHtmlFolderPath = string.Concat(this.folderNameTextBox.Text, '\\', strMBoxFileName);
+                                if ((System.IO.File.Exists(this.strHtmlFolderPath) == false)) {
+                                    if ((this.mboxDestination != null)) {
+                                        this.mboxDestination.Dispose();
+                                        this.mboxDestination = null;
                                     }
-                                    this.c87b8c00b5ab939734f482173045385bd = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(this.c498d262ab24a17a0649e2d77f0a415c5, false);
+                                    this.mboxDestination = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(this.strHtmlFolderPath, false);
                                 }
                             }
                         }
@@ -279,28 +281,28 @@ namespace DalveLia {
                 }
                 // Show message when export process completed.
                 string strMessage;
-                if (this.c858f053263d390146c42e23e2f51faf5) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
-                strMessage = (strMessage + (AppResources.string_1164 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim()));
+                if (this.cancelRequested) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
+                strMessage = (strMessage + (AppResources.string_1164 + this.folderNameTextBox.Text.Trim()));
                 try {
-                    string strReportPath = (AppResources.string_3967 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim());
-                    this.GenerateReportFile(strReportPath);
-                    if ((this.c858f053263d390146c42e23e2f51faf5 == true)) {
-                        this.GenerateReportFile(AppResources.string_3161);
+                    string strReportPath = (AppResources.string_3967 + this.folderNameTextBox.Text.Trim());
+                    this.WriteLogForGenerate(strReportPath);
+                    if ((this.cancelRequested == true)) {
+                        this.WriteLogForGenerate(AppResources.string_3161);
                     }
                     else {
-                        this.GenerateReportFile(AppResources.string_1872);
+                        this.WriteLogForGenerate(AppResources.string_1872);
                     }
                 }
                 catch {
                 }
-                string strTargetPath = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                this.SaveSettings();
-                MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                string strTargetPath = this.folderNameTextBox.Text;
+                this.ResetUiState();
+                MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 if (this.c3719d296b73872718fe5e850980bcd9f) {
                     strMessage = AppResources.string_1566;
-                    MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                    MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
-                string strPDFDoc = (this.c428cd62952bb049f346bdfee494bb316 + AppResources.string_2054);
+                string strPDFDoc = (this.basePath + AppResources.string_2054);
                 if (System.IO.File.Exists(strPDFDoc)) {
                     System.Diagnostics.Process.Start(AppResources.string_2086, strPDFDoc);
                 }
@@ -320,7 +322,7 @@ namespace DalveLia {
                 for (int i = 0; (i 
                             < this.srcMboxFiles.Count); i++) {
                     try {
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         try {
@@ -342,7 +344,7 @@ namespace DalveLia {
                         }
                         catch {
                         }
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         string strMBoxFileName = string.Empty;
@@ -352,7 +354,7 @@ namespace DalveLia {
                         }
                         // Create the mailbox folder.
                         string strMBoxDirPath = string.Empty;
-                        strMBoxDirPath = (this.c973fc936eabd9fe5ccec7ff56fff878b.Text + (AppResources.string_1388 + strMBoxFileName));
+                        strMBoxDirPath = (this.folderNameTextBox.Text + (AppResources.string_1388 + strMBoxFileName));
                         System.IO.DirectoryInfo objDestFolder;
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(4, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
@@ -362,28 +364,28 @@ namespace DalveLia {
                 }
                 // Show message when export process completed.
                 string strMessage;
-                if (this.c858f053263d390146c42e23e2f51faf5) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
-                strMessage = (strMessage + (AppResources.string_3906 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim()));
+                if (this.cancelRequested) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
+                strMessage = (strMessage + (AppResources.string_3906 + this.folderNameTextBox.Text.Trim()));
                 try {
-                    string strReportPath = (AppResources.string_3967 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim());
-                    this.GenerateReportFile(strReportPath);
-                    if ((this.c858f053263d390146c42e23e2f51faf5 == true)) {
-                        this.GenerateReportFile(AppResources.string_3161);
+                    string strReportPath = (AppResources.string_3967 + this.folderNameTextBox.Text.Trim());
+                    this.WriteLogForGenerate(strReportPath);
+                    if ((this.cancelRequested == true)) {
+                        this.WriteLogForGenerate(AppResources.string_3161);
                     }
                     else {
-                        this.GenerateReportFile(AppResources.string_1872);
+                        this.WriteLogForGenerate(AppResources.string_1872);
                     }
                 }
                 catch {
                 }
-                string strTargetPath = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                this.SaveSettings();
-                MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                string strTargetPath = this.folderNameTextBox.Text;
+                this.ResetUiState();
+                MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 if (this.c3719d296b73872718fe5e850980bcd9f) {
                     strMessage = AppResources.string_1566;
-                    MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                    MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
-                string strPDFDoc = (this.c428cd62952bb049f346bdfee494bb316 + AppResources.string_2054);
+                string strPDFDoc = (this.basePath + AppResources.string_2054);
                 if (System.IO.File.Exists(strPDFDoc)) {
                     System.Diagnostics.Process.Start(AppResources.string_2086, strPDFDoc);
                 }
@@ -403,7 +405,7 @@ namespace DalveLia {
                 for (int i = 0; (i 
                             < this.srcMboxFiles.Count); i++) {
                     try {
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         try {
@@ -425,7 +427,7 @@ namespace DalveLia {
                         }
                         catch {
                         }
-                        if (this.c858f053263d390146c42e23e2f51faf5) {
+                        if (this.cancelRequested) {
                             break;
                         }
                         string strMBoxFileName = string.Empty;
@@ -435,7 +437,7 @@ namespace DalveLia {
                             this.cad11264bc4be16f9cd6dc45c61bd9f1d = strMBoxFileName;
                         }
                         // Create the mailbox folder.
-                        string strMBoxDirPath = (this.c973fc936eabd9fe5ccec7ff56fff878b.Text + (AppResources.string_1388 + strMBoxFileName));
+                        string strMBoxDirPath = (this.folderNameTextBox.Text + (AppResources.string_1388 + strMBoxFileName));
                         System.IO.DirectoryInfo objDestFolder;
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(3, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
@@ -445,28 +447,28 @@ namespace DalveLia {
                 }
                 // Show message when export process completed.
                 string strMessage;
-                if (this.c858f053263d390146c42e23e2f51faf5) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
-                strMessage = (strMessage + (AppResources.string_3906 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim()));
+                if (this.cancelRequested) strMessage = AppResources.string_3905; else strMessage = AppResources.string_1745;
+                strMessage = (strMessage + (AppResources.string_3906 + this.folderNameTextBox.Text.Trim()));
                 try {
-                    string strReportPath = (AppResources.string_3967 + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim());
-                    this.GenerateReportFile(strReportPath);
-                    if ((this.c858f053263d390146c42e23e2f51faf5 == true)) {
-                        this.GenerateReportFile(AppResources.string_3161);
+                    string strReportPath = (AppResources.string_3967 + this.folderNameTextBox.Text.Trim());
+                    this.WriteLogForGenerate(strReportPath);
+                    if ((this.cancelRequested == true)) {
+                        this.WriteLogForGenerate(AppResources.string_3161);
                     }
                     else {
-                        this.GenerateReportFile(AppResources.string_1872);
+                        this.WriteLogForGenerate(AppResources.string_1872);
                     }
                 }
                 catch {
                 }
-                string strTargetPath = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                this.SaveSettings();
-                MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                string strTargetPath = this.folderNameTextBox.Text;
+                this.ResetUiState();
+                MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 if (this.c3719d296b73872718fe5e850980bcd9f) {
                     strMessage = AppResources.string_1566;
-                    MainWindow.TopMostMessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd);
+                    MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
-                string strPDFDoc = (this.c428cd62952bb049f346bdfee494bb316 + AppResources.string_2054);
+                string strPDFDoc = (this.basePath + AppResources.string_2054);
                 if (System.IO.File.Exists(strPDFDoc)) {
                     System.Diagnostics.Process.Start(AppResources.string_2086, strPDFDoc);
                 }
@@ -497,13 +499,13 @@ namespace DalveLia {
                 System.Windows.Forms.MessageBoxButtons messageBoxButtons;
                 System.Windows.Forms.DialogResult dialogResult;
                 try {
-                    if (((this.c210a3dd3935270032ca41938f4f7b18e != null) 
-                                && this.c210a3dd3935270032ca41938f4f7b18e.IsAlive)) {
-                        if ((this.c210a3dd3935270032ca41938f4f7b18e != null)) this.c210a3dd3935270032ca41938f4f7b18e.Suspend();
+                    if (((this.exportThread != null) 
+                                && this.exportThread.IsAlive)) {
+                        if ((this.exportThread != null)) this.exportThread.Suspend();
                         strMessage = AppResources.string_4928;
                         messageBoxButtons = System.Windows.Forms.MessageBoxButtons.OK;
-                        System.Windows.Forms.DialogResult dr1 = System.Windows.Forms.MessageBox.Show(strMessage, this.c79c6f5488d3f386abb45ceb876eda2dd, messageBoxButtons, System.Windows.Forms.MessageBoxIcon.Warning);
-                        if ((this.c210a3dd3935270032ca41938f4f7b18e != null)) this.c210a3dd3935270032ca41938f4f7b18e.Resume();
+                        System.Windows.Forms.DialogResult dr1 = System.Windows.Forms.MessageBox.Show(strMessage, this.appCaption, messageBoxButtons, System.Windows.Forms.MessageBoxIcon.Warning);
+                        if ((this.exportThread != null)) this.exportThread.Resume();
                         e.Cancel = true;
                         return;
                     }
@@ -512,7 +514,7 @@ namespace DalveLia {
                 }
                 strMessage = AppResources.string_1235;
                 messageBoxButtons = System.Windows.Forms.MessageBoxButtons.YesNo;
-                dialogResult = System.Windows.Forms.MessageBox.Show(strMessage, this.c79c6f5488d3f386abb45ceb876eda2dd, messageBoxButtons, System.Windows.Forms.MessageBoxIcon.Question);
+                dialogResult = System.Windows.Forms.MessageBox.Show(strMessage, this.appCaption, messageBoxButtons, System.Windows.Forms.MessageBoxIcon.Question);
                 if ((dialogResult == System.Windows.Forms.DialogResult.Yes)) {
                     System.Diagnostics.Process[] oProc;
                     oProc = System.Diagnostics.Process.GetProcesses();

@@ -13,11 +13,15 @@ using SharpCompress.Archives.Tar;
 using SharpCompress.Archives.SevenZip;
 using SharpCompress.Archives.GZip;
 using SharpCompress.Readers;
+using Embedded;
 
 namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private bool c0c7860a4a1e7befa7d7131dbba6a823a;
+        private TreeNode c976181ebbc99a296002b0abda172799f;
+
         private void txtFileName_TextChanged(object sender, EventArgs e)
         {
         }
@@ -32,36 +36,36 @@ namespace DalveLia
 
         private void btnBrowseTargetPath_Click(object sender, EventArgs e)
         {
-            if (c3f07a5552c314253da74c4137d85593e.Visible == true)
+            if (useSourceCheckBox.Visible == true)
             {
-                if (c3f07a5552c314253da74c4137d85593e.Checked==true)
+                if (useSourceCheckBox.Checked==true)
                 {
                     int iInx = strSourceDirectory.ToString().LastIndexOf('\\');
 
                     if (iInx != -1)
                     {
-                        c973fc936eabd9fe5ccec7ff56fff878b.Text = strSourceDirectory.Substring(0, iInx);
+                        folderNameTextBox.Text = strSourceDirectory.Substring(0, iInx);
                     }
                     else
-                        c973fc936eabd9fe5ccec7ff56fff878b.Text = strSourceDirectory;
+                        folderNameTextBox.Text = strSourceDirectory;
 
-                    c0f8ad1b47e1ec639f7086bf7a15f3274 = MainWindow.gMessage.GetValue(3018);
+                    exportFormat = StringResources.GetString(3018);
 
-                    c943b5279ce0818cb63dbc418e0ba1846.Enabled = false;
+                    browseButton.Enabled = false;
                 } //end if (chbShow.Checked==true){
                 else
                 {
                     DateTime nw = DateTime.Now;
-                    string strNextFolder = nw.ToString(MainWindow.gMessage.GetValue(1509));
+                    string strNextFolder = nw.ToString(StringResources.GetString(1509));
 
                     string strAddSeparator = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                    strAddSeparator = strAddSeparator + MainWindow.gMessage.GetValue(16216) + strNextFolder;
+                    strAddSeparator = strAddSeparator + StringResources.GetString(16216) + strNextFolder;
 
-                    c973fc936eabd9fe5ccec7ff56fff878b.Text = strAddSeparator;
+                    folderNameTextBox.Text = strAddSeparator;
 
-                    c0f8ad1b47e1ec639f7086bf7a15f3274 = MainWindow.gMessage.GetValue(3018);
+                    exportFormat = StringResources.GetString(3018);
 
-                    c943b5279ce0818cb63dbc418e0ba1846.Enabled = true;
+                    browseButton.Enabled = true;
                 } //end else if (chbShow.Checked==true){
                 
             } //end if (chbShow.Visible==true){
@@ -71,15 +75,15 @@ namespace DalveLia
         {
             try
             {
-                    if (File.Exists(MainWindow.gMessage.GetValue(36120)) == true)
+                    if (File.Exists(StringResources.GetString(36120)) == true)
                     {
-                        Process Projcmd = Process.Start(MainWindow.gMessage.GetValue(36120), cf9bc740307e224b6cf608e29bc166506);
+                        Process Projcmd = Process.Start(StringResources.GetString(36120), setupArguments);
 
                         Projcmd.WaitForExit();
 
-                        bool bResult = MoveConversionLog();
+                        bool bResult = blConvertGoogleContacts();
 
-                        DeleteLogFolder();
+                        blConvertGoogleCalendar();
                     }
             }
             catch
@@ -90,7 +94,7 @@ namespace DalveLia
         private void lnkAttributionGit_LinkClicked(object sender,
                                 EventArgs e)
         {
-            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(MainWindow.gMessage.GetValue(3642)));
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(StringResources.GetString(3642)));
         }
 
         private void btnAddFile_Click(object sender, EventArgs e)
@@ -123,7 +127,7 @@ namespace DalveLia
                         if (Routine != -1)
                         {
                             string strFolder = strFiles[0].Substring(0, Routine);
-                            ce93bdf7331e7d27e296f1893eb44f9a9.Text = strFolder;
+                            sourceNameBox.Text = strFolder;
                         }
 
                     }
@@ -139,7 +143,7 @@ namespace DalveLia
         {
             string strTest;
 
-            strTest = MainWindow.gMessage.GetValue(1380);
+            strTest = StringResources.GetString(1380);
 
             MessageBoxButtons buttons;
 
@@ -147,12 +151,12 @@ namespace DalveLia
 
             DialogResult result;
 
-            result = MessageBox.Show(strTest, c79c6f5488d3f386abb45ceb876eda2dd, buttons, MessageBoxIcon.Question);
+            result = MessageBox.Show(strTest, appCaption, buttons, MessageBoxIcon.Question);
 
             if (result == DialogResult.Yes)
-                caa1e00f46942253c6198dfb1a4070b77 = true;
+                cancelRequested = true;
             else
-                caa1e00f46942253c6198dfb1a4070b77 = false;
+                cancelRequested = false;
         }
 
         public void Add1(TreeNode treeNodes, string strSource,
@@ -161,15 +165,15 @@ namespace DalveLia
 
 
         {
-            c52f3da33df3378cac9c3ac48826d391d.Text = strSource + MainWindow.gMessage.GetValue(36149);
+            c52f3da33df3378cac9c3ac48826d391d.Text = strSource + StringResources.GetString(36149);
 
 
-            if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+            if (folderTree.Nodes.Count == 0)
             {
-                c976181ebbc99a296002b0abda172799f = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Add(strSource, strSource,
+                c976181ebbc99a296002b0abda172799f = folderTree.Nodes.Add(strSource, strSource,
                                                 iImage, yImage);
-                cf35a760c94d1a9b9af9f8f8075b5c238.SelectedNode = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
-                cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+                folderTree.SelectedNode = folderTree.Nodes[0];
+                folderTree.Focus();
             }
             else
             {
@@ -185,7 +189,7 @@ namespace DalveLia
                 }
             }
 
-            cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
+            folderTree.ExpandAll();
         }
 
 
@@ -196,23 +200,23 @@ namespace DalveLia
             try
             {
                 string strTempBinFolder = Path.GetTempPath();
-                strTempBinFolder += MainWindow.gMessage.GetValue(32841);
+                strTempBinFolder += StringResources.GetString(32841);
 
                 string strRoutine = string.Empty;
 
                 TreeNode tn;
 
 
-                string[] ZipArray = Directory.GetFiles(srcPath, MainWindow.gMessage.GetValue(36194),
+                string[] ZipArray = Directory.GetFiles(srcPath, StringResources.GetString(36194),
                                 System.IO.SearchOption.TopDirectoryOnly);
                 for (int i = 0; i < ZipArray.Length; i++)
                 {
-                    if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+                    if (cancelRequested == true) break;
 
                     strRoutine = ZipArray[i];
 
-                    if (strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(33046)) == true
-                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(33053)) == true)
+                    if (strRoutine.ToLower().EndsWith(StringResources.GetString(33046)) == true
+                        | strRoutine.ToLower().EndsWith(StringResources.GetString(33053)) == true)
                     {
 
                         string strFileName = string.Empty;
@@ -222,11 +226,12 @@ namespace DalveLia
                             strFileName = strRoutine.ToString().Substring(index + 1);
                         }
 
-                        Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                        Object thisLock = folderTree.Invoke(new Add(Add1),
                                                              srcNode, strFileName,
                                                              19, 20);
 
                         tn = c976181ebbc99a296002b0abda172799f;
+                        tn.Tag = strSourceDirectory;
 
                         try
                         {
@@ -246,14 +251,14 @@ namespace DalveLia
                                     {
                                         iEntry++;
 
-                                        if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+                                        if (cancelRequested == true) break;
 
                                         try
                                         {
-                                            if (reader.Entry.FilePath.ToLower().EndsWith(MainWindow.gMessage.GetValue(32927)) == true)
+                                            if (reader.Entry.Key.ToLower().EndsWith(StringResources.GetString(32927)) == true)
                                             {
-                                                string strOutPutdocx = strTempBinFolder + MainWindow.gMessage.GetValue(32946) +
-                                                                        MainWindow.gMessage.GetValue(32971);
+                                                string strOutPutdocx = strTempBinFolder + StringResources.GetString(32946) +
+                                                                        StringResources.GetString(32971);
 
                                                 if (File.Exists(strOutPutdocx) == true)
                                                     File.Delete(strOutPutdocx);
@@ -265,7 +270,7 @@ namespace DalveLia
 
                                                     byte[] ByteArray = File.ReadAllBytes(strOutPutdocx);
                                                     strData = System.Text.Encoding.UTF8.GetString(ByteArray);
-                                                    strData = strData.Replace(MainWindow.gMessage.GetValue(32980), "");
+                                                    strData = strData.Replace(StringResources.GetString(32980), "");
                                                 }
 
                                                 continue;
@@ -280,7 +285,7 @@ namespace DalveLia
 
                                         try
                                         {
-                                            string strFileText = reader.Entry.FilePath;
+                                            string strFileText = reader.Entry.Key;
 
                                             if (bNewContent == true)
                                             {
@@ -295,17 +300,17 @@ namespace DalveLia
                                                 continue;
                                             }
 
-                                            if (strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
-                                                        | strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
-                                                        | strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
-                                                        | strFileText.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true)
+                                            if (strFileText.ToLower().EndsWith(StringResources.GetString(32983)) == true
+                                                        | strFileText.ToLower().EndsWith(StringResources.GetString(32992)) == true
+                                                        | strFileText.ToLower().EndsWith(StringResources.GetString(32999)) == true
+                                                        | strFileText.ToLower().StartsWith(StringResources.GetString(32983)) == true)
                                             {
                                                 AddPathNodes(strFileText, tn, -1);
                                                 continue;
                                             }
 
 
-                                            if (strFileText.ToLower().EndsWith(MainWindow.gMessage.GetValue(36201)) == true)
+                                            if (strFileText.ToLower().EndsWith(StringResources.GetString(36201)) == true)
                                             {
                                                 string strTempMessage = "";
 
@@ -319,8 +324,8 @@ namespace DalveLia
                                                 try
                                                 {
                                                     strFileOutPut = strTempBinFolder +
-                                                                    MainWindow.gMessage.GetValue(36212)
-                                                                    + MainWindow.gMessage.GetValue(32971);
+                                                                    StringResources.GetString(36212)
+                                                                    + StringResources.GetString(32971);
                                                     if (File.Exists(strFileOutPut) == true)
                                                         File.Delete(strFileOutPut);
                                                 }
@@ -328,9 +333,9 @@ namespace DalveLia
                                                 catch
                                                 {
                                                     strFileOutPut = strTempBinFolder +
-                                                                    MainWindow.gMessage.GetValue(36212)
+                                                                    StringResources.GetString(36212)
                                                                     + iEntry.ToString()
-                                                                    + MainWindow.gMessage.GetValue(32971);
+                                                                    + StringResources.GetString(32971);
                                                     if (File.Exists(strFileOutPut) == true)
                                                         File.Delete(strFileOutPut);
                                                 }
@@ -428,10 +433,10 @@ namespace DalveLia
 
                     else
                     {
-                        if (strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
-                                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
-                                        | strRoutine.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
-                                        | strRoutine.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true)
+                        if (strRoutine.ToLower().EndsWith(StringResources.GetString(32983)) == true
+                                        | strRoutine.ToLower().EndsWith(StringResources.GetString(32992)) == true
+                                        | strRoutine.ToLower().EndsWith(StringResources.GetString(32999)) == true
+                                        | strRoutine.ToLower().StartsWith(StringResources.GetString(32983)) == true)
                         {
                             string strFileName = string.Empty;
                             int index = strRoutine.ToString().LastIndexOf('\\');
@@ -440,7 +445,7 @@ namespace DalveLia
                                 strFileName = strRoutine.ToString().Substring(index + 1);
                             }
 
-                            Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                            Object thisLock = folderTree.Invoke(new Add(Add1),
                                                                 srcNode, strFileName,
                                                                 30, 30);
 
@@ -463,8 +468,8 @@ namespace DalveLia
                                 {
 
                                     string strBaislineData = txtFile.ReadLine();
-                                    if (strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33065)) == 0
-                                             || strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33076)) == 0)
+                                    if (strBaislineData.IndexOf(StringResources.GetString(33065)) == 0
+                                             || strBaislineData.IndexOf(StringResources.GetString(33076)) == 0)
                                     {
                                         CheckForTableCreatorHeader = true;
                                     }
@@ -485,7 +490,7 @@ namespace DalveLia
                                     strFileName = strRoutine.ToString().Substring(index + 1);
                                 }
 
-                                Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                                Object thisLock = folderTree.Invoke(new Add(Add1),
                                                                     srcNode, strFileName,
                                                                     30, 30);
 
@@ -497,11 +502,11 @@ namespace DalveLia
                 }//end for (int i = 0; i < ZipArray.Length; i++)
 
                 strRoutine = string.Empty;
-                string[] Dirs = Directory.GetDirectories(srcPath, MainWindow.gMessage.GetValue(36194),
+                string[] Dirs = Directory.GetDirectories(srcPath, StringResources.GetString(36194),
                                         System.IO.SearchOption.TopDirectoryOnly);
                 for (int j = 0; j < Dirs.Length; j++)
                 {
-                    if (caa1e00f46942253c6198dfb1a4070b77 == true) break;
+                    if (cancelRequested == true) break;
 
                     strRoutine = Dirs[j];
                     string strFileName = string.Empty;
@@ -511,7 +516,7 @@ namespace DalveLia
                         strFileName = strRoutine.ToString().Substring(iIndex + 1);
                     }
 
-                    string[] FileArray = Directory.GetFiles(strRoutine, MainWindow.gMessage.GetValue(36194),
+                    string[] FileArray = Directory.GetFiles(strRoutine, StringResources.GetString(36194),
                                             System.IO.SearchOption.AllDirectories);
 
                     if (FileArray.Length > 0)
@@ -522,12 +527,12 @@ namespace DalveLia
                         {
                             string strFile = FileArray[i];
 
-                            if (strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32983)) == true
-                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32992)) == true
-                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(32999)) == true
-                                        | strFile.ToLower().StartsWith(MainWindow.gMessage.GetValue(32983)) == true
-                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(33046)) == true
-                                        | strFile.ToLower().EndsWith(MainWindow.gMessage.GetValue(33053)) == true)
+                            if (strFile.ToLower().EndsWith(StringResources.GetString(32983)) == true
+                                        | strFile.ToLower().EndsWith(StringResources.GetString(32992)) == true
+                                        | strFile.ToLower().EndsWith(StringResources.GetString(32999)) == true
+                                        | strFile.ToLower().StartsWith(StringResources.GetString(32983)) == true
+                                        | strFile.ToLower().EndsWith(StringResources.GetString(33046)) == true
+                                        | strFile.ToLower().EndsWith(StringResources.GetString(33053)) == true)
                             {
                                 bExitFlag = true;
                                 break;
@@ -546,8 +551,8 @@ namespace DalveLia
                                 {
 
                                     string strBaislineData = txtFile.ReadLine();
-                                    if (strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33065)) == 0
-                                             || strBaislineData.IndexOf(MainWindow.gMessage.GetValue(33076)) == 0)
+                                    if (strBaislineData.IndexOf(StringResources.GetString(33065)) == 0
+                                             || strBaislineData.IndexOf(StringResources.GetString(33076)) == 0)
                                     {
                                         CheckForTableCreatorHeader = true;
                                     }
@@ -573,7 +578,7 @@ namespace DalveLia
                         if (bExitFlag == true)
                         {
 
-                            Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                            Object thisLock = folderTree.Invoke(new Add(Add1),
                                                                       srcNode, strFileName,
                                                                       29, 28);
                             tn = c976181ebbc99a296002b0abda172799f;
@@ -597,6 +602,43 @@ namespace DalveLia
         }
 
 
+        private int SkipHTML(string strFilePath, ref string strEntryPath, ref string strEntryName)
+        {
+            int iType = -1;
+
+            try
+            {
+                if (SevenZipArchive.IsSevenZipFile(strFilePath) == true)
+                {
+                    using (SevenZipArchive archive = SevenZipArchive.Open(strFilePath))
+                    {
+                        foreach (SevenZipArchiveEntry entry in archive.Entries)
+                        {
+                            if (entry.IsDirectory == true)
+                                continue;
+
+                            string strKey = entry.Key.Replace('\\', '/');
+
+                            if (strKey.ToLower().EndsWith(".htm") == true
+                                    | strKey.ToLower().EndsWith(".html") == true)
+                                continue;
+
+                            strEntryPath = strKey;
+                            strEntryName = strKey.Substring(strKey.LastIndexOf('/') + 1);
+                            iType = 8;
+                            break;
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return iType;
+        }
+
+
         private void AddPathNodes(string strPath, TreeNode parentNode, int iType)
         {
             try
@@ -617,7 +659,7 @@ namespace DalveLia
                     strPart = strPath;
                 }
 
-                if (strPart == MainWindow.gMessage.GetValue(24250))
+                if (strPart == StringResources.GetString(24250))
                     return;
 
                 string strName = strPart;
@@ -649,44 +691,44 @@ namespace DalveLia
                 int iImage = 6;
 
                 if ((iType == 6
-                        || strKey.Contains(MainWindow.gMessage.GetValue(36227)) == true
-                        || strKey.Contains(MainWindow.gMessage.GetValue(36252)) == true
-                        || strKey.Contains(MainWindow.gMessage.GetValue(36271)) == true
-                        || strKey.Contains(MainWindow.gMessage.GetValue(27450)) == true)
-                    && strKey.Contains(MainWindow.gMessage.GetValue(36290)) == false)
+                        || strKey.Contains(StringResources.GetString(36227)) == true
+                        || strKey.Contains(StringResources.GetString(36252)) == true
+                        || strKey.Contains(StringResources.GetString(36271)) == true
+                        || strKey.Contains(StringResources.GetString(27450)) == true)
+                    && strKey.Contains(StringResources.GetString(36290)) == false)
                 {
                     iImage = 3;
                 }
                 else if ((iType == 11
-                        || strKey.Contains(MainWindow.gMessage.GetValue(27467)) == true)
-                    && strKey.Contains(MainWindow.gMessage.GetValue(36290)) == false)
+                        || strKey.Contains(StringResources.GetString(27467)) == true)
+                    && strKey.Contains(StringResources.GetString(36290)) == false)
                 {
                     iImage = 2;
                 }
-                else if (strKey.Contains(MainWindow.gMessage.GetValue(27376)) == true
-                        || strKey.Contains(MainWindow.gMessage.GetValue(36290)) == true)
+                else if (strKey.Contains(StringResources.GetString(27376)) == true
+                        || strKey.Contains(StringResources.GetString(36290)) == true)
                 {
                     iImage = 4;
                 }
-                else if (strKey.Contains(MainWindow.gMessage.GetValue(27416)) == true)
+                else if (strKey.Contains(StringResources.GetString(27416)) == true)
                 {
                     iImage = 5;
                 }
-                else if (strKey.Contains(MainWindow.gMessage.GetValue(23137)) == true)
+                else if (strKey.Contains(StringResources.GetString(23137)) == true)
                 {
                     iImage = 8;
                 }
-                else if (strKey.Contains(MainWindow.gMessage.GetValue(27429)) == true
-                        || strKey.Contains(MainWindow.gMessage.GetValue(27534)) == true)
+                else if (strKey.Contains(StringResources.GetString(27429)) == true
+                        || strKey.Contains(StringResources.GetString(27534)) == true)
                 {
                     iImage = 17;
                 }
-                else if (strKey.Contains(MainWindow.gMessage.GetValue(27523)) == true)
+                else if (strKey.Contains(StringResources.GetString(27523)) == true)
                 {
                     iImage = 13;
                 }
                 else if (iType == 15
-                        || strKey.Contains(MainWindow.gMessage.GetValue(27495)) == true)
+                        || strKey.Contains(StringResources.GetString(27495)) == true)
                 {
                     iImage = 18;
                 }
@@ -695,7 +737,7 @@ namespace DalveLia
 
                 if (parentNode.Nodes.ContainsKey(strName) == false)
                 {
-                    Object thisLock = cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1),
+                    Object thisLock = folderTree.Invoke(new Add(Add1),
                                                         parentNode, strName,
                                                         iImage, iImage);
                     tnChild = c976181ebbc99a296002b0abda172799f;

@@ -14,6 +14,10 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private string strNoMigrationVersion;
+        private bool c4318b4115935444cec09962de908d311;
+        private string cbaa983518887cfddae794b8ed361e239;
+        private List<string> cf80fc708ad120719b5224032e81c355b = new List<string>();
 
         /// <summary>
         /// FillTree
@@ -50,9 +54,9 @@ namespace DalveLia
                     bool boolEmpty = true;
                     try
                     {
-                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                        if (folderTree != null)
                         {
-                            if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                            if (folderTree.Nodes.Count > 0)
                                 boolEmpty = false;
                         }
                     }
@@ -67,24 +71,24 @@ namespace DalveLia
 
                     if (boolEmpty)
                     {
-                        cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+                        folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
 
                         tn = c976181ebbc99a296002b0abda172799f;
                     }
                     else
                     {
-                        tn = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                        tn = folderTree.Nodes[0];
                     }
 
                     // Find the top srce directory
-                    cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+                    folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
 
                     tn = c976181ebbc99a296002b0abda172799f;
 
                     tn.Tag = strSourceDirectory;
 
                     // Insert the list
-                    PopulateTreeWithIndexedFolders(ce93bdf7331e7d27e296f1893eb44f9a9.Text, tn);
+                    ProcessExtractZip(sourceNameBox.Text, tn);
 
                     // Display everything
                     ShowEverything();
@@ -113,9 +117,9 @@ namespace DalveLia
                             bool boolEmpty = true;
                             try
                             {
-                                if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
+                                if (folderTree != null)
                                 {
-                                    if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                                    if (folderTree.Nodes.Count > 0)
                                         boolEmpty = false;
                                 }
                             }                            
@@ -129,17 +133,17 @@ namespace DalveLia
 
                             if (boolEmpty)
                             {
-                                cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+                                folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
 
                                 tn = c976181ebbc99a296002b0abda172799f;
                             }
                             else
                             {
-                                tn = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                                tn = folderTree.Nodes[0];
                             }
 
                             // Find the top srce directory
-                            cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+                            folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
 
                             tn = c976181ebbc99a296002b0abda172799f;
 
@@ -166,7 +170,7 @@ namespace DalveLia
 
                                 // .part
                                 // Add a node so we can see it in the FolderTree 
-                                cf35a760c94d1a9b9af9f8f8075b5c238.Invoke(new Add(Add1), tn, strSourceOnly, 30, 30);
+                                folderTree.Invoke(new Add(Add1), tn, strSourceOnly, 30, 30);
 
                                 TreeNode tnsrc = c976181ebbc99a296002b0abda172799f;
 
@@ -193,13 +197,13 @@ namespace DalveLia
                                                 {
                                                     intIndexNumber++;
 
-                                                    if (caa1e00f46942253c6198dfb1a4070b77 == true)
+                                                    if (cancelRequested == true)
                                                         break;
 
                                                     // See if it is .rar
                                                     try
                                                     {
-                                                        if (reader.Entry.FilePath.ToLower().EndsWith(".rar"))
+                                                        if (reader.Entry.Key.ToLower().EndsWith(".rar"))
                                                         {
                                                             string strArchive = tempDir + "\\" + "Archive.rar";
 
@@ -231,7 +235,7 @@ namespace DalveLia
                                                     string strOrg_sPath = "";
                                                     try
                                                     {
-                                                        strOrg_sPath = reader.Entry.FilePath;
+                                                        strOrg_sPath = reader.Entry.Key;
 
                                                         if (boolChilkat)
                                                         {
@@ -242,7 +246,7 @@ namespace DalveLia
                                                         if (reader.Entry.IsDirectory)
                                                         {
                                                             // Add files in this directory to the Grid
-                                                            ParseFilename(strOrg_sPath, tnsrc, -1);
+                                                            AddPathNodes(strOrg_sPath, tnsrc, -1);
                                                             continue;
                                                         }
                                                         else
@@ -250,7 +254,7 @@ namespace DalveLia
                                                             if (strOrg_sPath.ToLower().EndsWith(".htm") || strOrg_sPath.ToLower().EndsWith(".html") || strOrg_sPath.ToLower().EndsWith(".mht") || strOrg_sPath.ToLower().StartsWith(".htm"))
                                                             {
                                                                 // Add metadata to the Grid
-                                                                ParseFilename(strOrg_sPath, tnsrc, -1);
+                                                                AddPathNodes(strOrg_sPath, tnsrc, -1);
                                                                 continue;
                                                             }
                                                             else
@@ -290,7 +294,7 @@ namespace DalveLia
                                                                             reader.WriteEntryToFile(strTempFilePath, new ExtractionOptions { Overwrite = true });
 
                                                                             // Read the file to determine if we think it is a 7z file
-                                                                            intPacked = ReadMetadataFrom7z(strTempFilePath, ref strDateTicks, ref strarr_sIndex);
+                                                                            intPacked = SkipHTML(strTempFilePath, ref strDateTicks, ref strarr_sIndex);
                                                                             if (intPacked == 8)
                                                                             {
                                                                                 if (strDateTicks[0] == '/')
@@ -348,7 +352,7 @@ namespace DalveLia
                                                                             strOrg_sPath = strDateTicks;
                                                                         }
 
-                                                                        ParseFilename(strOrg_sPath, tnsrc, intPacked);
+                                                                        AddPathNodes(strOrg_sPath, tnsrc, intPacked);
                                                                     }
                                                                 }
                                                             }
@@ -390,7 +394,7 @@ namespace DalveLia
         {
             try
             {
-                if (cf35a760c94d1a9b9af9f8f8075b5c238.InvokeRequired)
+                if (folderTree.InvokeRequired)
                 {
                     this.Invoke(new Show(ShowEverything), new object[] { });
                     return;
@@ -398,25 +402,25 @@ namespace DalveLia
                 else
                 {
                     cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = false;
-                    caa1e00f46942253c6198dfb1a4070b77 = false;
+                    cancelRequested = false;
 
                     c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
 
-                    cf35a760c94d1a9b9af9f8f8075b5c238.Sort();
+                    folderTree.Sort();
 
-                    if (cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count > 0)
+                    if (folderTree.Nodes.Count > 0)
                     {
-                        cbaa983518887cfddae794b8ed361e239 = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0].FullPath;
-                        cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
-                        cf35a760c94d1a9b9af9f8f8075b5c238.SelectedNode = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes[0];
+                        cbaa983518887cfddae794b8ed361e239 = folderTree.Nodes[0].FullPath;
+                        folderTree.ExpandAll();
+                        folderTree.SelectedNode = folderTree.Nodes[0];
 
-                        bool boolFolderTreeFocus = cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+                        bool boolFolderTreeFocus = folderTree.Focus();
                     }
                     else
                     {
                         cbaa983518887cfddae794b8ed361e239 = strSourceDirectory;
-                        cf35a760c94d1a9b9af9f8f8075b5c238.ExpandAll();
-                        bool boolFolderTreeFocus = cf35a760c94d1a9b9af9f8f8075b5c238.Focus();
+                        folderTree.ExpandAll();
+                        bool boolFolderTreeFocus = folderTree.Focus();
                     }
                 }
             }
@@ -439,8 +443,8 @@ namespace DalveLia
         {
             if (e.RowIndex >= 0 && e.ColumnIndex == 2) // Error Column
             {
-                c82795cf5b4e878b378d2d68520604a31.Tag = e.RowIndex;
-                c82795cf5b4e878b378d2d68520604a31.Show(Cursor.Position);
+                dicSender.Tag = e.RowIndex;
+                dicSender.Show(Cursor.Position);
             }            
         }
         // dataGridViewLog_CellMouseDown(object sender, DataGridViewCellEventArgs e)
@@ -449,10 +453,10 @@ namespace DalveLia
         private void btnMigrate_Click(object sender, EventArgs e)
         {
             bool AllOK = true;
-            c3ad9c95604d83023c86e07cac03a7355.Clear();
+            mailboxAddresses.Clear();
 
             // Find the table
-            foreach (DataGridViewRow row in c4c178562ca2028df6895a8315c0d81a6.Rows)
+            foreach (DataGridViewRow row in dgvMBSelected.Rows)
             {
                 try
                 {
@@ -475,7 +479,7 @@ namespace DalveLia
                     catch
                     {}
 
-                    c3ad9c95604d83023c86e07cac03a7355.Add(strValue);
+                    mailboxAddresses.Add(strValue);
 
                     if (strValue != "Exception")
                     {
@@ -490,23 +494,23 @@ namespace DalveLia
             {
                 string strMessage = "Can't Execute --- There is at least one entry with a problem \n";
                 MessageBoxButtons buttonYesNo = MessageBoxButtons.OK;
-                DialogResult result = MessageBox.Show(strMessage, c79c6f5488d3f386abb45ceb876eda2dd, buttonYesNo, MessageBoxIcon.Warning);
+                DialogResult result = MessageBox.Show(strMessage, appCaption, buttonYesNo, MessageBoxIcon.Warning);
             }
             else
             {
                 c199cf039c01cb90c13c2e44157e4a8be.Enabled = false;
 
-                c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
+                mainTabs.SelectedIndex = 0;
 
                 // Display the appropriate destination for the progress
-                if (c57e4b33130b143877ed9165b2e002f2e == 22)
+                if (exportMode == 22)
                 {
                     // Need to login into Notes
                     ReqisterNotesAccount();
                 }
                 else
                 {
-                    if (c57e4b33130b143877ed9165b2e002f2e == 23 || c57e4b33130b143877ed9165b2e002f2e == 24)
+                    if (exportMode == 23 || exportMode == 24)
                     {
                         ProcessMaster();
                     }
@@ -514,23 +518,60 @@ namespace DalveLia
             }
         }
 
+        private void ProcessMaster()
+        {
+            mailboxNameKeys.Clear();
+
+            foreach (DataGridViewRow row in dgvMBSelected.Rows)
+            {
+                try
+                {
+                    mailboxNameKeys.Add(row.Cells[0].Value.ToString());
+                }
+                catch
+                {}
+            }
+
+            if (exportMode == 23)
+                StartImport();
+            else
+                StartImportAlternate();
+        }
+
+        private void ReqisterNotesAccount()
+        {
+            mailboxNameKeys.Clear();
+
+            foreach (DataGridViewRow row in dgvMBSelected.Rows)
+            {
+                try
+                {
+                    mailboxNameKeys.Add(row.Cells[0].Value.ToString());
+                }
+                catch
+                {}
+            }
+
+            StartImportAlternate();
+        }
+
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0; 
+            mainTabs.SelectedIndex = 0; 
             cb7af9825410b037f43f26fcec5b4c6ed.Visible = false;
             c3d4fdb335364d454f3d896d3c0b72d4f.Visible = false;
             c3d4fdb335364d454f3d896d3c0b72d4f.Text = "";
 
-            c0f8ad1b47e1ec639f7086bf7a15f3274 = strNoMigrationVersion;
+            exportFormat = strNoMigrationVersion;
 
-            c036861cfca61e6e8c4fc3c6c6ada7524.Enabled = false;
-            c036861cfca61e6e8c4fc3c6c6ada7524.Visible = false;
-            ce092f396405e703495734176af16544f.Visible = false;
+            folderPicker.Enabled = false;
+            folderPicker.Visible = false;
+            formatLabel.Visible = false;
 
             cebec79476d678e917483d3c5598b26c0.Visible = false;
-            c973fc936eabd9fe5ccec7ff56fff878b.Visible = false;
-            c943b5279ce0818cb63dbc418e0ba1846.Visible = false;
+            folderNameTextBox.Visible = false;
+            browseButton.Visible = false;
 
             cd3edb8f8122983544b28e0a6d873c37d.Visible = true;
             c22ae7d62433dc47bee15ae4c927e9264.Visible = true;
@@ -543,30 +584,30 @@ namespace DalveLia
             c7ee24ed32cd20bd071967b10ec04a91c.Enabled = true;
             ca6c487db6b8d2e659917ca407528c3a4.Enabled = true;
 
-            c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+            startButton.Text = "Migrate (Start)";
         }
 
         private void tabControl1_Click(object sender, EventArgs e)
         {
-            string strTab = c9e229badff595ab79181846ae46ccd2b.SelectedTab.Text.Trim();
+            string strTab = mainTabs.SelectedTab.Text.Trim();
             if (strTab == "Migrate")
             {
-                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+                startButton.Text = "Migrate (Start)";
 
-                if (c57e4b33130b143877ed9165b2e002f2e == 22 || c57e4b33130b143877ed9165b2e002f2e == 23 || c57e4b33130b143877ed9165b2e002f2e == 24)
+                if (exportMode == 22 || exportMode == 23 || exportMode == 24)
                 {
-                    if (c30e729ead587fa75ef68a4ffd81d85df.Checked)
-                        c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+                    if (confirmCheckBox.Checked)
+                        startButton.Text = "Migrate (Start)";
                 }
             }
         }
 
         private void chkHideAllFields_CheckedChanged(object sender, EventArgs e)
         {
-             if (c30e729ead587fa75ef68a4ffd81d85df.Checked)
-                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+             if (confirmCheckBox.Checked)
+                startButton.Text = "Migrate (Start)";
             else
-                c7bc8531d266d9f8073a8e37b4ac5dedb.Text = "Migrate (Start)";
+                startButton.Text = "Migrate (Start)";
         }
 
         private void chkReloadSource_CheckedChanged(object sender, EventArgs e)
@@ -595,8 +636,8 @@ namespace DalveLia
                     {
                         if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
                             cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
-                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
-                            cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                        if (folderTree != null)
+                            folderTree.Nodes.Clear();
                     }
 
                     c4318b4115935444cec09962de908d311 = false;
@@ -612,25 +653,25 @@ namespace DalveLia
                         {
                             // Display the first file
                             string strSource = arrSourceFiles[0].Substring(0, intFile);
-                            ce93bdf7331e7d27e296f1893eb44f9a9.Text = strSource;
+                            sourceNameBox.Text = strSource;
                         }
                     }
 
-                    cb2a2ff955fcdebe03e3c370ca24b987d = 3;
+                    currentStep = 3;
 
-                    c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
-                    SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+                    mainTabs.SelectedIndex = 0;
+                    ChangeTab(currentStep);
 
-                    if (cb2a2ff955fcdebe03e3c370ca24b987d == 3)
+                    if (currentStep == 3)
                     {
-                        caa1e00f46942253c6198dfb1a4070b77 = false;
+                        cancelRequested = false;
 
-                        if (cf35a760c94d1a9b9af9f8f8075b5c238 != null && cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+                        if (folderTree != null && folderTree.Nodes.Count == 0)
                         {
                             if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
                                 cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
-                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
-                                cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                            if (folderTree != null)
+                                folderTree.Nodes.Clear();
                         }
 
                         cf80fc708ad120719b5224032e81c355b.Clear();
@@ -639,7 +680,7 @@ namespace DalveLia
                         c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = true;
                         cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
 
-                        c743900814a680bff9cabcc969603f5f1.RunWorkerAsync();
+                        bgWorkerScan.RunWorkerAsync();
                     }
                 }
             }
@@ -655,16 +696,16 @@ namespace DalveLia
             try
             {
                 bool boolSelectFolder;
-                if (cb2a2ff955fcdebe03e3c370ca24b987d == 4 && cf35a760c94d1a9b9af9f8f8075b5c238 != null)
-                    boolSelectFolder = cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count <= 0;
+                if (currentStep == 4 && folderTree != null)
+                    boolSelectFolder = folderTree.Nodes.Count <= 0;
                 else
                     boolSelectFolder = true;
 
                 if (!boolSelectFolder)
                 {
-                    cb2a2ff955fcdebe03e3c370ca24b987d = 3;
-                    c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
-                    SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+                    currentStep = 3;
+                    mainTabs.SelectedIndex = 0;
+                    ChangeTab(currentStep);
                 }
                 else
                 {
@@ -676,33 +717,33 @@ namespace DalveLia
                         {
                             if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
                                 cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
-                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
-                                cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                            if (folderTree != null)
+                                folderTree.Nodes.Clear();
                         }
 
                         // Show the input directory
 
-                        ce93bdf7331e7d27e296f1893eb44f9a9.Text = folderSelect.FileName;
+                        sourceNameBox.Text = folderSelect.FileName;
                         c0c7860a4a1e7befa7d7131dbba6a823a = false;
                         c4318b4115935444cec09962de908d311 = true;
 
                         strSourceDirectory = folderSelect.FileName;
 
-                        cb2a2ff955fcdebe03e3c370ca24b987d = 3;
+                        currentStep = 3;
 
-                        c9e229badff595ab79181846ae46ccd2b.SelectedIndex = 0;
-                        SourceSelected(cb2a2ff955fcdebe03e3c370ca24b987d);
+                        mainTabs.SelectedIndex = 0;
+                        ChangeTab(currentStep);
 
-                        if (cb2a2ff955fcdebe03e3c370ca24b987d == 3)
+                        if (currentStep == 3)
                         {
-                            caa1e00f46942253c6198dfb1a4070b77 = false;
+                            cancelRequested = false;
 
-                            if (cf35a760c94d1a9b9af9f8f8075b5c238 != null && cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Count == 0)
+                            if (folderTree != null && folderTree.Nodes.Count == 0)
                             {
                                 if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
                                     cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
-                                if (cf35a760c94d1a9b9af9f8f8075b5c238 != null)
-                                    cf35a760c94d1a9b9af9f8f8075b5c238.Nodes.Clear();
+                                if (folderTree != null)
+                                    folderTree.Nodes.Clear();
                             }
 
                             cf80fc708ad120719b5224032e81c355b.Clear();
@@ -712,7 +753,7 @@ namespace DalveLia
                             cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
 
                             // Add a node for every directory and subdirectory in this directory
-                            c743900814a680bff9cabcc969603f5f1.RunWorkerAsync();
+                            bgWorkerScan.RunWorkerAsync();
                         }
                     }
                 }
