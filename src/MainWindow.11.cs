@@ -20,6 +20,11 @@ namespace DalveLia
 {
 	public partial class MainWindow : Form
 	{
+		private PersonalStorage currentPst;
+		private string outputPath;
+		private string lastOutputPath;
+		private string storeDisplayName;
+
 		/// <summary>
 		/// Walks srcMboxFiles and srcMboxSourceDirPath in parallel by index, so the two lists must
 		/// have the same order and length. When the loop ends it disposes the last open PST,
@@ -202,14 +207,14 @@ namespace DalveLia
 				try
 				{
 					// Writes the output path, then a cancel or finish entry, through
-					// SaveFileWithLocation. Failures here are ignored so the completion message
+					// WriteLogForGenerate. Failures here are ignored so the completion message
 					// still appears.
 					strPath = StringResources.GetString(23759) + temp;
-					SaveFileWithLocation(strPath);
+					WriteLogForGenerate(strPath);
 					if (cancelRequested == true)
-						SaveFileWithLocation(StringResources.GetString(23798));
+						WriteLogForGenerate(StringResources.GetString(23798));
 					else
-						SaveFileWithLocation(StringResources.GetString(23853));
+						WriteLogForGenerate(StringResources.GetString(23853));
 				}
 				catch
 				{ }

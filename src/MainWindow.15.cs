@@ -16,6 +16,14 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private string c166139c626a6cb0c2cd3b1a437855a1c;
+        private int c68747134db650fd52c943a84f73d8755;
+        private bool cec829cfbd4c031b5036d458e9b10cf28;
+        private int ce1c422384030a813bdfb78b2b9051633;
+        private string c47d1247226dfd89f873d22ce98f2059f;
+        private FolderInfo c3941cf5b9a1bd900b8d912c536799db4;
+        private bool bTempFlag;
+
         public void CheckPstSize(ref FolderInfo folderInfo_Write, String strTreePath, String strCurrentFolder)
         {
             try
@@ -41,28 +49,28 @@ namespace DalveLia
                     cec829cfbd4c031b5036d458e9b10cf28 = true;
                     ce1c422384030a813bdfb78b2b9051633++;
 
-                    c120889c5ab9e299de39e0118edb5d310.Dispose();
+                    currentPst.Dispose();
 
                     String newPath = c47d1247226dfd89f873d22ce98f2059f;
                     newPath = newPath.Remove(newPath.Length - 4, 4);
                     newPath = newPath + "_" + ce1c422384030a813bdfb78b2b9051633.ToString() + ".pst";
                     c166139c626a6cb0c2cd3b1a437855a1c = newPath;
 
-                    c120889c5ab9e299de39e0118edb5d310 = PersonalStorage.Create(newPath, FileFormatVersion.Unicode);
+                    currentPst = PersonalStorage.Create(newPath, FileFormatVersion.Unicode);
 
-                    String strNewDisplayNamePstPath = c18b7f8200eb086c3b5d420c18f18eb8b + "_" + ce1c422384030a813bdfb78b2b9051633.ToString();
-                    c120889c5ab9e299de39e0118edb5d310.Store.ChangeDisplayName(strNewDisplayNamePstPath);
+                    String strNewDisplayNamePstPath = storeDisplayName + "_" + ce1c422384030a813bdfb78b2b9051633.ToString();
+                    currentPst.Store.ChangeDisplayName(strNewDisplayNamePstPath);
 
                     String strFirstFolderName = string.Empty;
-                    int pos = c535b2dde86f86c2241deb7cb186d4676.LastIndexOf('\\');
+                    int pos = currentMboxFile.LastIndexOf('\\');
                     if (pos != -1)
                     {
-                        strFirstFolderName = c535b2dde86f86c2241deb7cb186d4676.Substring(pos + 1);
+                        strFirstFolderName = currentMboxFile.Substring(pos + 1);
                     }
 
                     try
                     {
-                        folderInfo_Write = c120889c5ab9e299de39e0118edb5d310.RootFolder.AddSubFolder(strFirstFolderName);
+                        folderInfo_Write = currentPst.RootFolder.AddSubFolder(strFirstFolderName);
                         c3941cf5b9a1bd900b8d912c536799db4 = folderInfo_Write;
                     }
                     catch
@@ -143,7 +151,7 @@ namespace DalveLia
                 try
                 {
                     String str = "tgz file : " + strTreePath;
-                    TakeLog(str);
+                    WriteLogForGenerate(str);
                 }
                 catch
                 {
@@ -158,13 +166,13 @@ namespace DalveLia
                     {
                         try
                         {
-                            if (c858f053263d390146c42e23e2f51faf5 == true) break;
+                            if (cancelRequested == true) break;
 
                             ExchangeFolderInfo office365Folder = new ExchangeFolderInfo();
                             ExchangeFolderInfo newOffice365Folder = new ExchangeFolderInfo();
 
                             count++;
-                            ProgressTotalCount(count);
+                            UpdateProgressLabel(count);
 
                             try
                             {

@@ -10,6 +10,15 @@ namespace DalveLia
 {
     public partial class MainWindow : System.Windows.Forms.Form
     {
+        private NotesDocument c11844675dd60f9d49f0d54dbf92e4b6a;
+        private string c32383d0947457599b80fe0d6603d695a;
+        private bool c3719d296b73872718fe5e850980bcd9f;
+        private bool ca5b9f6ce8223de8143c4cca84a152ac5;
+        private Aspose.Email.Clients.Exchange.ExchangeFolderInfo c3475f2098614c6ee54fbc5f847e2b2c5;
+        private Chilkat.Imap c7c126ad8c858a674e599f318975c867f;
+        private Imap c7d8156984431305400edd02a7f9cba94;
+        private ImapClient ce2d30fbcf0f9ee0d9857e07445aac48b;
+
         #region " Private Members "
 
         /// <summary>
@@ -27,13 +36,13 @@ namespace DalveLia
                 
                 try
                 {
-                    SetWindowState(-1);
+                    UpdateProgress(-1);
 
-                    this.ca1936b914bcb99b9b7a1b6e3010ca84b = new NotesSessionClass();
-                    this.ca1936b914bcb99b9b7a1b6e3010ca84b.Initialize("");
+                    this.notesSession = new NotesSessionClass();
+                    this.notesSession.Initialize("");
 
                     // Get Lotus notes version
-                    notesversion = this.ca1936b914bcb99b9b7a1b6e3010ca84b.NotesVersion;
+                    notesversion = this.notesSession.NotesVersion;
                     notesversion = notesversion.Replace("Notes ReQuest/Response Library", "");
                     strSource = notesversion.Substring(0, 3);
                     if (strSource.Length > 0)
@@ -49,9 +58,9 @@ namespace DalveLia
                     "\r\n\r\n" + "**Note: Please make sure the size of the Gmail mbox files does not exceed 15MB. " +
                     "It is recommended that user should create new label in Gmail account and move some of the mail messages in newly created label before downloading google takeout mbox files in batches.";
 
-                    DialogResult objResult = MainWindow.TopMostMessageBox.Show(message, this.c79c6f5488d3f386abb45ceb876eda2dd, System.Windows.Forms.MessageBoxButtons.OK);
+                    DialogResult objResult = MainWindow.TopMostMessageBox.Show(message, this.appCaption, System.Windows.Forms.MessageBoxButtons.OK);
                     //Close the progress window
-                    ProgressWindowEnd();
+                    ResetUiState();
                     return;
                 }
                 // convert Mbox to NSF
@@ -85,7 +94,7 @@ namespace DalveLia
                         
                     try
                     {
-                        if (this.c858f053263d390146c42e23e2f51faf5)
+                        if (this.cancelRequested)
                             break;
 
                         // For converting mailbox file to NSF
@@ -100,22 +109,22 @@ namespace DalveLia
                         try
                         {
                             this.c11844675dd60f9d49f0d54dbf92e4b6a = null;
-                            this.c96bd9e01f115980267c715c320d8ba2d = null;
-                            this.c32383d0947457599b80fe0d6603d695a = this.c973fc936eabd9fe5ccec7ff56fff878b.Text + @"\" + message2 + ".log";
-                            string path = this.c973fc936eabd9fe5ccec7ff56fff878b.Text + @"\" + message2 + ".nsf";
+                            this.notesDatabase = null;
+                            this.c32383d0947457599b80fe0d6603d695a = this.folderNameTextBox.Text + @"\" + message2 + ".log";
+                            string path = this.folderNameTextBox.Text + @"\" + message2 + ".nsf";
                             string templateName = "mail" + strSource + ".ntf";
-                            NotesDatabase objTemplateDatabase = this.ca1936b914bcb99b9b7a1b6e3010ca84b.GetDatabase("", templateName, true);
-                            this.c96bd9e01f115980267c715c320d8ba2d = objTemplateDatabase.CreateFromTemplate("", path, true, 0);
-                            this.c96bd9e01f115980267c715c320d8ba2d.GrantAccess("NotesUserName", ACLLEVEL.ACLLEVEL_READER);
+                            NotesDatabase objTemplateDatabase = this.notesSession.GetDatabase("", templateName, true);
+                            this.notesDatabase = objTemplateDatabase.CreateFromTemplate("", path, true, 0);
+                            this.notesDatabase.GrantAccess("NotesUserName", ACLLEVEL.ACLLEVEL_READER);
 
                             ReadFolderStructure(10, null, "", srcMboxFiles[i].ToString(), message2, null, null, null, null, false, "", "");
                             this.c11844675dd60f9d49f0d54dbf92e4b6a = null;
-                            this.c96bd9e01f115980267c715c320d8ba2d = null;
+                            this.notesDatabase = null;
                             objTemplateDatabase = null;
                         }
                         catch
                         {
-                            MainWindow.TopMostMessageBox.Show("Unable to create new NSF file.", this.c79c6f5488d3f386abb45ceb876eda2dd, System.Windows.Forms.MessageBoxButtons.OK);
+                            MainWindow.TopMostMessageBox.Show("Unable to create new NSF file.", this.appCaption, System.Windows.Forms.MessageBoxButtons.OK);
                             break;
                         }
                     }
@@ -124,8 +133,8 @@ namespace DalveLia
                     }
                 }
 
-                this.ca1936b914bcb99b9b7a1b6e3010ca84b = null;
-                if (!this.c858f053263d390146c42e23e2f51faf5)
+                this.notesSession = null;
+                if (!this.cancelRequested)
                 {
                     message = "Task Completed Successfully. " + "\r\n\r\n";
                 }
@@ -133,37 +142,37 @@ namespace DalveLia
                 {
                     message = "Task Completed." + "\r\n\r\n";
                 }
-                string strDestination = this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim();
+                string strDestination = this.folderNameTextBox.Text.Trim();
                 message += "Destination path: " + strDestination;
 
                 try
                 {
-                    string strLogLine = "Destination path: " + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim();
-                    DoLog(strLogLine);
-                    if (this.c858f053263d390146c42e23e2f51faf5)
+                    string strLogLine = "Destination path: " + this.folderNameTextBox.Text.Trim();
+                    WriteLogForGenerate(strLogLine);
+                    if (this.cancelRequested)
                     {
-                        DoLog("Conversion stopped.");
+                        WriteLogForGenerate("Conversion stopped.");
                     }
                     else
                     {
-                        DoLog("Conversion completed.");
+                        WriteLogForGenerate("Conversion completed.");
                     }
                 }
                 catch
                 {
                 }
 
-                string userinput = this.c973fc936eabd9fe5ccec7ff56fff878b.Text;
-                ProgressWindowEnd();
-                DialogResult objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.c79c6f5488d3f386abb45ceb876eda2dd);
+                string userinput = this.folderNameTextBox.Text;
+                ResetUiState();
+                DialogResult objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
 
                 if (this.c3719d296b73872718fe5e850980bcd9f)
                 {
                     message = "Please check the log file for the conversion details.";
-                    objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.c79c6f5488d3f386abb45ceb876eda2dd);
+                    objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
                 }
 
-                string NotesSynchLogFilePath = this.c428cd62952bb049f346bdfee494bb316 + @"\ConversionLogFile.txt";
+                string NotesSynchLogFilePath = this.basePath + @"\ConversionLogFile.txt";
                 if (File.Exists(NotesSynchLogFilePath))
                 {
                     Process.Start("explorer.exe", NotesSynchLogFilePath);
@@ -176,7 +185,7 @@ namespace DalveLia
             {
                 DialogResult objResult = MessageBox.Show(ex.Message);
                 //Close the progress window
-                ProgressWindowEnd();
+                ResetUiState();
             }
         }
 
@@ -216,7 +225,7 @@ namespace DalveLia
                     try
                     {
                         //For Gmail default folder export
-                        if (this.c01ececab15e024542b6c3f63bca23dc8.Checked)
+                        if (this.checkBoxForce.Checked)
                         {
                             Chilkat.Imap objImap;
                             try
@@ -226,27 +235,27 @@ namespace DalveLia
                                 if ((!(bSuccess)))
                                 {
                                     var argbuttons = MessageBoxButtons.OK;
-                                    DialogResult objResult = System.Windows.Forms.MessageBox.Show("Chilkat component could not be unlocked. Please contact support to resolve this issue.", this.c79c6f5488d3f386abb45ceb876eda2dd, argbuttons, System.Windows.Forms.MessageBoxIcon.Hand);
+                                    DialogResult objResult = System.Windows.Forms.MessageBox.Show("Chilkat component could not be unlocked. Please contact support to resolve this issue.", this.appCaption, argbuttons, System.Windows.Forms.MessageBoxIcon.Hand);
                                     return;
                                 }
                             }
                             catch
                             {
                                 var argbuttons = MessageBoxButtons.OK;
-                                MessageBox.Show("Chilkat component could not be unlocked. Please contact support to resolve this issue.", this.c79c6f5488d3f386abb45ceb876eda2dd, argbuttons, System.Windows.Forms.MessageBoxIcon.Hand);
+                                MessageBox.Show("Chilkat component could not be unlocked. Please contact support to resolve this issue.", this.appCaption, argbuttons, System.Windows.Forms.MessageBoxIcon.Hand);
                                 return;
                             }
                             objImap.Ssl = true;
-                            objImap.Port = this.c89c1796be8134d9d56d242dacb54bf53;
-                            bool bConnect = objImap.Connect(this.c2c31e9be49dd15346263f593100c20d6);
+                            objImap.Port = this.port;
+                            bool bConnect = objImap.Connect(this.server);
                             bool bLogin = true;
                             string strMailbox = string.Empty;
                             if ((bConnect))
                             {
-                                bLogin = objImap.Login(this.c310e14c41685dee501ee6be74c5b2e2c, this.cdb4eae735b9821e75cee4db31760bc56);
+                                bLogin = objImap.Login(this.email, this.password);
                                 if ((bLogin))
                                 {
-                                    if (this.c858f053263d390146c42e23e2f51faf5)
+                                    if (this.cancelRequested)
                                         break;
 
                                     string sFileName = string.Empty;
@@ -255,11 +264,11 @@ namespace DalveLia
                                     {
                                         sFileName = srcMboxFiles[i].ToString().Substring(iFNIndex + 1);
                                     }
-                                    strMailbox = this.c973fc936eabd9fe5ccec7ff56fff878b.Text.ToString();
+                                    strMailbox = this.folderNameTextBox.Text.ToString();
 
                                     try
                                     {
-                                        if (this.c57e4b33130b143877ed9165b2e002f2e != 26)
+                                        if (this.exportMode != 26)
                                         {
                                             strMailbox = strMailbox + "/" + sFileName;
                                             bLogin = objImap.CreateMailbox(strMailbox);
@@ -267,12 +276,12 @@ namespace DalveLia
                                             if (!bLogin)
                                             {
                                                 // create the mailbox below the root folder
-                                                strMailbox = "INBOX." + this.c973fc936eabd9fe5ccec7ff56fff878b.Text.ToString();
+                                                strMailbox = "INBOX." + this.folderNameTextBox.Text.ToString();
                                                 bLogin = objImap.CreateMailbox(strMailbox);
                                                 if (bLogin)
                                                 {
-                                                    SetRootMailboxPath(strMailbox);
-                                                    this.cebc5fd6546b9c5beabc148a77e52654b = true;
+                                                    SetStatusText(strMailbox);
+                                                    this.folderCreated = true;
                                                     strMailbox = strMailbox + "." + sFileName;
                                                     bLogin = objImap.CreateMailbox(strMailbox);
                                                 }
@@ -287,7 +296,7 @@ namespace DalveLia
                             if ((bConnect) & (bLogin))
                             {
                                 this.c7c126ad8c858a674e599f318975c867f = objImap;
-                                this.c535b2dde86f86c2241deb7cb186d4676 = this.srcMboxFiles[i].ToString();
+                                this.currentMboxFile = this.srcMboxFiles[i].ToString();
 
                                 ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.c3475f2098614c6ee54fbc5f847e2b2c5, null, objImap, null, false, "", "");
 
@@ -304,41 +313,41 @@ namespace DalveLia
                                 var argbuttons1 = MessageBoxButtons.OK;
 
                                 // Connection error information
-                                if (this.c57e4b33130b143877ed9165b2e002f2e == 19 || this.c57e4b33130b143877ed9165b2e002f2e == 25)
+                                if (this.exportMode == 19 || this.exportMode == 25)
                                 {
                                     System.Windows.Forms.MessageBox.Show("Failed To Connect To Gmail Account. Please validate " +
                                                             "hostname, port, username, password credentials for Gmail account.",
-                                                            this.c79c6f5488d3f386abb45ceb876eda2dd,
+                                                            this.appCaption,
                                                             argbuttons1,
                                                             System.Windows.Forms.MessageBoxIcon.Warning);
                                 }
-                                else if (this.c57e4b33130b143877ed9165b2e002f2e == 21)
+                                else if (this.exportMode == 21)
                                 {
                                     DialogResult objResult = System.Windows.Forms.MessageBox.Show("Failed To Connect To Dominio IMAP Port. Please validate IMAP settings in Dominio and run this tool again.",
-                                                 this.c79c6f5488d3f386abb45ceb876eda2dd,
+                                                 this.appCaption,
                                                  argbuttons1,
                                                  System.Windows.Forms.MessageBoxIcon.Warning);
                                 }
-                                else if ((this.c57e4b33130b143877ed9165b2e002f2e == 26 || this.c57e4b33130b143877ed9165b2e002f2e == 27) || this.c57e4b33130b143877ed9165b2e002f2e == 28)
+                                else if ((this.exportMode == 26 || this.exportMode == 27) || this.exportMode == 28)
                                 {
                                     DialogResult objResult = System.Windows.Forms.MessageBox.Show("Failed To Connect To Office 365 Port. Please validate " +
                                                             "hostname, port, username, password credentials for Microsoft Exchange account.",
-                                                            this.c79c6f5488d3f386abb45ceb876eda2dd,
+                                                            this.appCaption,
                                                             argbuttons1,
                                                             System.Windows.Forms.MessageBoxIcon.Warning);
                                 }
                                 //Close the progress window
-                                ProgressWindowEnd();
+                                ResetUiState();
                                 return;
                             }
                         }
                         else
                         {
-                            string strMailbox = this.c973fc936eabd9fe5ccec7ff56fff878b.Text.ToString();
+                            string strMailbox = this.folderNameTextBox.Text.ToString();
                             ImapClient objImapClient = null;
                             Imap objMailBeeImap = new Imap();
 
-                            if (this.c858f053263d390146c42e23e2f51faf5)
+                            if (this.cancelRequested)
                                 break;
 
                             string sFileName = string.Empty;
@@ -349,16 +358,16 @@ namespace DalveLia
                             }
 
                             //For other email clients
-                            if (this.cc74138185e9211f5295ab3cfec0d0f37 == 0)
+                            if (this.exportStatus == 0)
                             {
-                                objImapClient = new ImapClient(this.c2c31e9be49dd15346263f593100c20d6, this.c89c1796be8134d9d56d242dacb54bf53, this.c310e14c41685dee501ee6be74c5b2e2c, this.cdb4eae735b9821e75cee4db31760bc56);
+                                objImapClient = new ImapClient(this.server, this.port, this.email, this.password);
                                 //Set Timeout for IMAP connection
                                 objImapClient.Timeout = 400000;
                                 try
                                 {
-                                    if (this.c57e4b33130b143877ed9165b2e002f2e != 26)
+                                    if (this.exportMode != 26)
                                     {
-                                        if (this.cebc5fd6546b9c5beabc148a77e52654b)
+                                        if (this.folderCreated)
                                             strMailbox = strMailbox + "." + sFileName;
                                         else
                                             strMailbox = (strMailbox + "/" + sFileName);
@@ -379,13 +388,13 @@ namespace DalveLia
                                 {
                                     objMailBeeImap = new Imap();
 
-                                    if ((objMailBeeImap.Connect(this.c2c31e9be49dd15346263f593100c20d6, this.c89c1796be8134d9d56d242dacb54bf53)))
+                                    if ((objMailBeeImap.Connect(this.server, this.port)))
                                     {
-                                        if ((objMailBeeImap.Login(this.c310e14c41685dee501ee6be74c5b2e2c, this.cdb4eae735b9821e75cee4db31760bc56)))
+                                        if ((objMailBeeImap.Login(this.email, this.password)))
                                         {
-                                            if (this.c57e4b33130b143877ed9165b2e002f2e != 26)
+                                            if (this.exportMode != 26)
                                             {
-                                                if (this.cebc5fd6546b9c5beabc148a77e52654b)
+                                                if (this.folderCreated)
                                                     strMailbox = strMailbox + "." + sFileName;
                                                 else
                                                     strMailbox = (strMailbox + "/" + sFileName);
@@ -403,7 +412,7 @@ namespace DalveLia
                                                 if (this.ca5b9f6ce8223de8143c4cca84a152ac5)
                                                 {
                                                     objMailBeeImap.Log.Enabled = true;
-                                                    objMailBeeImap.Log.Filename = this.c428cd62952bb049f346bdfee494bb316 + @"\IMAPLog.log.html";
+                                                    objMailBeeImap.Log.Filename = this.basePath + @"\IMAPLog.log.html";
                                                     objMailBeeImap.Log.MaxSize = 5 * 1024 * 1024;
                                                 }
                                             }
@@ -418,12 +427,12 @@ namespace DalveLia
                                 }
                             }
 
-                            this.c535b2dde86f86c2241deb7cb186d4676 = this.srcMboxFiles[i].ToString();
+                            this.currentMboxFile = this.srcMboxFiles[i].ToString();
                             ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.c3475f2098614c6ee54fbc5f847e2b2c5, objImapClient, null, objMailBeeImap, false, "", "");
 
                             try
                             {
-                                if (this.cc74138185e9211f5295ab3cfec0d0f37 == 0)
+                                if (this.exportStatus == 0)
                                 {
                                     objImapClient.Dispose();
                                 }
@@ -442,14 +451,14 @@ namespace DalveLia
                     {
                         MessageBox.Show(ex.Message);
                         //Close the progress window
-                        ProgressWindowEnd();
+                        ResetUiState();
                         return;
                     }
 
                 }
 
                 string message = string.Empty;
-                if (!this.c858f053263d390146c42e23e2f51faf5)
+                if (!this.cancelRequested)
                 {
                     message = "Task Completed Successfully. " + "\r\n\r\n";
                 }
@@ -458,28 +467,28 @@ namespace DalveLia
                     message = "Task Completed." + "\r\n\r\n";
                 }
 
-                string strDestination = this.c973fc936eabd9fe5ccec7ff56fff878b.Text.Trim();
-                if (this.c57e4b33130b143877ed9165b2e002f2e == 19)
+                string strDestination = this.folderNameTextBox.Text.Trim();
+                if (this.exportMode == 19)
                 {
                     message += "Check Google Account to view your data archive in folder: " + strDestination;
                 }
-                else if (this.c57e4b33130b143877ed9165b2e002f2e == 25)
+                else if (this.exportMode == 25)
                 {
                     message += "Check Mailbox account to view your data archive in folder: " + strDestination;
                 }
-                else if (this.c57e4b33130b143877ed9165b2e002f2e == 21)
+                else if (this.exportMode == 21)
                 {
                     message += "Check Domino mailbox to view your data archive in folder: " + strDestination;
                 }
-                else if (this.c57e4b33130b143877ed9165b2e002f2e == 26)
+                else if (this.exportMode == 26)
                 {
                     message += "Check Office 365 Inbox to view your data archive in folder: " + strDestination;
                 }
-                else if (this.c57e4b33130b143877ed9165b2e002f2e == 27)
+                else if (this.exportMode == 27)
                 {
                     message += "Check Office 365 mailbox to view your data archive in folder: " + strDestination;
                 }
-                else if (this.c57e4b33130b143877ed9165b2e002f2e == 28)
+                else if (this.exportMode == 28)
                 {
                     message += "Check Exchange mailbox to view your data archive in folder: " + strDestination;
                 }
@@ -487,54 +496,54 @@ namespace DalveLia
                 try
                 {
                     string strLogLine = string.Empty;
-                    if (this.c57e4b33130b143877ed9165b2e002f2e == 19)
+                    if (this.exportMode == 19)
                     {
                         strLogLine = "Gmail destination folder: " + strDestination;
                     }
-                    else if (this.c57e4b33130b143877ed9165b2e002f2e == 25)
+                    else if (this.exportMode == 25)
                     {
                         strLogLine = "Mailbox destination folder: " + strDestination;
                     }
-                    else if (this.c57e4b33130b143877ed9165b2e002f2e == 21)
+                    else if (this.exportMode == 21)
                     {
                         strLogLine = "Domino destination folder: " + strDestination;
                     }
-                    else if (this.c57e4b33130b143877ed9165b2e002f2e == 26)
+                    else if (this.exportMode == 26)
                     {
                         strLogLine = "Office 365 Inbox destination folder: " + strDestination;
                     }
-                    else if (this.c57e4b33130b143877ed9165b2e002f2e == 27)
+                    else if (this.exportMode == 27)
                     {
                         strLogLine = "Office 365 destination folder: " + strDestination;
                     }
-                    else if (this.c57e4b33130b143877ed9165b2e002f2e == 28)
+                    else if (this.exportMode == 28)
                     {
                         strLogLine = "Exchange destination folder: " + strDestination;
                     }
-                    DoLog(strLogLine);
-                    if (this.c858f053263d390146c42e23e2f51faf5)
+                    WriteLogForGenerate(strLogLine);
+                    if (this.cancelRequested)
                     {
-                        DoLog("Conversion stopped.");
+                        WriteLogForGenerate("Conversion stopped.");
                     }
                     else
                     {
-                        DoLog("Conversion completed.");
+                        WriteLogForGenerate("Conversion completed.");
                     }
                 }
                 catch
                 {
                 }
 
-                ProgressWindowEnd();
-                DialogResult objResult1 = MainWindow.TopMostMessageBox.Show(message, this.c79c6f5488d3f386abb45ceb876eda2dd);
+                ResetUiState();
+                DialogResult objResult1 = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
 
                 if (this.c3719d296b73872718fe5e850980bcd9f)
                 {
                     message = "Please check the log file for the migration details.";
-                    objResult1 = MainWindow.TopMostMessageBox.Show(message, this.c79c6f5488d3f386abb45ceb876eda2dd);
+                    objResult1 = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
                 }
 
-                string strLogFilePath = this.c428cd62952bb049f346bdfee494bb316 + @"\ConversionLogFile.txt";
+                string strLogFilePath = this.basePath + @"\ConversionLogFile.txt";
                 if (File.Exists(strLogFilePath))
                 {
                     Process.Start("explorer.exe", strLogFilePath);
@@ -544,7 +553,7 @@ namespace DalveLia
             {
                 MessageBox.Show(ex.Message);
                 //Close the progress window
-                ProgressWindowEnd();
+                ResetUiState();
             }
         }
         #endregion

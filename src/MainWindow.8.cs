@@ -203,9 +203,9 @@ namespace DalveLia
                        {
                            string strLogs = string.Empty;
                               strLogs = @"<Impersonation> "+ strFilePath;
-                           forLogs(strLogs);
+                           WriteLogForGenerate(strLogs);
                               strLogs = @"<MBoxImportSE -> Impersonated MailBox > " + strAliasMailbox;
-                              forLogs(strLogs);
+                              WriteLogForGenerate(strLogs);
  
                        }
                        catch { }
@@ -280,15 +280,15 @@ namespace DalveLia
      {
 
       string strLogs = @"<DONE!>" + FolderName;
-      forLogs(strLogs);
+      WriteLogForGenerate(strLogs);
 
       if (cancelRequested)
       {
-       forLogs("<MBoxImportSE => FOLDER STRUCTURES> ");
+       WriteLogForGenerate("<MBoxImportSE => FOLDER STRUCTURES> ");
       }
       else
       {
-       forLogs("<MBoxImportSE => MESSAGE BOXES> ");
+       WriteLogForGenerate("<MBoxImportSE => MESSAGE BOXES> ");
       }
      }
      catch
@@ -448,9 +448,9 @@ namespace DalveLia
                       {
                           string strLogs = string.Empty;
                           strLogs = @"<Impersonation> " + strFilePath;
-                          forLogs(strLogs);
+                          WriteLogForGenerate(strLogs);
                           strLogs = @"<SkypeImportSE -> Impersonated MailBox > " + strAliasMailbox;
-                          forLogs(strLogs);
+                          WriteLogForGenerate(strLogs);
 
                       }
                       catch { }
@@ -519,15 +519,15 @@ namespace DalveLia
     {
 
      string strLogs = @"<DONE!>" + FolderName;
-     forLogs(strLogs);
+     WriteLogForGenerate(strLogs);
 
      if (cancelRequested)
      {
-      forLogs("<MBoxImportSE => FOLDER STRUCTURES> ");
+      WriteLogForGenerate("<MBoxImportSE => FOLDER STRUCTURES> ");
      }
      else
      {
-      forLogs("<MBoxImportSE => MESSAGE BOXES> ");
+      WriteLogForGenerate("<MBoxImportSE => MESSAGE BOXES> ");
      }
     }
     catch
