@@ -17,6 +17,9 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        List<MapiTask> tasks = new List<MapiTask>();
+        string tmpPath = Path.GetTempPath();
+
         int ParserTasksFromJson(string fileName, ref string title, ref string id, ref string icalUID)
         {
             try

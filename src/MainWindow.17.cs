@@ -23,6 +23,8 @@ namespace DalveLia
 
     public partial class MainWindow : Form
     {
+        private bool IsDownloadLatestProduct;
+
         #region SOI MBOX
         private void ConvertMboxEmlFiles()
         {
@@ -34,7 +36,7 @@ namespace DalveLia
                 {
                     try
                     {
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -70,7 +72,7 @@ namespace DalveLia
                         }
 
                         string strMsgDirPath = string.Empty;
-                        strMsgDirPath = txtDestinationDir.Text + "\\" + strMessageFileName;
+                        strMsgDirPath = folderNameTextBox.Text + "\\" + strMessageFileName;
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(2, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
@@ -80,44 +82,44 @@ namespace DalveLia
                 }
 
                 string strMessage = string.Empty;
-                if (!blIsSingleM4bFile)
+                if (!cancelRequested)
                     strMessage = ApplicationTextInfo64107 + Environment.NewLine + ApplicationTextInfo64108;
                 else
                     strMessage = ApplicationTextInfo64107;
 
-                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + txtDestinationDir.Text.Trim();
+                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + folderNameTextBox.Text.Trim();
 
                 try
                 {
-                    string filePath1 = ApplicationTextInfo64764 + txtDestinationDir.Text.Trim();
-                    UpdateDataFileIfExists(filePath1);
-                    if (blIsSingleM4bFile)
+                    string filePath1 = ApplicationTextInfo64764 + folderNameTextBox.Text.Trim();
+                    WriteLogForGenerate(filePath1);
+                    if (cancelRequested)
                     {
                         string[] filePath2 = { ApplicationTextInfo64765 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                     else
                     {
                         string[] filePath2 = { ApplicationTextInfo64766 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                 }
                 catch
                 {
                 }
 
-                string strOutPutPath = txtDestinationDir.Text;
+                string strOutPutPath = folderNameTextBox.Text;
 
-                CompleteConversion();
-                TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                ResetUiState();
+                TopMostMessageBox.Show(strMessage, appCaption);
 
                 if (IsDownloadLatestProduct == true)
                 {
                     strMessage = ApplicationTextInfo181;
-                    DialogResult resultfinal = TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                    DialogResult resultfinal = TopMostMessageBox.Show(strMessage, appCaption);
                 }
 
-                string strTargetFile = strAppExePath + "\\ListMbox.exe";
+                string strTargetFile = basePath + "\\ListMbox.exe";
                 if (File.Exists(strTargetFile))
                 {
                     System.Diagnostics.Process.Start(ApplicationTextInfo64223, strTargetFile);
@@ -137,7 +139,7 @@ namespace DalveLia
         {
             try
             {
-                string strPath = txtDestinationDir.Text;
+                string strPath = folderNameTextBox.Text;
 
                 if (!File.Exists(strPath + "\\" + ApplicationTextInfo64369))
                 {
@@ -172,7 +174,7 @@ namespace DalveLia
                     RGE.WriteOPIM(strPath + "\\" + ApplicationTextInfo64472, OPIMType.PkgInfo);
                 }
 
-                strPath = txtDestinationDir.Text;
+                strPath = folderNameTextBox.Text;
                 strPath += ApplicationTextInfo64489;
                 if (!Directory.Exists(strPath))
                 {
@@ -182,7 +184,7 @@ namespace DalveLia
 
                 for (int i = 0; i < srcMboxFiles.Count; i++)
                 {
-                    if (blIsSingleM4bFile)
+                    if (cancelRequested)
                     {
                         break;
                     }
@@ -211,7 +213,7 @@ namespace DalveLia
                     }
                     try
                     {
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -238,11 +240,11 @@ namespace DalveLia
 
 
                 bool blZipCreated = false;
-                string strOutPutFileName = txtDestinationDir.Text + @"\" + ApplicationTextInfo64523;
+                string strOutPutFileName = folderNameTextBox.Text + @"\" + ApplicationTextInfo64523;
 
                 try
                 {
-                    pbUpdateProgressBar1(-1);
+                    UpdateStatusText(-1);
 
                     Chilkat.Zip zipCom;
                     bool success;
@@ -257,7 +259,7 @@ namespace DalveLia
                         if (success == true)
                         {
                             bool recurse = true;
-                            string fileSpec = txtDestinationDir.Text + "\\" + @"*";
+                            string fileSpec = folderNameTextBox.Text + "\\" + @"*";
                             success = zipCom.AppendFiles(fileSpec, recurse);
                             if (success == true)
                             {
@@ -267,10 +269,10 @@ namespace DalveLia
                         success = zipCom.WriteZipAndClose();
                         if (blZipCreated == true)
                         {
-                            pbUpdateProgressBar1(-2);
+                            UpdateStatusText(-2);
                             try
                             {
-                                Directory.Delete(txtDestinationDir.Text, true);
+                                Directory.Delete(folderNameTextBox.Text, true);
                             }
                             catch
                             {
@@ -284,56 +286,56 @@ namespace DalveLia
                 }
 
                 string strMessage = string.Empty;
-                if (!blIsSingleM4bFile)
+                if (!cancelRequested)
                     strMessage = ApplicationTextInfo64107 + Environment.NewLine + ApplicationTextInfo64108;
                 else
                     strMessage = ApplicationTextInfo64107;
 
-                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + txtDestinationDir.Text.Trim();
+                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + folderNameTextBox.Text.Trim();
 
                 string stTreeFileDirPath = string.Empty;
                 if (blZipCreated == true)
                 {
-                    int intLastIndexOfLength = txtDestinationDir.Text.LastIndexOf('\\');
+                    int intLastIndexOfLength = folderNameTextBox.Text.LastIndexOf('\\');
                     if (intLastIndexOfLength != -1)
                     {
-                        stTreeFileDirPath = txtDestinationDir.Text.Substring(0);
+                        stTreeFileDirPath = folderNameTextBox.Text.Substring(0);
                         stTreeFileDirPath = stTreeFileDirPath.Remove(intLastIndexOfLength + 1);
                     }
 
                 }
                 else
                 {
-                    stTreeFileDirPath = txtDestinationDir.Text;
+                    stTreeFileDirPath = folderNameTextBox.Text;
                 }
                 try
                 {
                     string filePath1 = ApplicationTextInfo64764 + stTreeFileDirPath;
-                    UpdateDataFileIfExists(filePath1);
-                    if (blIsSingleM4bFile)
+                    WriteLogForGenerate(filePath1);
+                    if (cancelRequested)
                     {
                         string[] filePath2 = { ApplicationTextInfo64765 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                     else
                     {
                         string[] filePath2 = { ApplicationTextInfo64766 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                 }
                 catch
                 {
                 }
 
-                CompleteConversion();
-                DialogResult result = TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                ResetUiState();
+                DialogResult result = TopMostMessageBox.Show(strMessage, appCaption);
                 if (IsDownloadLatestProduct == true)
                 {
                     strMessage = ApplicationTextInfo181;
-                    TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                    TopMostMessageBox.Show(strMessage, appCaption);
                 }
 
-                string strTargetFile = strAppExePath + "\\ListMbox.exe";
+                string strTargetFile = basePath + "\\ListMbox.exe";
                 if (File.Exists(strTargetFile))
                 {
                     System.Diagnostics.Process.Start(ApplicationTextInfo64223, strTargetFile);
@@ -359,7 +361,7 @@ namespace DalveLia
                 {
                     try
                     {
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -386,7 +388,7 @@ namespace DalveLia
                         catch
                         {
                         }
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -399,7 +401,7 @@ namespace DalveLia
                         }
 
                         string strMsgDirPath = string.Empty;
-                        strMsgDirPath = txtDestinationDir.Text + "\\" + strMessageFileName;
+                        strMsgDirPath = folderNameTextBox.Text + "\\" + strMessageFileName;
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(16, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
@@ -409,44 +411,44 @@ namespace DalveLia
                 }
 
                 string strMessage = string.Empty;
-                if (!blIsSingleM4bFile)
+                if (!cancelRequested)
                     strMessage = ApplicationTextInfo64107 + Environment.NewLine + ApplicationTextInfo64108;
                 else
                     strMessage = ApplicationTextInfo64107;
 
-                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + txtDestinationDir.Text.Trim();
+                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + folderNameTextBox.Text.Trim();
 
                 try
                 {
-                    string filePath1 = ApplicationTextInfo64764 + txtDestinationDir.Text.Trim();
-                    UpdateDataFileIfExists(filePath1);
-                    if (blIsSingleM4bFile)
+                    string filePath1 = ApplicationTextInfo64764 + folderNameTextBox.Text.Trim();
+                    WriteLogForGenerate(filePath1);
+                    if (cancelRequested)
                     {
                         string[] filePath2 = { ApplicationTextInfo64765 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                     else
                     {
                         string[] filePath2 = { ApplicationTextInfo64766 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                 }
                 catch
                 {
                 }
 
-                string strOutPutPath = txtDestinationDir.Text;
+                string strOutPutPath = folderNameTextBox.Text;
 
-                CompleteConversion();
-                TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                ResetUiState();
+                TopMostMessageBox.Show(strMessage, appCaption);
 
                 if (IsDownloadLatestProduct == true)
                 {
                     strMessage = ApplicationTextInfo181;
-                    TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                    TopMostMessageBox.Show(strMessage, appCaption);
                 }
 
-                string strTargetFile = strAppExePath + "\\ListMbox.exe";
+                string strTargetFile = basePath + "\\ListMbox.exe";
                 if (File.Exists(strTargetFile))
                 {
                     System.Diagnostics.Process.Start(ApplicationTextInfo64223, strTargetFile);
@@ -471,7 +473,7 @@ namespace DalveLia
                 {
                     try
                     {
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -498,7 +500,7 @@ namespace DalveLia
                         catch
                         {
                         }
-                        if (blIsSingleM4bFile)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -511,7 +513,7 @@ namespace DalveLia
                         }
 
                         string strMsgDirPath = string.Empty;
-                        strMsgDirPath = txtDestinationDir.Text + "\\" + strMessageFileName;
+                        strMsgDirPath = folderNameTextBox.Text + "\\" + strMessageFileName;
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(19, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
@@ -521,44 +523,44 @@ namespace DalveLia
                 }
 
                 string strMessage = string.Empty;
-                if (!blIsSingleM4bFile)
+                if (!cancelRequested)
                     strMessage = ApplicationTextInfo64107 + Environment.NewLine + ApplicationTextInfo64108;
                 else
                     strMessage = ApplicationTextInfo64107;
 
-                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + txtDestinationDir.Text.Trim();
+                strMessage += Environment.NewLine + ApplicationTextInfo64109 + Environment.NewLine + folderNameTextBox.Text.Trim();
 
                 try
                 {
-                    string filePath1 = ApplicationTextInfo64764 + txtDestinationDir.Text.Trim();
-                    UpdateDataFileIfExists(filePath1);
-                    if (blIsSingleM4bFile)
+                    string filePath1 = ApplicationTextInfo64764 + folderNameTextBox.Text.Trim();
+                    WriteLogForGenerate(filePath1);
+                    if (cancelRequested)
                     {
                         string[] filePath2 = { ApplicationTextInfo64765 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                     else
                     {
                         string[] filePath2 = { ApplicationTextInfo64766 };
-                        UpdateDataFileIfExists(string.Concat(filePath2));
+                        WriteLogForGenerate(string.Concat(filePath2));
                     }
                 }
                 catch
                 {
                 }
 
-                string strOutPutPath = txtDestinationDir.Text;
+                string strOutPutPath = folderNameTextBox.Text;
 
-                CompleteConversion();
-                DialogResult result = TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                ResetUiState();
+                DialogResult result = TopMostMessageBox.Show(strMessage, appCaption);
 
                 if (IsDownloadLatestProduct == true)
                 {
                     strMessage = ApplicationTextInfo181;
-                    result = TopMostMessageBox.Show(strMessage, strApplicationTitle);
+                    result = TopMostMessageBox.Show(strMessage, appCaption);
                 }
 
-                string strTargetFile = strAppExePath + "\\ListMbox.exe";
+                string strTargetFile = basePath + "\\ListMbox.exe";
                 if (File.Exists(strTargetFile))
                 {
                     System.Diagnostics.Process.Start(ApplicationTextInfo64223, strTargetFile);
