@@ -16,11 +16,9 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
-        private string c166139c626a6cb0c2cd3b1a437855a1c;
         private int c68747134db650fd52c943a84f73d8755;
         private bool cec829cfbd4c031b5036d458e9b10cf28;
         private int ce1c422384030a813bdfb78b2b9051633;
-        private string c47d1247226dfd89f873d22ce98f2059f;
         private FolderInfo c3941cf5b9a1bd900b8d912c536799db4;
         private bool bTempFlag;
 
@@ -28,7 +26,7 @@ namespace DalveLia
         {
             try
             {
-                FileInfo fileinfoPst = new FileInfo(c166139c626a6cb0c2cd3b1a437855a1c);
+                FileInfo fileinfoPst = new FileInfo(outputPath);
                 long maxSize = 2147483648;
 
                 if (c68747134db650fd52c943a84f73d8755 == 0)
@@ -51,10 +49,10 @@ namespace DalveLia
 
                     currentPst.Dispose();
 
-                    String newPath = c47d1247226dfd89f873d22ce98f2059f;
+                    String newPath = lastOutputPath;
                     newPath = newPath.Remove(newPath.Length - 4, 4);
                     newPath = newPath + "_" + ce1c422384030a813bdfb78b2b9051633.ToString() + ".pst";
-                    c166139c626a6cb0c2cd3b1a437855a1c = newPath;
+                    outputPath = newPath;
 
                     currentPst = PersonalStorage.Create(newPath, FileFormatVersion.Unicode);
 
