@@ -199,13 +199,13 @@ namespace Chilkat
         {
             try
             {
-                string target = Path.GetFullPath(zipPath);
+                string target = Path.GetFullPath(zipPath).Replace('\\', '/');
                 using (FileStream stream = new FileStream(zipPath, FileMode.Create, FileAccess.Write))
                 using (ZipArchive archive = new ZipArchive(stream, ZipArchiveMode.Create))
                 {
                     foreach (KeyValuePair<string, string> entry in entries)
                     {
-                        if (string.Equals(entry.Value, target, StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(entry.Value.Replace('\\', '/'), target, StringComparison.OrdinalIgnoreCase))
                             continue;
                         archive.CreateEntryFromFile(entry.Value, entry.Key, CompressionLevel.Optimal);
                     }

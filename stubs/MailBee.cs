@@ -42,7 +42,7 @@ namespace MailBee
                     string line = "[" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "] [" + direction + "] " + text.TrimEnd('\r', '\n') + Environment.NewLine;
                     FileInfo info = new FileInfo(Filename);
                     bool restart = MaxSize > 0 && info.Exists && info.Length + line.Length > MaxSize;
-                    using (StreamWriter writer = new StreamWriter(Filename, !restart, Encoding.UTF8))
+                    using (StreamWriter writer = new StreamWriter(Filename, !restart, new UTF8Encoding(false)))
                         writer.Write(line);
                 }
                 catch
