@@ -1,13 +1,8 @@
 /*
- * Delegate types the window creates for Invoke but that no part declared. Show stands outside
+ * A delegate type the window creates for Invoke but that no part declared. It stands outside
  * MainWindow so that it does not hide Form.Show.
  */
 namespace DalveLia
 {
     delegate void Show();
-
-    public partial class MainWindow
-    {
-        delegate void UpdateTabs_Callback(int intSelTabNum);
-    }
 }

@@ -174,7 +174,7 @@ namespace DalveLia
 
                             try
                             {
-                                if (reader.Entry.FilePath.ToLower().EndsWith(".mbx"))
+                                if (reader.Entry.Key.ToLower().EndsWith(".mbx"))
                                 {
                                     var extractFolderEntryPath = tempDir + @"\" + @"gx_sgt_temp_data.txt";
 
@@ -206,7 +206,7 @@ namespace DalveLia
                             String strFileextract = "";
                             try
                             {
-                                strFPath = reader.Entry.FilePath;
+                                strFPath = reader.Entry.Key;
 
                                 if (isMbo == true)
                                 {
