@@ -20,12 +20,30 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
+        private const string FOLDER_DELIMETER_IMPORT = "X-Gmail-Labels:";
+        private const string FOLDER_DELIMETER_EXPORT = "_";
+        private const string HEAD_EMPTY_INVISIBLE = "\uFEFF";
+        private const string HTML_BOTTOM = "</font>";
+        private const string DEST_FILENAME_ICALENDAR = "Calendar";
+        private const string DEST_FILENAME_VCARD = "Contacts";
+        private const string AttachmentChildFilename = "Attachments";
+        private bool boolLogEnabled = false;
+        private string strFailedMessagesPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\Failed Messages";
+        private string strTreePathDisplay = string.Empty;
+        private string strHtmlFolderPath = string.Empty;
+        private FolderInfo folderInfo_WriteRoot;
+        private MboxrdStorageWriter mboxDestination;
+        private NotesSession notesSession;
+        private NotesDatabase notesDatabase;
+        private SautinSoft.UseOffice pdfVisionSautinLibrary;
+        private SautinSoft.PdfVision pdfConvert;
+
         public void ReadFolderStructure(int iSavingType, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder, ExchangeFolderInfo parentOffice365Folder, ImapClient clientImapTarget, Chilkat.Imap clientImapTargetChilkat, MailBee.ImapMail.Imap clientImapTargetX, bool blTgz, string strTgzPath, string strTgzEntryPath)
         {
             try
             {
                 bool blReadAsMbox;
-                if (!strTreePath.ToLower().EndsWith(".mbox") && !strTreePath.ToLower().EndsWith(".take-out"))
+                if (strTreePath.ToLower().EndsWith(".mbox") || strTreePath.ToLower().EndsWith(".take-out"))
                     blReadAsMbox = true;
                 else
                     blReadAsMbox = blTgz;
@@ -59,8 +77,8 @@ namespace DalveLia
                     }
                     catch (Exception ex)
                     {
-                        boolIsAbortRequested = true;
-                        DialogResult dialogResult = TopMostMessageBox.Show(ex.Message, strMessageBoxTitle);
+                        cancelRequested = true;
+                        DialogResult dialogResult = TopMostMessageBox.Show(ex.Message, appCaption);
                         return;
                     }
 
@@ -116,7 +134,7 @@ namespace DalveLia
                             fileStreamTgz = null;
                         }
                         catch { }
-                        r = new StreamReader(strTreePath);
+                        r = new StreamReader(blTgz ? strTgzPath : strTreePath);
                         if (r != null)
                         {
                             strLine = string.Empty;
@@ -208,12 +226,12 @@ namespace DalveLia
                     {
                         try
                         {
-                            if (boolIsAbortRequested)
+                            if (cancelRequested)
                             {
                                 break;
                             }
 
-                            if (boolLimitLetters && intMessageLoopIndex >= 25)
+                            if (blLoadedNotLaunched && intMessageLoopIndex >= 25)
                             {
                                 break;
                             }
@@ -321,12 +339,12 @@ namespace DalveLia
                                 string strTempTemp = folderNames[intFolderName];
                                 if (blHasFolders)
                                 {
-                                    SetDataGridViewRow(true, strTempTemp);
+                                    ShowStatusMessage(true, strTempTemp);
                                 }
                                 else
                                 {
                                     strTempTemp = string.Empty;
-                                    SetDataGridViewRow(false, "");
+                                    ShowStatusMessage(false, "");
                                 }
                                 if (folderBytea != null)
                                 {
@@ -630,8 +648,8 @@ namespace DalveLia
 
                                                                                                     try
                                                                                                     {
-                                                                                                        bool blConnected = clientImapTargetChilkat.Connect(strSourceTargetServer);
-                                                                                                        if (blConnected) clientImapTargetChilkat.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword);
+                                                                                                        bool blConnected = clientImapTargetChilkat.Connect(server);
+                                                                                                        if (blConnected) clientImapTargetChilkat.Login(email, password);
                                                                                                     }
                                                                                                     catch { }
                                                                                                     folderPath = folderPath.Replace("/", ".");
@@ -659,7 +677,7 @@ namespace DalveLia
                                                             }
                                                             else
                                                             {
-                                                                if (intImapClientType == 1)
+                                                                if (exportStatus == 1)
                                                                 {
                                                                     try
                                                                     {
@@ -668,9 +686,9 @@ namespace DalveLia
                                                                             try
                                                                             {
                                                                                 clientImapTargetX = new MailBee.ImapMail.Imap();
-                                                                                if (clientImapTargetX.Connect(strSourceTargetServer, intSourceTargetServerPort))
+                                                                                if (clientImapTargetX.Connect(server, port))
                                                                                 {
-                                                                                    clientImapTargetX.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword);
+                                                                                    clientImapTargetX.Login(email, password);
                                                                                 }
                                                                             }
                                                                             catch { }
@@ -700,7 +718,7 @@ namespace DalveLia
                                                                         else strFullName = "/" + strTemp2;
                                                                         try
                                                                         {
-                                                                            if (intImapClientType == 0)
+                                                                            if (exportStatus == 0)
                                                                             {
                                                                                 if (!clientImapTarget.ExistFolder(folderPath + strFullName))
                                                                                 {
@@ -764,7 +782,7 @@ namespace DalveLia
                                                                         else strFullName = "/" + strTemp2;
                                                                         try
                                                                         {
-                                                                            if (intImapClientType == 0)
+                                                                            if (exportStatus == 0)
                                                                             {
                                                                                 if (!clientImapTarget.ExistFolder(folderPath + strFullName))
                                                                                 {
@@ -825,7 +843,7 @@ namespace DalveLia
                                                             {
                                                                 string strFolderNextEncoding = strFolderTree;
                                                                 string strFolderNextFormat = strFolderNextEncoding.Replace("\\", "/");
-                                                                string strNameOfExportFolder = strExportedFolderName + "/" + strFolderNextFormat;
+                                                                string strNameOfExportFolder = targetFolderName + "/" + strFolderNextFormat;
                                                                 parentOffice365FolderTemp = Client.CreateFolder(mailboxInfo.RootUri, strNameOfExportFolder);
                                                             }
                                                             catch { }
@@ -1240,7 +1258,7 @@ namespace DalveLia
                                     {
                                         intMessageLoopIndex += 1;
                                     }
-                                    SetResultMigrationCount(intMessageLoopIndex);
+                                    UpdateProgressLabel(intMessageLoopIndex);
 
                                     try
                                     {
@@ -1307,7 +1325,7 @@ namespace DalveLia
                                     {
                                         string strTemp5 = string.Empty;
                                         string strTemp6 = string.Empty;
-                                        strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                        strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                         strTemp6 = folderPath + "\\" + strTemp5 + ".msg";
 
                                         if (File.Exists(strTemp6))
@@ -1357,12 +1375,12 @@ namespace DalveLia
                                     }
                                     else if (iSavingType == 3)
                                     {
-                                        if (intOutputFormat == 7)
+                                        if (exportMode == 7)
                                         {
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
 
-                                            strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                            strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                             strTemp6 = folderPath + "\\" + strTemp5 + ".mhtml";
 
                                             if (File.Exists(strTemp6))
@@ -1423,7 +1441,7 @@ namespace DalveLia
                                                 string strTemp5 = string.Empty;
                                                 string strTemp6 = string.Empty;
 
-                                                strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                                strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                                 strTemp6 = folderPath + "\\" + strTemp5 + ".html";
 
                                                 if (File.Exists(strTemp6))
@@ -1587,7 +1605,7 @@ namespace DalveLia
                                     {
                                         string strTemp5 = string.Empty;
                                         string strTemp6 = string.Empty;
-                                        strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                        strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                         strTemp6 = folderPath + "\\" + strTemp5 + ".eml";
 
                                         if (File.Exists(strTemp6))
@@ -1620,7 +1638,7 @@ namespace DalveLia
                                             strTemp6 = folderPath + "\\" + intMessageLoopIndex.ToString() + ".eml";
                                         }
 
-                                        if (intOutputFormat == 3)
+                                        if (exportMode == 3)
                                         {
                                             strTemp6 += ".txt";
                                         }
@@ -1764,7 +1782,7 @@ namespace DalveLia
 
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
-                                            strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                            strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
 
                                             strTemp6 = folderPath + "\\" + strTemp5 + ".pdf";
 
@@ -1899,7 +1917,7 @@ namespace DalveLia
                                                 catch { }
                                             }
 
-                                            if (boolLimitLetters)
+                                            if (blLoadedNotLaunched)
                                             {
                                                 int intPageIndex = 1;
                                                 while (intPageIndex <= reader.NumberOfPages)
@@ -1911,7 +1929,7 @@ namespace DalveLia
                                                     PdfGState pdfGState = new PdfGState();
                                                     pdfGState.FillOpacity = (float)0.4;
                                                     pdfData.SetGState(pdfGState);
-                                                    pdfData.SetColorFill(iTextSharp.text.BaseColor.BLUE);
+                                                    pdfData.SetColorFill(iTextSharp.text.BaseColor.Blue);
                                                     pdfData.BeginText();
                                                     pdfData.ShowTextAligned(iTextSharp.text.Element.ALIGN_CENTER, "Trial Version", (float)rectangle.Width / 2, (float)rectangle.Height / 2, 45);
                                                     pdfData.EndText();
@@ -2081,7 +2099,7 @@ namespace DalveLia
 
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
-                                            strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                            strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
 
                                             strTemp6 = folderPath + "\\" + strTemp5 + strExtension;
 
@@ -2147,7 +2165,7 @@ namespace DalveLia
                                     {
                                         string strTemp5 = string.Empty;
                                         string strTemp6 = string.Empty;
-                                        strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                        strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                         strTemp6 = folderPath + "\\" + strTemp5 + ".eml";
                                         if (File.Exists(strTemp6))
                                         {
@@ -2328,7 +2346,7 @@ namespace DalveLia
                                             }
                                             string strTemp6 = string.Empty;
                                             string strTemp7 = string.Empty;
-                                            strTemp6 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                            strTemp6 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                             strTemp7 = folderPath + "\\" + intMessageLoopIndex.ToString() + FOLDER_DELIMETER_EXPORT + strTemp6 + FOLDER_DELIMETER_EXPORT + strTemp5 + FOLDER_DELIMETER_EXPORT + "mbox-import-eml-format" + FOLDER_DELIMETER_EXPORT + lngMail_Size.ToString() + ".nsf";
 
                                             try
@@ -2447,7 +2465,7 @@ namespace DalveLia
                                                 File.WriteAllText(strCsvPath, strCsvHeader, Encoding.UTF8);
                                             }
                                             string strCsvLine = string.Empty;
-                                            strCsvLine = GetMessageCsvLine(nativeOutlookMessage, mm, folderPath);
+                                            strCsvLine = ExportMessageRow(nativeOutlookMessage, mm, folderPath);
                                             File.AppendAllText(strCsvPath, Environment.NewLine);
                                             File.AppendAllText(strCsvPath, strCsvLine);
                                             if (!blHasFirstTwoLines && blHasFolders && folderNames.Count > 0 && intMessageCountExpected > 0)
@@ -2577,7 +2595,7 @@ namespace DalveLia
                                             File.WriteAllBytes(strTemporaryFilePathHtml, Encoding.UTF8.GetBytes(strInformation));
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
-                                            strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mailMessageReloaded, intMessageLoopIndex);
+                                            strTemp5 = CreatePDFFileName(nativeOutlookMessage, mailMessageReloaded, intMessageLoopIndex);
                                             strTemp6 = folderPath + "\\" + strTemp5 + ".xlsx";
                                             if (File.Exists(strTemp6))
                                             {
@@ -2670,10 +2688,10 @@ namespace DalveLia
                                                 }
                                                 if (!blAppended)
                                                 {
-                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", strMessageBoxTitle, MessageBoxButtons.AbortRetryIgnore);
+                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", appCaption, MessageBoxButtons.AbortRetryIgnore);
                                                     if (dialogResult == DialogResult.Abort)
                                                     {
-                                                        boolIsAbortRequested = true;
+                                                        cancelRequested = true;
                                                         break;
                                                     }
                                                     if (dialogResult == DialogResult.Retry)
@@ -2685,8 +2703,8 @@ namespace DalveLia
                                                         catch { }
                                                         try
                                                         {
-                                                            bool blConnected = clientImapTargetChilkat.Connect(strSourceTargetServer);
-                                                            if (blConnected) clientImapTargetChilkat.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword);
+                                                            bool blConnected = clientImapTargetChilkat.Connect(server);
+                                                            if (blConnected) clientImapTargetChilkat.Login(email, password);
                                                         }
                                                         catch { }
                                                     }
@@ -2698,7 +2716,7 @@ namespace DalveLia
                                                 }
                                             }
                                         }
-                                        else if (intImapClientType == 0)
+                                        else if (exportStatus == 0)
                                         {
                                             bool blSizeAllowed = false;
                                             string strEmlPath = string.Empty;
@@ -2732,10 +2750,10 @@ namespace DalveLia
                                                 }
                                                 catch
                                                 {
-                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", strMessageBoxTitle, MessageBoxButtons.AbortRetryIgnore);
+                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", appCaption, MessageBoxButtons.AbortRetryIgnore);
                                                     if (dialogResult == DialogResult.Abort)
                                                     {
-                                                        boolIsAbortRequested = true;
+                                                        cancelRequested = true;
                                                         break;
                                                     }
                                                     if (dialogResult == DialogResult.Retry)
@@ -2747,7 +2765,7 @@ namespace DalveLia
                                                         catch { }
                                                         try
                                                         {
-                                                            clientImapTarget = new ImapClient(strSourceTargetServer, intSourceTargetServerPort, strSourceTargetServerUserName, strSourceTargetServerUserPassword);
+                                                            clientImapTarget = new ImapClient(server, port, email, password);
                                                             clientImapTarget.SecurityOptions = SecurityOptions.Auto;
                                                         }
                                                         catch { }
@@ -2813,7 +2831,7 @@ namespace DalveLia
                                                                 if (!Directory.Exists(strFailedFolder)) Directory.CreateDirectory(strFailedFolder);
                                                             }
                                                             catch { }
-                                                            string strTemp5 = GetEmailSubjectName(nativeOutlookMessage, mm, intMessageLoopIndex);
+                                                            string strTemp5 = CreatePDFFileName(nativeOutlookMessage, mm, intMessageLoopIndex);
                                                             string strTemp6 = strFailedFolder + "\\" + strTemp5 + ".eml";
                                                             try
                                                             {
@@ -2831,9 +2849,9 @@ namespace DalveLia
                                                             if (!clientImapTargetX.IsConnected)
                                                             {
                                                                 clientImapTargetX = new MailBee.ImapMail.Imap();
-                                                                if (clientImapTargetX.Connect(strSourceTargetServer, intSourceTargetServerPort))
+                                                                if (clientImapTargetX.Connect(server, port))
                                                                 {
-                                                                    if (clientImapTargetX.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword))
+                                                                    if (clientImapTargetX.Login(email, password))
                                                                     {
                                                                         clientImapTargetXTemp = clientImapTargetX;
                                                                         clientImapTargetX.SelectFolder(folderPath);
@@ -2842,7 +2860,7 @@ namespace DalveLia
                                                                             if (boolLogEnabled)
                                                                             {
                                                                                 clientImapTargetX.Log.Enabled = true;
-                                                                                clientImapTargetX.Log.Filename = strLogPath + "\\ImapLog.txt";
+                                                                                clientImapTargetX.Log.Filename = basePath + "\\ImapLog.txt";
                                                                                 clientImapTargetX.Log.MaxSize = 5242880;
                                                                             }
                                                                         }
@@ -2857,10 +2875,10 @@ namespace DalveLia
                                                 }
                                                 if (!blUploaded)
                                                 {
-                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", strMessageBoxTitle, MessageBoxButtons.AbortRetryIgnore);
+                                                    DialogResult dialogResult = TopMostMessageBox.Show("The message could not be uploaded to the IMAP server.", appCaption, MessageBoxButtons.AbortRetryIgnore);
                                                     if (dialogResult == DialogResult.Abort)
                                                     {
-                                                        boolIsAbortRequested = true;
+                                                        cancelRequested = true;
                                                         break;
                                                     }
                                                     if (dialogResult == DialogResult.Retry)
@@ -2873,9 +2891,9 @@ namespace DalveLia
                                                         try
                                                         {
                                                             clientImapTargetX = new MailBee.ImapMail.Imap();
-                                                            if (clientImapTargetX.Connect(strSourceTargetServer, intSourceTargetServerPort))
+                                                            if (clientImapTargetX.Connect(server, port))
                                                             {
-                                                                if (clientImapTargetX.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword))
+                                                                if (clientImapTargetX.Login(email, password))
                                                                 {
                                                                     clientImapTargetXTemp = clientImapTargetX;
                                                                     clientImapTargetX.SelectFolder(folderPath);
@@ -2884,7 +2902,7 @@ namespace DalveLia
                                                                         if (boolLogEnabled)
                                                                         {
                                                                             clientImapTargetX.Log.Enabled = true;
-                                                                            clientImapTargetX.Log.Filename = strLogPath + "\\ImapLog.txt";
+                                                                            clientImapTargetX.Log.Filename = basePath + "\\ImapLog.txt";
                                                                             clientImapTargetX.Log.MaxSize = 5242880;
                                                                         }
                                                                     }
@@ -2901,9 +2919,9 @@ namespace DalveLia
                                                             if (!clientImapTargetX.IsConnected)
                                                             {
                                                                 clientImapTargetX = new MailBee.ImapMail.Imap();
-                                                                if (clientImapTargetX.Connect(strSourceTargetServer, intSourceTargetServerPort))
+                                                                if (clientImapTargetX.Connect(server, port))
                                                                 {
-                                                                    if (clientImapTargetX.Login(strSourceTargetServerUserName, strSourceTargetServerUserPassword))
+                                                                    if (clientImapTargetX.Login(email, password))
                                                                     {
                                                                         clientImapTargetXTemp = clientImapTargetX;
                                                                         clientImapTargetX.SelectFolder(folderPath);
@@ -2912,7 +2930,7 @@ namespace DalveLia
                                                                             if (boolLogEnabled)
                                                                             {
                                                                                 clientImapTargetX.Log.Enabled = true;
-                                                                                clientImapTargetX.Log.Filename = strLogPath + "\\ImapLog.txt";
+                                                                                clientImapTargetX.Log.Filename = basePath + "\\ImapLog.txt";
                                                                                 clientImapTargetX.Log.MaxSize = 5242880;
                                                                             }
                                                                         }
@@ -2989,7 +3007,7 @@ namespace DalveLia
                                         try
                                         {
                                             string strExportPath = folderPath + "\\" + "Message-" + intMessageLoopIndex.ToString() + ".txt";
-                                            ExportMessage(mm, nativeOutlookMessage, strExportPath, folderPath);
+                                            BuildMessageHtmlFile(mm, nativeOutlookMessage, strExportPath, folderPath);
                                             if (!blHasFirstTwoLines && blHasFolders && folderNames.Count > 0 && intMessageCountExpected > 0)
                                             {
                                                 if (intFolderName == 0) intMigratedCount++;
@@ -3055,14 +3073,14 @@ namespace DalveLia
                             strTemporaryFilePath = strTemporaryFilePath + "TemporaryFileForMboxMessages" + intMessageLoopIndex.ToString();
                             while ((strLine = r.ReadLine()) != null)
                             {
-                                if (boolIsAbortRequested) break;
+                                if (cancelRequested) break;
                                 intLoopLimiter += 1;
                                 if (intLoopLimiter > 10000)
                                 {
                                     if (boolEnded == false)
                                     {
                                         boolEnded = true;
-                                        SetManualProgressBarVisibility(true);
+                                        SetBusyIndicator(true);
                                     }
                                 }
                                 if ((strLine.IndexOf("From ") == 0) || (strLine.IndexOf("From-") == 0))
@@ -3095,7 +3113,7 @@ namespace DalveLia
                                 strMessageNext += strLine;
                                 strMessageNext += Environment.NewLine;
                             }
-                            SetManualProgressBarVisibility(false);
+                            SetBusyIndicator(false);
 
                             if (strLine == null && strMessageNext.Length > 0 && !blHasFirstTwoLines)
                             {
@@ -3199,6 +3217,37 @@ namespace DalveLia
                         SetTreePathDisplay(value);
                     }
                     catch { }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void FormatLabelNames(ref string strLabels)
+        {
+            List<string> labelNames = new List<string>();
+            foreach (string strLabel in strLabels.Split(','))
+            {
+                string strName = strLabel.Trim().Trim('"').Trim();
+                if (strName.Length > 0) labelNames.Add(strName);
+            }
+            strLabels = string.Join(",", labelNames.ToArray());
+        }
+
+        private void SetTreePathDisplay(string strValue)
+        {
+            try
+            {
+                if (hostPanel.InvokeRequired == false)
+                {
+                    lblScanningProgress.Visible = true;
+                    lblScanningProgress.Text = strValue;
+                }
+                else
+                {
+                    PathCallback newDelegate = new PathCallback(SetTreePathDisplay);
+                    object result = this.Invoke(newDelegate, new object[] { strValue });
                 }
             }
             catch
