@@ -32,10 +32,6 @@ namespace DalveLia
         private string strTreePathDisplay = string.Empty;
         private string strHtmlFolderPath = string.Empty;
         private FolderInfo folderInfo_WriteRoot;
-        private MboxrdStorageWriter mboxDestination;
-        private NotesSession notesSession;
-        private NotesDatabase notesDatabase;
-        private SautinSoft.UseOffice pdfVisionSautinLibrary;
         private SautinSoft.PdfVision pdfConvert;
 
         public void ReadFolderStructure(int iSavingType, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder, ExchangeFolderInfo parentOffice365Folder, ImapClient clientImapTarget, Chilkat.Imap clientImapTargetChilkat, MailBee.ImapMail.Imap clientImapTargetX, bool blTgz, string strTgzPath, string strTgzEntryPath)
