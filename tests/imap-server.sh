@@ -4,7 +4,10 @@
 set -e
 IMAP_ROOT=${IMAP_ROOT:-/tmp/dalvelia-imap}
 IMAP_PORT=${IMAP_PORT:-10143}
-[ -f "$IMAP_ROOT/run/master.pid" ] && kill "$(cat "$IMAP_ROOT/run/master.pid")" 2>/dev/null && sleep 1 || true
+if [ -f "$IMAP_ROOT/run/master.pid" ]; then
+  pid=$(cat "$IMAP_ROOT/run/master.pid"); kill "$pid" 2>/dev/null || true
+  for i in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+fi
 rm -rf "$IMAP_ROOT"; mkdir -p "$IMAP_ROOT/run" "$IMAP_ROOT/mail"
 chown nobody:nogroup "$IMAP_ROOT/mail"
 echo "test@localhost:{PLAIN}secret" > "$IMAP_ROOT/passwd"
@@ -36,4 +39,4 @@ service imap-login {
   }
 }
 CONF
-dovecot -c "$IMAP_ROOT/dovecot.conf"
+dovecot -c "$IMAP_ROOT/dovecot.conf" </dev/null >/dev/null 2>&1
