@@ -267,7 +267,7 @@ namespace DalveLia
                                         if (intNextIndex != -1)
                                         {
                                             strFolderNext = folderName.Substring(intCloseIndex, intNextIndex - intCloseIndex);
-                                            if (strFolderNext.IndexOf(":", 0) >= 0)
+                                            if (strFolderNext.IndexOf(":", 0) < 0)
                                             {
                                                 strFolderNext = strFolderNext.Replace(":", "");
                                                 strFolderNext = strFolderNext.Replace(Environment.NewLine, "");
@@ -840,7 +840,8 @@ namespace DalveLia
                                                                 string strFolderNextEncoding = strFolderTree;
                                                                 string strFolderNextFormat = strFolderNextEncoding.Replace("\\", "/");
                                                                 string strNameOfExportFolder = targetFolderName + "/" + strFolderNextFormat;
-                                                                parentOffice365FolderTemp = Client.CreateFolder(mailboxInfo.RootUri, strNameOfExportFolder);
+                                                                if (!Client.FolderExists(mailboxInfo.RootUri, strNameOfExportFolder, out parentOffice365FolderTemp))
+                                                                    parentOffice365FolderTemp = Client.CreateFolder(mailboxInfo.RootUri, strNameOfExportFolder);
                                                             }
                                                             catch { }
                                                         }
