@@ -15,6 +15,7 @@ namespace DalveLia.Tests
             new[] { "Inbox", "First note", "Body one" },
             new[] { "Work", "Second note", "Body two" },
             new[] { "Work", "Third note", "Body three" },
+            new[] { "", "Fourth note", "Body four" },
         };
 
         // A window for mode with the source mbox checked in the tree, as ApplyExportMode leaves it.
@@ -28,12 +29,12 @@ namespace DalveLia.Tests
             return window;
         }
 
-        // Runs connectWorker's DoWork on its own thread, as the dispatcher's RunWorkerAsync does,
-        // closing the dialogs it opens.
-        static void RunConnectWorker(MainWindow window)
+        // Runs a handler on its own thread (connectWorker's DoWork, as RunWorkerAsync does, or a
+        // click), closing the dialogs it opens.
+        static void Run(MainWindow window, string handler, object args)
         {
             System.Exception failure = null;
-            var thread = new Thread(() => { try { TestSupport.Call(window, "backgroundWorker1_DoWork", null, null); } catch (System.Exception ex) { failure = ex; } });
+            var thread = new Thread(() => { try { TestSupport.Call(window, handler, null, args); } catch (System.Exception ex) { failure = ex; } });
             thread.Start();
             while (!thread.Join(200))
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -57,6 +58,7 @@ namespace DalveLia.Tests
                 Assert.Contains("<header name=\"Subject\">" + m[1] + "</header>", nsf);
             Assert.Contains("<folder name=\"All mail.mbox\\Inbox\"", nsf);
             Assert.Equal(2, nsf.Split(new[] { "<folder name=\"All mail.mbox\\Work\"" }, System.StringSplitOptions.None).Length - 1);
+            Assert.Contains("<folder name=\"All mail.mbox\" ", nsf);
         }
 
         [Fact]
@@ -68,13 +70,49 @@ namespace DalveLia.Tests
                 TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
                 TestSupport.Get<TextBox>(window, "emailTextBox").Text = "test@localhost";
                 TestSupport.Get<TextBox>(window, "accountBox").Text = "secret";
-                RunConnectWorker(window);
+                Run(window, "backgroundWorker1_DoWork", null);
             }
             string target = Path.Combine(store, "test@localhost", "Import -> All mail.mbox");
+            Assert.Contains("Subject: Fourth note", File.ReadAllText(Assert.Single(Directory.GetFiles(target, "*.eml"))));
             Assert.Single(Directory.GetFiles(Path.Combine(target, "Inbox"), "*.eml"));
             string[] work = Directory.GetFiles(Path.Combine(target, "Work"), "*.eml");
             Assert.Equal(2, work.Length);
             Assert.Contains(work, f => File.ReadAllText(f).Contains("Subject: Third note"));
+        }
+
+        [Fact]
+        public void MigrateImportsEachMappedSourceIntoItsUsersMailboxAndSkipsRowsMappedToZero()
+        {
+            string store = TestSupport.NewFolder();
+            string target = Path.Combine(store, "ann@localhost", "Import -> All mail.mbox");
+            Directory.CreateDirectory(Path.Combine(store, "ann@localhost"));
+            Directory.CreateDirectory(Path.Combine(store, "bob@localhost"));
+            string source = TestSupport.NewFolder();
+            var files = new System.Collections.ArrayList();
+            foreach (string user in new[] { "ann", "bob" })
+            {
+                Directory.CreateDirectory(Path.Combine(source, user));
+                TestSupport.WriteMbox(Path.Combine(source, user, "All mail.mbox"), Messages);
+                files.Add(source + "\\" + user + "\\All mail.mbox");
+            }
+            using (MainWindow window = Window(24, "Import", out string mbox))
+            {
+                TestSupport.Set(window, "srcMboxFiles", files);
+                TestSupport.Set(window, "srcMboxSourceDirPath", new System.Collections.ArrayList { source, source });
+                TestSupport.Set(window, "ListSelectedPath", files.Cast<string>().ToList());
+                TestSupport.Get<CheckBox>(window, "confirmCheckBox").Checked = true;
+                TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
+                TestSupport.Get<TextBox>(window, "emailTextBox").Text = "admin@localhost";
+                Run(window, "backgroundWorker1_DoWork", null);
+                DataGridView grid = TestSupport.Get<DataGridView>(window, "dgvMBSelected");
+                grid.Rows.Clear();
+                grid.Rows.Add("ann", "Ann\\ann@localhost", "");
+                grid.Rows.Add("bob", "0", "");
+                Run(window, "btnMigrate_Click", System.EventArgs.Empty);
+            }
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(target, "Work"), "*.eml").Length);
+            Assert.Single(Directory.GetFiles(Path.Combine(target, "Inbox"), "*.eml"));
+            Assert.Empty(Directory.GetDirectories(Path.Combine(store, "bob@localhost")));
         }
     }
 }
