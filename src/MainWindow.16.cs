@@ -267,7 +267,7 @@ namespace DalveLia
                                         if (intNextIndex != -1)
                                         {
                                             strFolderNext = folderName.Substring(intCloseIndex, intNextIndex - intCloseIndex);
-                                            if (strFolderNext.IndexOf(":", 0) >= 0)
+                                            if (strFolderNext.IndexOf(":", 0) < 0)
                                             {
                                                 strFolderNext = strFolderNext.Replace(":", "");
                                                 strFolderNext = strFolderNext.Replace(Environment.NewLine, "");
@@ -910,16 +910,6 @@ namespace DalveLia
                                                                     }
                                                                     else
                                                                     {
-                                                                        try
-                                                                        {
-                                                                            if (mboxrdStorageReader != null)
-                                                                            {
-                                                                                mboxrdStorageReader.Dispose();
-                                                                                mboxrdStorageReader = null;
-                                                                            }
-                                                                        }
-                                                                        catch { }
-
                                                                         fileStreamTesting = new FileStream(strHtmlFolderPath, FileMode.Append, FileAccess.Write);
                                                                         mboxDestination = new MboxrdStorageWriter(fileStreamTesting, false);
                                                                     }
@@ -1001,25 +991,14 @@ namespace DalveLia
                                                             {
                                                                 strFolderTail += ".mbox";
                                                                 string strTemp6 = folderPath + "\\" + strFolderTail;
+                                                                try
+                                                                {
+                                                                    if (fileStreamTesting != null) { fileStreamTesting.Close(); fileStreamTesting = null; }
+                                                                    if (mboxDestination != null) { mboxDestination.Dispose(); mboxDestination = null; }
+                                                                }
+                                                                catch { }
                                                                 if (File.Exists(strTemp6))
                                                                 {
-                                                                    try
-                                                                    {
-                                                                        if (fileStreamTesting != null) { fileStreamTesting.Close(); fileStreamTesting = null; }
-                                                                        if (mboxDestination != null) { mboxDestination.Dispose(); mboxDestination = null; }
-                                                                    }
-                                                                    catch { }
-
-                                                                    try
-                                                                    {
-                                                                        if (mboxrdStorageReader != null)
-                                                                        {
-                                                                            mboxrdStorageReader.Dispose();
-                                                                            mboxrdStorageReader = null;
-                                                                        }
-                                                                    }
-                                                                    catch { }
-
                                                                     fileStreamTesting = new FileStream(strTemp6, FileMode.Append, FileAccess.Write);
                                                                     mboxDestination = new MboxrdStorageWriter(fileStreamTesting, false);
                                                                 }
