@@ -911,16 +911,6 @@ namespace DalveLia
                                                                     }
                                                                     else
                                                                     {
-                                                                        try
-                                                                        {
-                                                                            if (mboxrdStorageReader != null)
-                                                                            {
-                                                                                mboxrdStorageReader.Dispose();
-                                                                                mboxrdStorageReader = null;
-                                                                            }
-                                                                        }
-                                                                        catch { }
-
                                                                         fileStreamTesting = new FileStream(strHtmlFolderPath, FileMode.Append, FileAccess.Write);
                                                                         mboxDestination = new MboxrdStorageWriter(fileStreamTesting, false);
                                                                     }
@@ -1002,25 +992,14 @@ namespace DalveLia
                                                             {
                                                                 strFolderTail += ".mbox";
                                                                 string strTemp6 = folderPath + "\\" + strFolderTail;
+                                                                try
+                                                                {
+                                                                    if (fileStreamTesting != null) { fileStreamTesting.Close(); fileStreamTesting = null; }
+                                                                    if (mboxDestination != null) { mboxDestination.Dispose(); mboxDestination = null; }
+                                                                }
+                                                                catch { }
                                                                 if (File.Exists(strTemp6))
                                                                 {
-                                                                    try
-                                                                    {
-                                                                        if (fileStreamTesting != null) { fileStreamTesting.Close(); fileStreamTesting = null; }
-                                                                        if (mboxDestination != null) { mboxDestination.Dispose(); mboxDestination = null; }
-                                                                    }
-                                                                    catch { }
-
-                                                                    try
-                                                                    {
-                                                                        if (mboxrdStorageReader != null)
-                                                                        {
-                                                                            mboxrdStorageReader.Dispose();
-                                                                            mboxrdStorageReader = null;
-                                                                        }
-                                                                    }
-                                                                    catch { }
-
                                                                     fileStreamTesting = new FileStream(strTemp6, FileMode.Append, FileAccess.Write);
                                                                     mboxDestination = new MboxrdStorageWriter(fileStreamTesting, false);
                                                                 }
