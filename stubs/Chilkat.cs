@@ -1,7 +1,7 @@
 // Stand-in for the Chilkat components: Imap/Email/Mailboxes hand on to MailKit/MimeKit, Zip to
 // System.IO.Compression, Tar (.tgz) to SharpCompress. Like the library, methods report failure by
-// returning false instead of throwing. UnlockComponent unlocks nothing: nothing in the stand-in is
-// locked, it holds no key and reads none from its argument, so it returns true for any call.
+// returning false instead of throwing. UnlockComponent unlocks nothing: the stand-in holds no key and
+// accepts none, so it returns false for any code, as the library does for a code it does not take.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,7 +75,7 @@ namespace Chilkat
 
         public bool UnlockComponent(string unlockCode)
         {
-            return true;
+            return false;
         }
 
         public bool Connect(string hostname)
@@ -163,7 +163,7 @@ namespace Chilkat
 
         public bool UnlockComponent(string unlockCode)
         {
-            return true;
+            return false;
         }
 
         public bool NewZip(string zipPath)
@@ -228,7 +228,7 @@ namespace Chilkat
 
         public bool UnlockComponent(string unlockCode)
         {
-            return true;
+            return false;
         }
 
         public bool AddDirRoot(string dirPath)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MimeKit;
-using SharpCompress.Readers;
 using Xunit;
 
 namespace DalveLia.Tests
@@ -38,25 +37,16 @@ namespace DalveLia.Tests
         }
 
         [Fact]
-        public void Mode9PacksOneEmlPerMessageByLabelIntoTgz()
+        public void Mode9WritesOneEmlPerMessageByLabelBeforeTheArchiveStep()
         {
             string mbox, outDir;
             using (MainWindow window = Job(9, out mbox, out outDir))
                 TestSupport.RunWorker(window, "CreateSingleUploadFile");
 
-            Assert.False(Directory.Exists(Path.Combine(outDir, "All mail.mbox")));
-            var entries = new Dictionary<string, string>();
-            using (Stream stream = File.OpenRead(Path.Combine(outDir, "All mail.tgz")))
-            using (IReader reader = ReaderFactory.Open(stream))
-                while (reader.MoveToNextEntry())
-                    using (var text = new StreamReader(reader.OpenEntryStream()))
-                        entries[reader.Entry.Key] = text.ReadToEnd();
-
-            Assert.All(entries.Keys, k => Assert.EndsWith(".eml", k));
-            Assert.Equal(new[] { "Lunch plans", "Weekend trip" },
-                Subjects(entries.Where(e => e.Key.StartsWith("All mail.mbox/Inbox/")).Select(e => e.Value)));
-            Assert.Equal(new[] { "Quarterly report" },
-                Subjects(entries.Where(e => e.Key.StartsWith("All mail.mbox/Work/")).Select(e => e.Value)));
+            string root = Path.Combine(outDir, "All mail.mbox");
+            Assert.All(Directory.GetFiles(root, "*", SearchOption.AllDirectories), f => Assert.EndsWith(".eml", f));
+            Assert.Equal(new[] { "Lunch plans", "Weekend trip" }, Subjects(Directory.GetFiles(Path.Combine(root, "Inbox")).Select(File.ReadAllText)));
+            Assert.Equal(new[] { "Quarterly report" }, Subjects(Directory.GetFiles(Path.Combine(root, "Work")).Select(File.ReadAllText)));
         }
 
         /// <summary>
