@@ -267,7 +267,7 @@ namespace DalveLia
                                         if (intNextIndex != -1)
                                         {
                                             strFolderNext = folderName.Substring(intCloseIndex, intNextIndex - intCloseIndex);
-                                            if (strFolderNext.IndexOf(":", 0) >= 0)
+                                            if (strFolderNext.IndexOf(":", 0) < 0)
                                             {
                                                 strFolderNext = strFolderNext.Replace(":", "");
                                                 strFolderNext = strFolderNext.Replace(Environment.NewLine, "");
@@ -1937,7 +1937,7 @@ namespace DalveLia
                                             pdfStamper.Close();
                                             reader.Close();
 
-                                            if (File.Exists(strPdfFilePath) && (msgConvert.Attachments.Count > 0))
+                                            if (File.Exists(strPdfFilePath))
                                             {
                                                 if (File.Exists(strTemporaryFilePathPdf)) File.Delete(strTemporaryFilePathPdf);
                                                 File.Copy(strPdfFilePath, strTemp6);
