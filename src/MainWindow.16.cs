@@ -912,10 +912,10 @@ namespace DalveLia
                                                                     {
                                                                         try
                                                                         {
-                                                                            if (mboxrdStorageReader != null)
+                                                                            if (mboxDestination != null)
                                                                             {
-                                                                                mboxrdStorageReader.Dispose();
-                                                                                mboxrdStorageReader = null;
+                                                                                mboxDestination.Dispose();
+                                                                                mboxDestination = null;
                                                                             }
                                                                         }
                                                                         catch { }
@@ -1012,10 +1012,10 @@ namespace DalveLia
 
                                                                     try
                                                                     {
-                                                                        if (mboxrdStorageReader != null)
+                                                                        if (mboxDestination != null)
                                                                         {
-                                                                            mboxrdStorageReader.Dispose();
-                                                                            mboxrdStorageReader = null;
+                                                                            mboxDestination.Dispose();
+                                                                            mboxDestination = null;
                                                                         }
                                                                     }
                                                                     catch { }
