@@ -1917,7 +1917,7 @@ namespace DalveLia
                                             pdfStamper.Close();
                                             reader.Close();
 
-                                            if (File.Exists(strPdfFilePath) && (msgConvert.Attachments.Count > 0))
+                                            if (File.Exists(strPdfFilePath))
                                             {
                                                 if (File.Exists(strTemporaryFilePathPdf)) File.Delete(strTemporaryFilePathPdf);
                                                 File.Copy(strPdfFilePath, strTemp6);
