@@ -42,12 +42,12 @@ namespace DalveLia
                                 attr = File.GetAttributes(node.FullPath);
                             if ((attr & FileAttributes.Directory) != FileAttributes.Directory)
                             {
-                                // On a machine named PC1, "D:\x\PC1.files\a.eml" becomes
-                                // "D:\x\\a.eml".
-                                string ctmp = System.Environment.MachineName + @".files";
+                                // The top node is named after the machine: on a machine named
+                                // PC1, "PC1\D:\x\a.eml" becomes "D:\x\a.eml".
+                                string ctmp = System.Environment.MachineName + @"\";
                                 string strtmp = node.FullPath.Replace(ctmp, "");
-                                filesList.Add(strtmp);
                                 peopleFoldersList.Add(node.Tag.ToString());
+                                filesList.Add(strtmp);
                             }
                         }
                         catch
