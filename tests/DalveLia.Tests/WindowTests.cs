@@ -67,6 +67,11 @@ namespace DalveLia.Tests
                 using (var window = new MainWindow())
                 {
                     window.Show();
+                    DragEventArgs enter = Drop(first), text = new DragEventArgs(new DataObject(DataFormats.Text, "x"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+                    TestSupport.Call(window, "OnFolderDragEnter", window, enter);
+                    TestSupport.Call(window, "OnFolderDragEnter", window, text);
+                    Assert.Equal(new[] { DragDropEffects.Copy, DragDropEffects.None }, new[] { enter.Effect, text.Effect });
+
                     TestSupport.Call(window, "OnFolderDragDrop", window, Drop(first));
                     Assert.Equal(first, lastUsed.GetValue(settings));
 
