@@ -473,23 +473,15 @@ namespace DalveLia
 
 		private void DoWorkFor64PST()
 		{
-			for(int i = 0; i < srcMboxFiles.Count; i++)
-			{
-				if(cancelRequested)
-					break;
-				try
-				{
-					string strMBoxFileName = srcMboxFiles[i].ToString().Substring(srcMboxFiles[i].ToString().LastIndexOf('\\') + 1);
-					string strMBoxDirPath = folderNameTextBox.Text + "\\" + strMBoxFileName;
-					System.IO.Directory.CreateDirectory(strMBoxDirPath);
-					ReadFolderStructure(1, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
-				}
-				catch{}
-			}
-			ResetUiState();
+			ReadEachSourceFile(1);
 		}
 
 		private void DoWorkForFromPSTToIMAP()
+		{
+			ReadEachSourceFile(5);
+		}
+
+		private void ReadEachSourceFile(int iSavingType)
 		{
 			for(int i = 0; i < srcMboxFiles.Count; i++)
 			{
@@ -500,7 +492,7 @@ namespace DalveLia
 					string strMBoxFileName = srcMboxFiles[i].ToString().Substring(srcMboxFiles[i].ToString().LastIndexOf('\\') + 1);
 					string strMBoxDirPath = folderNameTextBox.Text + "\\" + strMBoxFileName;
 					System.IO.Directory.CreateDirectory(strMBoxDirPath);
-					ReadFolderStructure(5, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
+					ReadFolderStructure(iSavingType, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
 				}
 				catch{}
 			}

@@ -109,7 +109,7 @@ namespace DalveLia
                     return;
                 }
                 this.mailboxInfo = this.Client.GetMailboxInfo(this.email);
-                if (this.exportMode == 20)
+                if (this.exportMode == 20 || this.exportMode == 23)
                 {
                     this.StartImport();
                 }
@@ -128,37 +128,8 @@ namespace DalveLia
 
         private void ExchangeServerOption()
         {
-            try
-            {
-                this.SetBusyIndicator(true);
-                this.server = this.codeTextBox.Text.Trim();
-                this.email = this.emailTextBox.Text;
-                this.password = this.accountBox.Text;
-                this.Client = Aspose.Email.Clients.Exchange.WebService.EWSClient.GetEWSClient(this.server, this.email, this.password);
-                this.SetBusyIndicator(false);
-                if (this.confirmCheckBox.Checked)
-                {
-                    this.ProcessSearchStep(0);
-                    this.arrMailExchange = this.Client.ResolveContacts(string.Empty);
-                    this.ProcessSearchStep(1);
-                    return;
-                }
-                this.mailboxInfo = this.Client.GetMailboxInfo(this.email);
-                if (this.exportMode == 23)
-                {
-                    this.StartImport();
-                }
-                else
-                {
-                    this.StartImportAlternate();
-                }
-            }
-            catch (Exception exception)
-            {
-                this.SetBusyIndicator(false);
-                DialogResult result = MessageBox.Show(exception.Message, this.appCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                this.ResetUiState();
-            }
+            this.server = this.codeTextBox.Text.Trim();
+            this.Office365Option();
         }
 
         private void ShowElasped()
