@@ -540,19 +540,7 @@ namespace DalveLia
 
         private void ReqisterNotesAccount()
         {
-            mailboxNameKeys.Clear();
-
-            foreach (DataGridViewRow row in dgvMBSelected.Rows)
-            {
-                try
-                {
-                    mailboxNameKeys.Add(row.Cells[0].Value.ToString());
-                }
-                catch
-                {}
-            }
-
-            StartImportAlternate();
+            ProcessMaster();
         }
 
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
