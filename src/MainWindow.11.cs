@@ -20,6 +20,7 @@ namespace DalveLia
 {
 	public partial class MainWindow : Form
 	{
+		private PersonalStorage currentPst;
 		private string outputPath;
 		private string lastOutputPath;
 		private string storeDisplayName;

@@ -33,6 +33,10 @@ namespace DalveLia
         private string strHtmlFolderPath = string.Empty;
         private FolderInfo folderInfo_WriteRoot;
         private SautinSoft.PdfVision pdfConvert;
+        private MboxrdStorageWriter mboxDestination;
+        private NotesSession notesSession;
+        private NotesDatabase notesDatabase;
+        private SautinSoft.UseOffice pdfVisionSautinLibrary;
 
         public void ReadFolderStructure(int iSavingType, FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder, ExchangeFolderInfo parentOffice365Folder, ImapClient clientImapTarget, Chilkat.Imap clientImapTargetChilkat, MailBee.ImapMail.Imap clientImapTargetX, bool blTgz, string strTgzPath, string strTgzEntryPath)
         {

@@ -72,9 +72,9 @@ namespace DalveLia
         private string import;
         private string country;
         private string local;
-        Domino.NotesSession notesSession;
+        Domino.NotesSession newSession;
         Domino.NotesDatabase nAddr;
-        Domino.NotesDatabase notesDatabase;
+        Domino.NotesDatabase nDB;
         Domino.NotesDatabase nDBOut;
         string strServer;
         string strUsername;
@@ -98,7 +98,7 @@ namespace DalveLia
         private SautinSoft.PdfVision pdfSocket = null;
         private int iDefaultCalendar = 0;
         List<MapiTask> m_groupTask = new List<MapiTask>();
-        PersonalStorage currentPst = null;
+        PersonalStorage ouputstore = null;
         private int iMailSubFolderCount = 0;
         private string strImageExportFileName = string.Empty;
         public ArrayList srcMboxFiles = new ArrayList();
@@ -109,8 +109,8 @@ namespace DalveLia
         public bool blNsfURL = false;
         private string strServerName = string.Empty;
         private string strImportErrorMsg = string.Empty;
-        MboxrdStorageWriter mboxDestination = null;
-        SautinSoft.UseOffice pdfVisionSautinLibrary;
+        MboxrdStorageWriter objMboxrdStorageWriter = null;
+        SautinSoft.UseOffice objDocx;
 
         List<int> lstProcessedListNotesData = new List<int>();
         string strFileName = string.Empty;
