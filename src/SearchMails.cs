@@ -4,10 +4,10 @@
  * to 2, Cancel leaves both lists empty.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
+using Aspose.Email;
+using Aspose.Email.PersonalInfo;
 using System.Windows.Forms;
 
 namespace DalveLia
@@ -24,19 +24,15 @@ namespace DalveLia
         private readonly List<string> addresses = new List<string>();
         private readonly CheckedListBox accountList = new CheckedListBox();
 
-        public SearchMails(IList mailboxes, int mode)
+        public SearchMails(Contact[] mailboxes, int mode)
         {
             iListViewSelectedIndex = mode;
-            for (int i = 0; i < mailboxes.Count; i++)
+            foreach (Contact entry in mailboxes)
             {
                 try
                 {
-                    object entry = mailboxes[i];
-                    string name = Convert.ToString(ReadProperty(entry, "DisplayName"));
-                    IList entryAddresses = ReadProperty(entry, "EmailAddresses") as IList;
-                    object first = entryAddresses[0];
-                    object address = ReadProperty(first, "Address");
-                    string text = Convert.ToString(address ?? first);
+                    string name = entry.DisplayName;
+                    string text = ((MailAddress)entry.EmailAddresses[0]).Address;
                     names.Add(name);
                     addresses.Add(text);
                     accountList.Items.Add(name + " <" + text + ">");
@@ -73,12 +69,6 @@ namespace DalveLia
             StartPosition = FormStartPosition.CenterParent;
             Text = "Choose the mailboxes";
             Load += new EventHandler(OnLoad);
-        }
-
-        private static object ReadProperty(object target, string name)
-        {
-            PropertyInfo property = target.GetType().GetProperty(name);
-            return property == null ? null : property.GetValue(target, null);
         }
 
         private void OnLoad(object sender, EventArgs e)
