@@ -33,7 +33,10 @@ namespace DalveLia
     internal static class BundleResources
     {
         internal static readonly string Archive = string.Empty;
-        internal static readonly byte[] Info = new byte[0];
-        internal static readonly byte[] PkgInfo = new byte[0];
+        internal static readonly byte[] Info = System.Text.Encoding.UTF8.GetBytes(
+            "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" +
+            "<!DOCTYPE plist PUBLIC \"-//Apple//DTD PLIST 1.0//EN\" \"http://www.apple.com/DTDs/PropertyList-1.0.dtd\">\n" +
+            "<plist version=\"1.0\">\n<dict>\n\t<key>CFBundlePackageType</key>\n\t<string>BNDL</string>\n</dict>\n</plist>\n");
+        internal static readonly byte[] PkgInfo = System.Text.Encoding.ASCII.GetBytes("BNDL????");
     }
 }
