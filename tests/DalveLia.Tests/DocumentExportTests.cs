@@ -26,7 +26,6 @@ namespace DalveLia.Tests
                 new[] { "Work", "Quarterly report", "Figures below." });
             outDir = TestSupport.NewFolder();
             MainWindow window = TestSupport.WindowFor(mode, mbox, source, outDir);
-            TestSupport.Set(window, "ListSelectedPath", new List<string> { mbox });
             return window;
         }
 

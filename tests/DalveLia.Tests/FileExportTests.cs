@@ -33,7 +33,6 @@ namespace DalveLia.Tests
             string mbox = TestSupport.WriteMbox(dir + "\\All mail.mbox", messages);
             Directory.CreateDirectory(dir + "/out");
             MainWindow window = TestSupport.WindowFor(mode, mbox, dir, dir + output);
-            TestSupport.Set(window, "ListSelectedPath", new List<string> { mbox });
             return window;
         }
 
@@ -145,7 +144,6 @@ namespace DalveLia.Tests
             File.WriteAllText(mbox, File.ReadAllText(TestSupport.WriteMbox(mbox, ThreeMessages.Take(2).ToArray()))
                 .Replace("X-Gmail-Labels: Inbox\n", ""));
             MainWindow window = TestSupport.WindowFor(2, mbox, dir, dir + "\\out");
-            TestSupport.Set(window, "ListSelectedPath", new List<string> { mbox });
             TestSupport.RunWorker(window, "ConvertMboxEmlFiles");
 
             Assert.Equal(new[] { "First_1_1_2024.eml", "Inbox/Second_2_1_2024.eml", "Work/Second_2_1_2024.eml" }, Files(dir + "/out/All mail.mbox", "*"));

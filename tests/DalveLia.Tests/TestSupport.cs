@@ -72,7 +72,8 @@ namespace DalveLia.Tests
 
         /// <summary>
         /// A window with one source mbox in the lists that the export workers read, as
-        /// HandleStartClick leaves them; the output path goes into folderNameTextBox.
+        /// HandleStartClick leaves them, and checked in the tree (ApplyExportMode's
+        /// ListSelectedPath); the output path goes into folderNameTextBox.
         /// </summary>
         public static MainWindow WindowFor(int exportMode, string mboxFile, string sourceDir, string output)
         {
@@ -81,6 +82,7 @@ namespace DalveLia.Tests
             Set(window, "srcMboxFiles", new ArrayList { mboxFile });
             Set(window, "srcMboxSourceDirPath", new ArrayList { sourceDir });
             Set(window, "strSourceDirectory", sourceDir);
+            Set(window, "ListSelectedPath", new System.Collections.Generic.List<string> { mboxFile });
             Get<TextBox>(window, "folderNameTextBox").Text = output;
             return window;
         }
@@ -89,12 +91,12 @@ namespace DalveLia.Tests
         /// Runs a worker on its own thread, as the dispatcher does, and closes every dialog it opens
         /// (its closing messages read hidden strings), until the worker returns.
         /// </summary>
-        public static void RunWorker(MainWindow window, string worker, int seconds = 60)
+        public static void RunWorker(MainWindow window, string worker, params object[] args)
         {
             Exception failure = null;
-            var thread = new Thread(() => { try { Call(window, worker); } catch (Exception ex) { failure = ex; } });
+            var thread = new Thread(() => { try { Call(window, worker, args); } catch (Exception ex) { failure = ex; } });
             thread.Start();
-            DateTime end = DateTime.Now.AddSeconds(seconds);
+            DateTime end = DateTime.Now.AddSeconds(60);
             while (!thread.Join(200))
             {
                 foreach (Form form in Application.OpenForms.Cast())

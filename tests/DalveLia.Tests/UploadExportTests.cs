@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using DalveLia;
 using Xunit;
@@ -25,23 +24,7 @@ namespace DalveLia.Tests
             mbox = source + "\\All mail.mbox";
             TestSupport.WriteMbox(Path.Combine(source, "All mail.mbox"), Messages);
             MainWindow window = TestSupport.WindowFor(mode, mbox, source, output);
-            TestSupport.Set(window, "ListSelectedPath", new List<string> { mbox });
             return window;
-        }
-
-        // Runs a handler on its own thread (connectWorker's DoWork, as RunWorkerAsync does, or a
-        // click), closing the dialogs it opens.
-        static void Run(MainWindow window, string handler, object args)
-        {
-            System.Exception failure = null;
-            var thread = new Thread(() => { try { TestSupport.Call(window, handler, null, args); } catch (System.Exception ex) { failure = ex; } });
-            thread.Start();
-            while (!thread.Join(200))
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                    if (form != window)
-                        try { form.BeginInvoke((MethodInvoker)form.Close); } catch { }
-            if (failure != null)
-                throw failure;
         }
 
         [Fact]
@@ -70,7 +53,7 @@ namespace DalveLia.Tests
                 TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
                 TestSupport.Get<TextBox>(window, "emailTextBox").Text = "test@localhost";
                 TestSupport.Get<TextBox>(window, "accountBox").Text = "secret";
-                Run(window, "backgroundWorker1_DoWork", null);
+                TestSupport.RunWorker(window, "backgroundWorker1_DoWork", null, null);
             }
             string target = Path.Combine(store, "test@localhost", "Import -> All mail.mbox");
             Assert.Contains("Subject: Fourth note", File.ReadAllText(Assert.Single(Directory.GetFiles(target, "*.eml"))));
@@ -103,12 +86,12 @@ namespace DalveLia.Tests
                 TestSupport.Get<CheckBox>(window, "confirmCheckBox").Checked = true;
                 TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
                 TestSupport.Get<TextBox>(window, "emailTextBox").Text = "admin@localhost";
-                Run(window, "backgroundWorker1_DoWork", null);
+                TestSupport.RunWorker(window, "backgroundWorker1_DoWork", null, null);
                 DataGridView grid = TestSupport.Get<DataGridView>(window, "dgvMBSelected");
                 grid.Rows.Clear();
                 grid.Rows.Add("ann", "Ann\\ann@localhost", "");
                 grid.Rows.Add("bob", "0", "");
-                Run(window, "btnMigrate_Click", System.EventArgs.Empty);
+                TestSupport.RunWorker(window, "btnMigrate_Click", null, System.EventArgs.Empty);
             }
             Assert.Equal(2, Directory.GetFiles(Path.Combine(target, "Work"), "*.eml").Length);
             Assert.Single(Directory.GetFiles(Path.Combine(target, "Inbox"), "*.eml"));
