@@ -6,11 +6,11 @@ cd "$(dirname "$0")/.."
 if ! command -v mono >/dev/null || ! command -v Xvfb >/dev/null || ! command -v dovecot >/dev/null; then
   apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb dovecot-imapd
 fi
-export DISPLAY=${DISPLAY:-:99}
-if [ ! -e "/tmp/.X11-unix/X${DISPLAY#:}" ]; then
-  Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 &
-  sleep 2
-fi
+rm -f /tmp/dalvelia-display
+Xvfb -displayfd 3 -screen 0 1280x1024x24 3>/tmp/dalvelia-display >/dev/null 2>&1 &
+trap "kill $! 2>/dev/null" EXIT
+for i in $(seq 100); do [ -s /tmp/dalvelia-display ] && break; sleep 0.1; done
+export DISPLAY=:$(cat /tmp/dalvelia-display)
 bash tests/imap-server.sh
 dotnet build tests/DalveLia.Tests/DalveLia.Tests.csproj
 export MONO_IOMAP=all
