@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -99,7 +100,7 @@ namespace DalveLia.Tests
             DateTime end = DateTime.Now.AddSeconds(60);
             while (!thread.Join(200))
             {
-                foreach (Form form in Application.OpenForms.Cast())
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                     if (form != window)
                         try { form.BeginInvoke((Action)form.Close); } catch { }
                 if (DateTime.Now > end)
@@ -110,14 +111,6 @@ namespace DalveLia.Tests
             }
             if (failure != null)
                 throw failure;
-        }
-
-        static Form[] Cast(this FormCollection forms)
-        {
-            var list = new System.Collections.Generic.List<Form>();
-            foreach (Form form in forms)
-                list.Add(form);
-            return list.ToArray();
         }
     }
 }
