@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts Debian's dovecot on 127.0.0.1:$IMAP_PORT with one test user (test@localhost / secret),
-# mail kept under $IMAP_ROOT; the upload tests point the program's server fields at it.
+# mail kept under $IMAP_ROOT with "/" between folder names; the upload tests point the program's
+# server fields at it.
 set -e
 IMAP_ROOT=${IMAP_ROOT:-/tmp/dalvelia-imap}
 IMAP_PORT=${IMAP_PORT:-10143}
@@ -20,7 +21,11 @@ disable_plaintext_auth = no
 auth_mechanisms = plain login
 first_valid_uid = 1
 log_path = $IMAP_ROOT/dovecot.log
-mail_location = maildir:$IMAP_ROOT/mail/%u
+mail_location = maildir:$IMAP_ROOT/mail/%u:LAYOUT=fs
+namespace inbox {
+  inbox = yes
+  separator = /
+}
 passdb {
   driver = passwd-file
   args = $IMAP_ROOT/passwd

@@ -27,6 +27,35 @@ namespace DalveLia.Tests
             return window;
         }
 
+        // exportStatus 0 uploads through the Aspose ImapClient, 1 through MailBee's Imap.
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void ImapUploadPutsEachMessageIntoItsLabelFolderUnderTheOutputFolder(int exportStatus)
+        {
+            string output = "Up" + exportStatus;
+            using (MainWindow window = Window(19, output, out string mbox))
+            {
+                TestSupport.Set(window, "server", "127.0.0.1");
+                TestSupport.Set(window, "port", 10143);
+                TestSupport.Set(window, "email", "test@localhost");
+                TestSupport.Set(window, "password", "secret");
+                TestSupport.Set(window, "exportStatus", exportStatus);
+                TestSupport.RunWorker(window, "ExportMboxToIMAPPath");
+            }
+            using (var imap = new MailKit.Net.Imap.ImapClient())
+            {
+                imap.Connect("127.0.0.1", 10143, MailKit.Security.SecureSocketOptions.None);
+                imap.Authenticate("test@localhost", "secret");
+                foreach (string[] m in Messages)
+                {
+                    MailKit.IMailFolder folder = imap.GetFolder(output + "/All mail.mbox" + (m[0].Length > 0 ? "/" + m[0] : ""));
+                    folder.Open(MailKit.FolderAccess.ReadOnly);
+                    Assert.Contains(folder.Fetch(0, -1, new MailKit.FetchRequest(MailKit.MessageSummaryItems.Envelope)), s => s.Envelope.Subject == m[1]);
+                }
+            }
+        }
+
         [Fact]
         public void NotesDatabaseHoldsEachMessageInItsLabelFolder()
         {
