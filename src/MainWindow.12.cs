@@ -47,7 +47,7 @@ namespace DalveLia
 					// ===========================
 					foreach (Aspose.Email.Mapi.MapiAttachment mapiAttachment in mapiMessage.Attachments)
 					{
-						if (mapiMessage.BodyHtml.Contains(mapiAttachment.DisplayName))
+						if ((mapiMessage.BodyHtml ?? string.Empty).Contains(mapiAttachment.DisplayName))
 						{
 							try
 							{
@@ -214,6 +214,7 @@ namespace DalveLia
 					// remove iframe
 					bodyText = bodyText.Replace(Embedded.StringResources.GetString(28809), Embedded.StringResources.GetString(28812));
 					bodyText = bodyText.Replace(Embedded.StringResources.GetString(28821), Embedded.StringResources.GetString(28824));
+					bodyText = new Ganss.Xss.HtmlSanitizer().Sanitize(bodyText);
 					sectionHtml = tq + Embedded.StringResources.GetString(28164) + bodyText + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
@@ -233,8 +234,8 @@ namespace DalveLia
 					}
 					for (int i = 0; i < mailMessage.CC.Count; i++)
 					{
-						string userName = mailMessage.CC[i].User;
-						string address = mailMessage.CC[i].Address;
+						string userName = System.Net.WebUtility.HtmlEncode(mailMessage.CC[i].User);
+						string address = System.Net.WebUtility.HtmlEncode(mailMessage.CC[i].Address);
 						sectionHtml += Embedded.StringResources.GetString(28930);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29001) + Embedded.StringResources.GetString(28349) + address + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29062) + Embedded.StringResources.GetString(28349) + userName + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
@@ -268,8 +269,8 @@ namespace DalveLia
 					string sectionHtml = Embedded.StringResources.GetString(29438);
 					for (int i = 0; i < mailMessage.From.Count; i++)
 					{
-						string userName = mailMessage.From[i].User;
-						string address = mailMessage.From[i].Address;
+						string userName = System.Net.WebUtility.HtmlEncode(mailMessage.From[i].User);
+						string address = System.Net.WebUtility.HtmlEncode(mailMessage.From[i].Address);
 						sectionHtml += Embedded.StringResources.GetString(28930);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29001) + Embedded.StringResources.GetString(28349) + address + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29062) + Embedded.StringResources.GetString(28349) + userName + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
@@ -298,8 +299,8 @@ namespace DalveLia
 					string sectionHtml = Embedded.StringResources.GetString(29596);
 					for (int i = 0; i < mailMessage.To.Count; i++)
 					{
-						string userName = mailMessage.To[i].User;
-						string address = mailMessage.To[i].Address;
+						string userName = System.Net.WebUtility.HtmlEncode(mailMessage.To[i].User);
+						string address = System.Net.WebUtility.HtmlEncode(mailMessage.To[i].Address);
 						sectionHtml += Embedded.StringResources.GetString(28930);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29001) + Embedded.StringResources.GetString(28349) + address + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
 						sectionHtml = sectionHtml + Embedded.StringResources.GetString(29062) + Embedded.StringResources.GetString(28349) + userName + Embedded.StringResources.GetString(28349) + Embedded.StringResources.GetString(23187);
@@ -325,7 +326,7 @@ namespace DalveLia
 					html = html.Remove(startIndex, endIndex - startIndex);
 					// +++++++++++
 					string sectionHtml = string.Empty;
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + mapiMessage.Subject + to;
+					sectionHtml = tq + Embedded.StringResources.GetString(28164) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch

@@ -41,7 +41,7 @@ namespace DalveLia
                 }
                 try
                 {
-                    result = result + c.ToString() + msgItem.Subject + c.ToString() + c2;
+                    result = result + c.ToString() + msgItem.Subject.Replace(Embedded.StringResources.GetString(28349), "") + c.ToString() + c2;
                 }
                 catch
                 {
