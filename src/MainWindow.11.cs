@@ -181,8 +181,10 @@ namespace DalveLia
 						ReadFolderStructure(0, folderInfo, strDirectoryname,
 							srcMboxFiles[jIndex].ToString(), mboxparentsubdir, null, null, null, null, mboxparentsubdirflags, "", "");
 					}
-					catch
-					{ }
+					catch (Exception ex)
+					{
+						System.Windows.Forms.MessageBox.Show(ex.Message);
+					}
 				}
 
 				// Closes the last PST in either mode so its content is released before the
@@ -269,6 +271,7 @@ namespace DalveLia
 		/// </summary>
 		private void CreateZipArchive(string dirPath, string outputfilename)
         {
+            System.IO.FileStream ofilestream = null;
             try
             {
                 // Holds the start offset of each local header in write order; the central
@@ -279,7 +282,7 @@ namespace DalveLia
                 // offset and its name, depends on it not changing in between.
                 string[] filesInDir = System.IO.Directory.GetFileSystemEntries(dirPath, StringResources.GetString(27959), System.IO.SearchOption.AllDirectories);    //Loading Files
                 // Create the Zip file
-                System.IO.FileStream ofilestream = System.IO.File.Create(outputfilename);
+                ofilestream = System.IO.File.Create(outputfilename);
 
                 // Write the zip format "PK\x0304" for local file header.
                 byte[] zipOnebyte = {
@@ -301,9 +304,7 @@ namespace DalveLia
                         // "C:\data" into "a\b.txt" before separators are replaced.
                         sRelativePath = sRelativePath.Remove(0, dirPath.Length + 1);
                         sRelativePath = sRelativePath.Replace(StringResources.GetString(3056), StringResources.GetString(20482));
-                        // The test is equality, so it matches only entries whose attributes are
-                        // exactly Directory.
-                        if (fileInfo.Attributes == System.IO.FileAttributes.Directory)
+                        if ((fileInfo.Attributes & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
                         {
                             sRelativePath = sRelativePath + StringResources.GetString(20482);
                         }
@@ -328,7 +329,7 @@ namespace DalveLia
                         int currentFilenamelength = 0;
                         try
                         {
-                            if (fileInfo.Attributes != System.IO.FileAttributes.Directory)
+                            if ((fileInfo.Attributes & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
                             {
                                 string filePath = sFilePath;
                                 byte[] abody = System.IO.File.ReadAllBytes(filePath);
@@ -348,7 +349,9 @@ namespace DalveLia
                             }
                         }
                         catch
-                        { }
+                        {
+                            ofilestream.Write(new byte[4], 0, 4);
+                        }
 
                         // Both 32-bit sizes are set to all 0xFF, which tells readers to take the
                         // sizes from the ZIP64 extra field.
@@ -389,7 +392,7 @@ namespace DalveLia
 
                         // The file is read a second time here and written stored, so its bytes
                         // must not change between the CRC read and this write.
-                        if (fileInfo.Attributes != System.IO.FileAttributes.Directory)
+                        if ((fileInfo.Attributes & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
                         {
                             string filePath = sFilePath;
                             byte[] abody = System.IO.File.ReadAllBytes(filePath);
@@ -423,7 +426,7 @@ namespace DalveLia
                         sRelativePath = sFilePath;
                         sRelativePath = sRelativePath.Remove(0, dirPath.Length + 1);
                         sRelativePath = sRelativePath.Replace(StringResources.GetString(3056), StringResources.GetString(20482));
-                        if (fileInfo.Attributes == System.IO.FileAttributes.Directory)
+                        if ((fileInfo.Attributes & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
                             sRelativePath = sRelativePath + StringResources.GetString(20482);
 
                         // Central header signature, version made by, version needed, flags and
@@ -443,7 +446,7 @@ namespace DalveLia
                         int currentFilenamelength = 0;
                         try
                         {
-                            if (fileInfo.Attributes != System.IO.FileAttributes.Directory)
+                            if ((fileInfo.Attributes & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
                             {
                                 string filePath = sFilePath;
                                 byte[] abody = System.IO.File.ReadAllBytes(filePath);
@@ -460,7 +463,7 @@ namespace DalveLia
                         }
                         catch
                         {
-
+                            ofilestream.Write(new byte[4], 0, 4);
                         }
                         byte[] filewritetime = { 255, 255, 255, 255, 255, 255, 255, 255 };
                         ofilestream.Write(filewritetime, 0, 8);     //compressed and uncompressed size, given in the zip64 extra field
@@ -590,11 +593,14 @@ namespace DalveLia
                 }
                 catch { 
                 }
-                // The stream is closed only on this path; an exception raised before this point is
-                // swallowed by the outer catch.
                 ofilestream.Close();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (ofilestream != null)
+                    ofilestream.Close();
+                System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
         }
         #endregion Save files into ZIP/TEXT File
     }

@@ -76,8 +76,9 @@ namespace DalveLia
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(2, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -233,8 +234,9 @@ namespace DalveLia
 
                         ReadFolderStructure(22, null, strFileNameDir, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -405,8 +407,9 @@ namespace DalveLia
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(16, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -517,8 +520,9 @@ namespace DalveLia
                         DirectoryInfo dir = Directory.CreateDirectory(strMsgDirPath);
                         ReadFolderStructure(19, null, strMsgDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
 

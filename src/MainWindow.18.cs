@@ -69,7 +69,8 @@ namespace DalveLia {
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(8, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch {
+                    catch (System.Exception ex) {
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
                 try {
@@ -174,7 +175,8 @@ namespace DalveLia {
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(20, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch {
+                    catch (System.Exception ex) {
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
                 try {
@@ -276,7 +278,8 @@ namespace DalveLia {
                         }
                         this.ReadFolderStructure(12, null, strFolderPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch {
+                    catch (System.Exception ex) {
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
                 // Show message when export process completed.
@@ -359,7 +362,8 @@ namespace DalveLia {
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(4, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch {
+                    catch (System.Exception ex) {
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
                 // Show message when export process completed.
@@ -442,7 +446,8 @@ namespace DalveLia {
                         objDestFolder = System.IO.Directory.CreateDirectory(strMBoxDirPath);
                         this.ReadFolderStructure(3, null, strMBoxDirPath, srcMboxFiles[i].ToString(), "", null, null, null, null, false, "", "");
                     }
-                    catch {
+                    catch (System.Exception ex) {
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
                 // Show message when export process completed.

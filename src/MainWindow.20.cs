@@ -481,7 +481,7 @@ namespace DalveLia
 
                     mailboxAddresses.Add(strValue);
 
-                    if (strValue != "Exception")
+                    if (strValue == "Exception")
                     {
                         AllOK = false;
                     }
@@ -490,7 +490,7 @@ namespace DalveLia
                 {}
             }
 
-            if (AllOK)
+            if (!AllOK)
             {
                 string strMessage = "Can't Execute --- There is at least one entry with a problem \n";
                 MessageBoxButtons buttonYesNo = MessageBoxButtons.OK;

@@ -40,8 +40,10 @@ namespace DalveLia
                     this.ExchangeServerOption();
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                DialogResult result = MessageBox.Show(exception.Message, this.appCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                this.ResetUiState();
             }
         }
 
@@ -461,8 +463,9 @@ namespace DalveLia
                             Process process = Process.Start(new ProcessStartInfo("https://www.microsoft.com/en-US/download/details.aspx?id=30679"));
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        DialogResult result = MessageBox.Show(ex.Message);
                     }
                     num2++;
                 }
@@ -508,14 +511,14 @@ namespace DalveLia
                     msg = @"Your Gmail messages have been migrated to NSF format and migrated to an NSF file in the specified location. Cleanup and compacting of the file (to reduce file size) will be performed in the background and may take a minute or two to complete.";
                     DialogResult result3 = TopMostMessageBox.Show(msg, this.appCaption);
                 }
-                string str8 = this.strLastOutputDirPath + @"C:\start.cmd";
+                string str8 = Path.Combine(this.strLastOutputDirPath, "start.cmd");
                 if (System.IO.File.Exists(str8))
                 {
-                    Process.Start(@"C:\start.cmd", str8);
+                    Process.Start(str8);
                 }
                 if (System.IO.Directory.Exists(path2))
                 {
-                    Process.Start(@"C:\start.cmd", path2);
+                    Process.Start(path2);
                 }
             }
             catch (Exception exception)

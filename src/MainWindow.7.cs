@@ -271,19 +271,19 @@ namespace DalveLia
                                         if (this.exportMode != 26)
                                         {
                                             strMailbox = strMailbox + "/" + sFileName;
-                                            bLogin = objImap.CreateMailbox(strMailbox);
+                                            bool bCreated = objImap.CreateMailbox(strMailbox);
 
-                                            if (!bLogin)
+                                            if (!bCreated)
                                             {
                                                 // create the mailbox below the root folder
                                                 strMailbox = "INBOX." + this.folderNameTextBox.Text.ToString();
-                                                bLogin = objImap.CreateMailbox(strMailbox);
-                                                if (bLogin)
+                                                bCreated = objImap.CreateMailbox(strMailbox);
+                                                if (bCreated)
                                                 {
                                                     SetStatusText(strMailbox);
                                                     this.folderCreated = true;
                                                     strMailbox = strMailbox + "." + sFileName;
-                                                    bLogin = objImap.CreateMailbox(strMailbox);
+                                                    objImap.CreateMailbox(strMailbox);
                                                 }
                                             }
                                         }
@@ -377,8 +377,11 @@ namespace DalveLia
                                         objImapClient.CreateFolder(strMailbox);
                                     }
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    MessageBox.Show(ex.Message);
+                                    ResetUiState();
+                                    return;
                                 }
                                 this.ce2d30fbcf0f9ee0d9857e07445aac48b = objImapClient;
                             }
@@ -422,8 +425,11 @@ namespace DalveLia
                                         }
                                     }
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    MessageBox.Show(ex.Message);
+                                    ResetUiState();
+                                    return;
                                 }
                             }
 

@@ -241,6 +241,7 @@ namespace DalveLia
         }
         catch
         {
+         continue;
         }
 
        }
@@ -485,6 +486,7 @@ namespace DalveLia
        }
        catch
        {
+        continue;
        }
 
       }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -83,17 +84,20 @@ namespace DalveLia.Tests
             Set(window, "srcMboxFiles", new ArrayList { mboxFile });
             Set(window, "srcMboxSourceDirPath", new ArrayList { sourceDir });
             Set(window, "strSourceDirectory", sourceDir);
-            Set(window, "ListSelectedPath", new System.Collections.Generic.List<string> { mboxFile });
+            Set(window, "ListSelectedPath", new List<string> { mboxFile });
             Get<TextBox>(window, "folderNameTextBox").Text = output;
             return window;
         }
 
         /// <summary>
         /// Runs a worker on its own thread, as the dispatcher does, and closes every dialog it opens
-        /// (its closing messages read hidden strings), until the worker returns.
+        /// (its closing messages read hidden strings), until the worker returns; gives the message
+        /// boxes' texts.
         /// </summary>
-        public static void RunWorker(MainWindow window, string worker, params object[] args)
+        public static List<string> RunWorker(MainWindow window, string worker, params object[] args)
         {
+            var texts = new List<string>();
+            var seen = new HashSet<Form>();
             Exception failure = null;
             var thread = new Thread(() => { try { Call(window, worker, args); } catch (Exception ex) { failure = ex; } });
             thread.Start();
@@ -102,7 +106,12 @@ namespace DalveLia.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                     if (form != window)
+                    {
+                        FieldInfo text = form.GetType().GetField("msgbox_text", Any);
+                        if (text != null && seen.Add(form))
+                            texts.Add((string)text.GetValue(form));
                         try { form.BeginInvoke((Action)form.Close); } catch { }
+                    }
                 if (DateTime.Now > end)
                 {
                     thread.Abort();
@@ -111,6 +120,7 @@ namespace DalveLia.Tests
             }
             if (failure != null)
                 throw failure;
+            return texts;
         }
     }
 }

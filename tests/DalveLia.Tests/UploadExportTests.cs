@@ -56,6 +56,24 @@ namespace DalveLia.Tests
             }
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void ImapUploadWithAWrongPasswordShowsTheServersAnswerAndNoSuccess(int exportStatus)
+        {
+            List<string> dialogs;
+            using (MainWindow window = Window(19, "Denied" + exportStatus, out string mbox))
+            {
+                TestSupport.Set(window, "server", "127.0.0.1");
+                TestSupport.Set(window, "port", 10143);
+                TestSupport.Set(window, "email", "test@localhost");
+                TestSupport.Set(window, "password", "wrong");
+                TestSupport.Set(window, "exportStatus", exportStatus);
+                dialogs = TestSupport.RunWorker(window, "ExportMboxToIMAPPath");
+            }
+            Assert.Equal(new[] { "Authentication failed." }, dialogs);
+        }
+
         [Fact]
         public void NotesDatabaseHoldsEachMessageInItsLabelFolder()
         {
@@ -92,8 +110,11 @@ namespace DalveLia.Tests
             Assert.Contains(work, f => File.ReadAllText(f).Contains("Subject: Third note"));
         }
 
-        [Fact]
-        public void MigrateImportsEachMappedSourceIntoItsUsersMailboxAndSkipsRowsMappedToZero()
+        /// <summary>A row whose mailbox failed ("Exception") stops the whole migration.</summary>
+        [Theory]
+        [InlineData("0", 1)]
+        [InlineData("Exception", 0)]
+        public void MigrateImportsEachMappedSourceIntoItsUsersMailboxAndSkipsRowsMappedToZero(string bobRow, int migrated)
         {
             string store = TestSupport.NewFolder();
             string target = Path.Combine(store, "ann@localhost", "Import -> All mail.mbox");
@@ -119,12 +140,15 @@ namespace DalveLia.Tests
                 DataGridView grid = TestSupport.Get<DataGridView>(window, "dgvMBSelected");
                 grid.Rows.Clear();
                 grid.Rows.Add("ann", "Ann\\ann@localhost", "");
-                grid.Rows.Add("bob", "0", "");
+                grid.Rows.Add("bob", bobRow, "");
                 TestSupport.RunWorker(window, "btnMigrate_Click", null, System.EventArgs.Empty);
             }
+            Assert.Empty(Directory.GetDirectories(Path.Combine(store, "bob@localhost")));
+            Assert.Equal(migrated, Directory.GetDirectories(Path.Combine(store, "ann@localhost")).Length);
+            if (migrated == 0)
+                return;
             Assert.Equal(2, Directory.GetFiles(Path.Combine(target, "Work"), "*.eml").Length);
             Assert.Single(Directory.GetFiles(Path.Combine(target, "Inbox"), "*.eml"));
-            Assert.Empty(Directory.GetDirectories(Path.Combine(store, "bob@localhost")));
         }
     }
 }
