@@ -29,11 +29,11 @@ namespace DalveLia
 
                     byte[] content = File.ReadAllBytes(fileName);
                     string str = Encoding.UTF8.GetString(content);
-                    string[] arr = Regex.Split(str, "\"taskLists\": [");
+                    string[] arr = Regex.Split(str, "\"taskLists\": \\[");
                     if (arr.Length > 0)
                     {
                         string s = arr[1];
-                        arr = Regex.Split(s, "\"tasks\": [");
+                        arr = Regex.Split(s, "\"tasks\": \\[");
                         if (arr.Length > 1)
                         {
                             s = arr[1];
@@ -393,13 +393,13 @@ namespace DalveLia
                                             startDateTime += datetask.Substring(4, 2);
                                             startDateTime += "-";
                                             startDateTime += datetask.Substring(6, 2);
-                                            startDateTime += "T00:00:00Z";
+                                            startDateTime += "T00:00:00";
                                             string dueDateTime = datetask1.Substring(0, 4);
                                             dueDateTime += "-";
                                             dueDateTime += datetask1.Substring(4, 2);
                                             dueDateTime += "-";
                                             dueDateTime += datetask1.Substring(6, 2);
-                                            dueDateTime += "T00:00:00Z";
+                                            dueDateTime += "T00:00:00";
                                             string RDateTime = string.Empty;
                                             try
                                             {
@@ -481,22 +481,22 @@ namespace DalveLia
                                             }
                                             if (noteTask.Length > 0)
                                                 te1.Body = noteTask;
-                                            if (Q.Length > 0)
+                                            if (P.Length > 0)
                                             {
 
-                                                if (Q == "needsAction")
-                                                    te1.Status = MapiTaskStatus.InProgress;
-                                                else
-                                                    if (Q == "completed")
-                                                    te1.Status = MapiTaskStatus.Complete;
-                                                else
-                                                    if (Q == "waiting")
-                                                    te1.Status = MapiTaskStatus.WaitingOnOther;
-                                                else
-                                                    if (Q == "inProgress")
+                                                if (P == "needsAction")
                                                     te1.Status = MapiTaskStatus.NotStarted;
                                                 else
-                                                    if (Q == "deferred")
+                                                    if (P == "completed")
+                                                    te1.Status = MapiTaskStatus.Complete;
+                                                else
+                                                    if (P == "waiting")
+                                                    te1.Status = MapiTaskStatus.WaitingOnOther;
+                                                else
+                                                    if (P == "inProgress")
+                                                    te1.Status = MapiTaskStatus.InProgress;
+                                                else
+                                                    if (P == "deferred")
                                                     te1.Status = MapiTaskStatus.Deferred;
 
                                             }

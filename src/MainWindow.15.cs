@@ -214,10 +214,10 @@ namespace DalveLia
                                     strFPath = htmlstr;
                                 }
 
-                                if (strFPath.ToLower().EndsWith("(deleted)") ||
+                                if (!(strFPath.ToLower().EndsWith("(deleted)") ||
                                     strFPath.ToLower().EndsWith("(spam)") ||
                                     strFPath.ToLower().EndsWith("(trash)") ||
-                                    strFPath.ToLower().StartsWith("(deleted)"))
+                                    strFPath.ToLower().StartsWith("(deleted)")))
                                 {
                                     strFPath = strFPath.Replace(@"\", "/");
                                     for (int iSelectedCount = 0; iSelectedCount < ListSelectedPath.Count; iSelectedCount++)

@@ -1021,7 +1021,7 @@ namespace DalveLia
                                         }
                                         if (entireDataFolding)
                                         {
-                                            if (folderName.IndexOf("Label-Already-Displayed", 0) != -1 || folderName.IndexOf("att", 0) != -1 || folderName.IndexOf("with", 0) != -1)
+                                            if (folderName.IndexOf("Label-Already-Displayed", 0) != -1)
                                             {
                                                 folderName = Regex.Replace(folderName, "Label-Not-Found", "", RegexOptions.IgnoreCase);
                                                 folderName = Regex.Replace(folderName, "Label-Already-Displayed", "", RegexOptions.IgnoreCase);
@@ -1209,7 +1209,7 @@ namespace DalveLia
                                                 {
                                                     try
                                                     {
-                                                        File.WriteAllBytes(strTemporaryEmlPath, Encoding.ASCII.GetBytes(folderName));
+                                                        File.WriteAllBytes(strTemporaryEmlPath, Encoding.UTF8.GetBytes(folderName));
                                                         mapiMessage = Aspose.Email.MailMessage.Load(strTemporaryEmlPath);
                                                         for (int intLoop = 0; intLoop < strFilenames.Count; intLoop++)
                                                         {
@@ -2075,7 +2075,7 @@ namespace DalveLia
 
                                             string strExtension = ".pdf";
                                             if (iSavingType == 7) strExtension = ".docx";
-                                            else if (iSavingType == 8) strExtension = ".pptx";
+                                            else if (iSavingType == 8) strExtension = ".doc";
 
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
@@ -2576,11 +2576,11 @@ namespace DalveLia
                                             string strTemp5 = string.Empty;
                                             string strTemp6 = string.Empty;
                                             strTemp5 = CreatePDFFileName(nativeOutlookMessage, mailMessageReloaded, intMessageLoopIndex);
-                                            strTemp6 = folderPath + "\\" + strTemp5 + ".xlsx";
+                                            strTemp6 = folderPath + "\\" + strTemp5 + ".rtf";
                                             if (File.Exists(strTemp6))
                                             {
                                                 strTemp6 = string.Empty;
-                                                strTemp6 = folderPath + "\\" + strTemp5 + "." + intMessageLoopIndex.ToString() + ".xlsx";
+                                                strTemp6 = folderPath + "\\" + strTemp5 + "." + intMessageLoopIndex.ToString() + ".rtf";
                                             }
                                             try
                                             {
@@ -2603,7 +2603,7 @@ namespace DalveLia
                                             else
                                             {
                                                 string strPath = folderPath;
-                                                strTemp6 = strPath + "\\" + intMessageLoopIndex.ToString() + ".xlsx";
+                                                strTemp6 = strPath + "\\" + intMessageLoopIndex.ToString() + ".rtf";
                                             }
 
                                             int intReturn = pdfVisionSautinLibrary.ConvertFile(strTemporaryFilePathHtml, strTemp6, SautinSoft.UseOffice.eDirection.HTML_to_RTF);

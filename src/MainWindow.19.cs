@@ -467,7 +467,7 @@ namespace DalveLia
                                 if (txtFile != null)
                                 {
 
-                                    string strBaislineData = txtFile.ReadLine();
+                                    string strBaislineData = txtFile.ReadLine() ?? string.Empty;
                                     if (strBaislineData.IndexOf(StringResources.GetString(33065)) == 0
                                              || strBaislineData.IndexOf(StringResources.GetString(33076)) == 0)
                                     {
@@ -550,7 +550,7 @@ namespace DalveLia
                                 if (txtFile != null)
                                 {
 
-                                    string strBaislineData = txtFile.ReadLine();
+                                    string strBaislineData = txtFile.ReadLine() ?? string.Empty;
                                     if (strBaislineData.IndexOf(StringResources.GetString(33065)) == 0
                                              || strBaislineData.IndexOf(StringResources.GetString(33076)) == 0)
                                     {

@@ -94,7 +94,7 @@ namespace DalveLia
 					{	                
 						// Suspending keeps the worker still while the modal question is open; it
 						// is resumed right after, whichever answer is given.
-						if(exportThread != null)
+						if(exportThread != null && exportThread.IsAlive)
 							exportThread.Suspend();
 						Message = StringResources.GetString(1380);
 						dialogResult = MessageBox.Show(Message, appCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -104,12 +104,13 @@ namespace DalveLia
 						else
 							cancelRequested = false;
 						
-						if(exportThread != null)
+						if(exportThread != null && exportThread.IsAlive)
 							exportThread.Resume();
 					}
 					else
 					{
 						currentFolderName = string.Empty;
+						exportThread = null;
 						// One progress step per source file; for example 12 files give a maximum
 						// of 12.
 						progressBar.Maximum = srcMboxFiles.Count;
@@ -346,6 +347,7 @@ namespace DalveLia
 									// output folder shown in the text box.
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date;
 									FileStream a1 = File.Create(outputFilePath);
+									a1.Close();
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date+StringResources.GetString(3290);
 									DirectoryInfo dirCreator = System.IO.Directory.CreateDirectory(outputFilePath);
 						        	folderNameTextBox.Text = outputFilePath;

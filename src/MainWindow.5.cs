@@ -225,6 +225,7 @@ namespace DalveLia
                                         try
                                         {
                                             string strSenderVal = mailboxAddresses[jj];
+                                            strAcc_Value = mailboxNameKeys[j];
 
                                             // Contains is case-sensitive; the IndexOf test below
                                             // catches the same text differing only in case.

@@ -25,6 +25,7 @@ namespace DalveLia
                     st_hour = "hours";
                     st_minute = "min";
                     st_months = "months";
+                    st_to = "To";
                     st_subject = "Subject";
                     st_body = "Body";
                 }
@@ -35,6 +36,7 @@ namespace DalveLia
                         st_hour = "ore";
                         st_minute = "min";
                         st_months = "mesi";
+                        st_to = "A";
                         st_subject = "Oggetto";
                         st_body = "Corpo";
                     }
@@ -45,6 +47,7 @@ namespace DalveLia
                             st_hour = "uren";
                             st_minute = "min";
                             st_months = "maanden";
+                            st_to = "Aan";
                             st_subject = "Onderwerp";
                             st_body = "Lichaam";
                         }
@@ -55,6 +58,7 @@ namespace DalveLia
                                 st_hour = "uren";
                                 st_minute = "min";
                                 st_months = "maanden";
+                                st_to = "Aan";
                                 st_subject = "Onderwerp";
                                 st_body = "Lichaam";
                             }
@@ -65,6 +69,7 @@ namespace DalveLia
                                     st_hour = "Horas";
                                     st_minute = "min";
                                     st_months = "meses";
+                                    st_to = "Para";
                                     st_subject = "Assunto";
                                     st_body = "Organismo";
                                 }
@@ -75,6 +80,7 @@ namespace DalveLia
                                         st_hour = "timmar";
                                         st_minute = "min";
                                         st_months = "månader";
+                                        st_to = "Till";
                                         st_subject = "Ämne";
                                         st_body = "Kropp";
                                     }

@@ -103,6 +103,29 @@ namespace DalveLia.Tests
             }
         }
 
+        /// <summary>
+        /// The Word-library saving types (8 converts to DOC, 20 to RTF) name each file after the
+        /// format written.
+        /// </summary>
+        [Theory]
+        [InlineData(8, 4, ".doc")]
+        [InlineData(20, 10, ".rtf")]
+        public void OfficeSavingTypesNameEachFileAfterTheFormatWritten(int savingType, int mode, string extension)
+        {
+            string mbox, outDir;
+            using (MainWindow window = Job(mode, out mbox, out outDir))
+            {
+                TestSupport.Set(window, "pdfVisionSautinLibrary", new SautinSoft.UseOffice());
+                string folder = outDir + "\\All mail.mbox";
+                Directory.CreateDirectory(folder);
+                TestSupport.Call(window, "ReadFolderStructure", savingType, null, folder, mbox, "", null, null, null, null, false, "", "");
+            }
+
+            string[] files = Directory.GetFiles(Path.Combine(outDir, "All mail.mbox"), "*", SearchOption.AllDirectories);
+            Assert.Equal(3, files.Length);
+            Assert.All(files, f => Assert.EndsWith(extension, f));
+        }
+
         static string[] MboxSubjects(string path)
         {
             var subjects = new List<string>();

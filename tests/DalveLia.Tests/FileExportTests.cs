@@ -6,6 +6,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using MimeKit;
+using SharpCompress.Common;
+using SharpCompress.Writers;
 using Xunit;
 
 namespace DalveLia.Tests
@@ -20,7 +22,7 @@ namespace DalveLia.Tests
         {
             new[] { "Inbox", "First", "Body one" },
             new[] { "Work,Inbox", "Second", "Body two" },
-            new[] { "Work", "Third", "Body three" },
+            new[] { "Work", "Third", "Lunch with the team at noon: bring the attendance list please, then we talk." },
         };
 
         /// <summary>
@@ -93,7 +95,7 @@ namespace DalveLia.Tests
                 Files(outDir, "*"));
             MimeMessage third = MimeMessage.Load(outDir + "/Work/Third_3_1_2024.eml");
             Assert.Equal("Third", third.Subject);
-            Assert.Equal("Body three", third.TextBody.Trim());
+            Assert.Equal("Lunch with the team at noon: bring the attendance list please, then we talk.", third.TextBody.Trim());
         }
 
         [Fact]
@@ -119,7 +121,7 @@ namespace DalveLia.Tests
             Assert.Equal(new[] { "Inbox/First_1_1_2024.pdf", "Inbox/Second_2_1_2024.pdf", "Work/Second_2_1_2024.pdf", "Work/Third_3_1_2024.pdf" },
                 Files(outDir, "*"));
             string text = PdfText(outDir + "/Work/Third_3_1_2024.pdf");
-            Assert.Contains("Body three", text);
+            Assert.Contains("Lunch with the team at noon: bring the attendance list please, then we talk.", text);
             Assert.Contains("Trial Version", text);
         }
 
@@ -174,6 +176,23 @@ namespace DalveLia.Tests
             Assert.True(TestSupport.Get<bool>(window, "cancelRequested"));
             Assert.Empty(Files(dir + "/out", "*"));
             Assert.True(Directory.Exists(dir + "/out/Gone.mbox"));
+        }
+
+        [Fact]
+        public void EmlJobReadsTheSelectedMboxInsideATgzArchive()
+        {
+            string dir = TestSupport.NewFolder();
+            string mbox = TestSupport.WriteMbox(dir + "/All mail.mbox", ThreeMessages);
+            string tgz = dir + "\\Takeout.tgz";
+            using (Stream stream = File.Create(dir + "/Takeout.tgz"))
+            using (var tar = WriterFactory.Open(stream, ArchiveType.Tar, new WriterOptions(CompressionType.GZip)))
+                tar.Write("Takeout/Mail/All mail.mbox", mbox);
+            MainWindow window = TestSupport.WindowFor(2, tgz, dir, dir + "\\out");
+            TestSupport.Set(window, "ListSelectedPath", new List<string> { tgz + "\\Takeout/Mail/All mail.mbox" });
+            TestSupport.RunWorker(window, "ConvertMboxEmlFiles");
+
+            Assert.Equal(new[] { "Inbox/First_1_1_2024.eml", "Inbox/Second_2_1_2024.eml", "Work/Second_2_1_2024.eml", "Work/Third_3_1_2024.eml" },
+                Files(dir + "/out/Takeout.tgz", "*"));
         }
 
         // ---- reading the output ----
