@@ -129,13 +129,11 @@ namespace DalveLia
 								// Tries at most 100 alternative names and stops at the first one
 								// that does not exist; if all exist, the last candidate built is
 								// used.
+								string baseFolder = mboxFolder;
 								for (int i = 0; i < 100; i++)
 								{
 									mboxFile = folderNameTextBox.Text.Substring(0, folderNameTextBox.Text.Length - 4);
-									// mboxFolder is extended on every pass rather than rebuilt, so
-									// suffixes pile up. After the passes for i=0 and i=1, "inbox"
-									// has become "inbox" + sep + "0" + sep + "1".
-									mboxFolder = mboxFolder + StringResources.GetString(23184) + i.ToString();
+									mboxFolder = baseFolder + StringResources.GetString(23184) + i.ToString();
 
 									mboxFile = mboxFile + StringResources.GetString(23184) + mboxFolder + StringResources.GetString(15227);
 									if (!System.IO.File.Exists(mboxFile))
@@ -409,7 +407,7 @@ namespace DalveLia
 
                 byte[] zip6byte = { 0x50, 0x4b, 0x01, 0x02, //Start of Central directory
                                          45, 0,			//Version made by
-                                         10, 0,              //Version needed
+                                         45, 0,              //Version needed
                                          0, 8,               //Flags
                                          0, 0,               //Compression method
                                         };
@@ -523,7 +521,7 @@ namespace DalveLia
                 byte[] endofzip = {
                                         0x50, 0x4B, 0x06, 0x06, 44, 0, 0, 0, 0, 0, 0, 0, //zip64EndRecord Signature, Size of zip64EndRecord followed by eight bytes
                                         45, 0,  //Version made by
-                                        10, 0   //Version needed
+                                        45, 0   //Version needed
                                     }; 
                 try
                 {

@@ -425,8 +425,9 @@ namespace DalveLia
 				// FIM
 				File.WriteAllBytes(outputFile, Encoding.UTF8.GetBytes(html));
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message);
 			}
 		}
 

@@ -152,7 +152,7 @@ namespace DalveLia
             {
                 if (this.FolderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    string str = DateTime.Now.ToString(@"yyyyMMddhhmmss");
+                    string str = DateTime.Now.ToString(@"yyyyMMddHHmmss");
                     string path = this.FolderBrowserDialog1.SelectedPath + @"\Gmail-" + str;
                     DirectoryInfo info = Directory.CreateDirectory(path);
                     this.folderNameTextBox.Text = path;
@@ -163,7 +163,7 @@ namespace DalveLia
             {
                 if (this.exportMode == 0)
                 {
-                    string str2 = DateTime.Now.ToString(@"yyyyMMddhhmmss");
+                    string str2 = DateTime.Now.ToString(@"yyyyMMddHHmmss");
                     string str3 = @"Gmail-" + str2;
                     this.outputFileDialog.FileName = str3;
                     if (this.outputFileDialog.ShowDialog() == DialogResult.OK)
@@ -176,7 +176,7 @@ namespace DalveLia
                 }
                 if (this.exportMode == 14)
                 {
-                    string str4 = DateTime.Now.ToString(@"yyyyMMddhhmmss");
+                    string str4 = DateTime.Now.ToString(@"yyyyMMddHHmmss");
                     string str5 = @"Gmail-" + str4;
                     this.outputFileDialog.FileName = str5;
                     this.outputFileDialog.Filter = @"Gmail NSF Archive File (*.NSF)|*.NSF";
@@ -204,7 +204,7 @@ namespace DalveLia
                 this.folderNameTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 this.outputFileDialog.InitialDirectory = this.folderNameTextBox.Text;
                 this.strLastErrorMsg = @"";
-                string str = DateTime.Now.ToString(@"yyyyMMddhhmmss");
+                string str = DateTime.Now.ToString(@"yyyyMMddHHmmss");
                 string str2 = @"Gmail-" + str;
                 this.outputFileDialog.FileName = str2;
                 this.folderNameTextBox.Text = this.folderNameTextBox.Text + @"\" + str2 + @".eml";
@@ -292,7 +292,7 @@ namespace DalveLia
                 if (((object)objMailMessage.From).ToString().Length > 0)
                 {
                     str5 = ((object)objMailMessage.From).ToString();
-                    str5.Trim();
+                    str5 = str5.Trim();
                     str5 = str5.Replace(':', '_');
                     str5 = str5.Replace('*', '_');
                     str5 = str5.Replace('?', '_');
@@ -516,9 +516,9 @@ namespace DalveLia
                 {
                     Process.Start(str8);
                 }
-                if (System.IO.Directory.Exists(path2))
+                if (System.IO.Directory.Exists(this.folderNameTextBox.Text))
                 {
-                    Process.Start(path2);
+                    Process.Start(this.folderNameTextBox.Text);
                 }
             }
             catch (Exception exception)

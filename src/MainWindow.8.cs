@@ -145,7 +145,7 @@ namespace DalveLia
         {
         string strAliasMailbox = string.Empty;
         string strFilePath = srcMboxFiles[i].ToString();
-        strFilePath = strFilePath.Substring(strSourceDirectory.Length + 1);
+        strFilePath = strFilePath.Substring(strSourceDirectory.TrimEnd('\\').Length + 1);
  
         int ix1 = strFilePath.IndexOf('\\');
  
@@ -403,7 +403,7 @@ namespace DalveLia
        string strFilePath = srcMboxFiles[i].ToString();
        // Same first-segment match as StartImport; a matched address of "0" skips the file, and a
        // failed mailbox lookup skips it too.
-       strFilePath = strFilePath.Substring(strSourceDirectory.Length + 1);
+       strFilePath = strFilePath.Substring(strSourceDirectory.TrimEnd('\\').Length + 1);
 
        int ix1 = strFilePath.IndexOf('\\');
 
