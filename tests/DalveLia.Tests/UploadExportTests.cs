@@ -27,22 +27,29 @@ namespace DalveLia.Tests
             return window;
         }
 
-        // exportStatus 0 uploads through the Aspose ImapClient, 1 through MailBee's Imap.
+        // Runs the Gmail upload (mode 19) against the tests' IMAP server, with the fields as
+        // GmailOption leaves them; exportStatus 0 uploads through the Aspose ImapClient, 1 through
+        // MailBee's Imap. Gives the message boxes' texts.
+        static List<string> UploadToImap(string output, string password, int exportStatus)
+        {
+            using (MainWindow window = Window(19, output, out string mbox))
+            {
+                TestSupport.Set(window, "server", "127.0.0.1");
+                TestSupport.Set(window, "port", 10143);
+                TestSupport.Set(window, "email", "test@localhost");
+                TestSupport.Set(window, "password", password);
+                TestSupport.Set(window, "exportStatus", exportStatus);
+                return TestSupport.RunWorker(window, "ExportMboxToIMAPPath");
+            }
+        }
+
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
         public void ImapUploadPutsEachMessageIntoItsLabelFolderUnderTheOutputFolder(int exportStatus)
         {
             string output = "Up" + exportStatus;
-            using (MainWindow window = Window(19, output, out string mbox))
-            {
-                TestSupport.Set(window, "server", "127.0.0.1");
-                TestSupport.Set(window, "port", 10143);
-                TestSupport.Set(window, "email", "test@localhost");
-                TestSupport.Set(window, "password", "secret");
-                TestSupport.Set(window, "exportStatus", exportStatus);
-                TestSupport.RunWorker(window, "ExportMboxToIMAPPath");
-            }
+            UploadToImap(output, "secret", exportStatus);
             using (var imap = new MailKit.Net.Imap.ImapClient())
             {
                 imap.Connect("127.0.0.1", 10143, MailKit.Security.SecureSocketOptions.None);
@@ -61,17 +68,7 @@ namespace DalveLia.Tests
         [InlineData(1)]
         public void ImapUploadWithAWrongPasswordShowsTheServersAnswerAndNoSuccess(int exportStatus)
         {
-            List<string> dialogs;
-            using (MainWindow window = Window(19, "Denied" + exportStatus, out string mbox))
-            {
-                TestSupport.Set(window, "server", "127.0.0.1");
-                TestSupport.Set(window, "port", 10143);
-                TestSupport.Set(window, "email", "test@localhost");
-                TestSupport.Set(window, "password", "wrong");
-                TestSupport.Set(window, "exportStatus", exportStatus);
-                dialogs = TestSupport.RunWorker(window, "ExportMboxToIMAPPath");
-            }
-            Assert.Equal(new[] { "Authentication failed." }, dialogs);
+            Assert.Equal(new[] { "Authentication failed." }, UploadToImap("Denied" + exportStatus, "wrong", exportStatus));
         }
 
         [Fact]
