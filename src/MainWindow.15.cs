@@ -16,10 +16,10 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
-        private int c68747134db650fd52c943a84f73d8755;
-        private bool cec829cfbd4c031b5036d458e9b10cf28;
-        private int ce1c422384030a813bdfb78b2b9051633;
-        private FolderInfo c3941cf5b9a1bd900b8d912c536799db4;
+        private int pstSizeLimitIndex;
+        private bool pstWasSplit;
+        private int pstPartNumber;
+        private FolderInfo splitPstFolder;
         private bool bTempFlag;
 
         public void CheckPstSize(ref FolderInfo folderInfo_Write, String strTreePath, String strCurrentFolder)
@@ -29,34 +29,34 @@ namespace DalveLia
                 FileInfo fileinfoPst = new FileInfo(outputPath);
                 long maxSize = 2147483648;
 
-                if (c68747134db650fd52c943a84f73d8755 == 0)
+                if (pstSizeLimitIndex == 0)
                 {
                     maxSize = 2147483648;
                 }
-                else if (c68747134db650fd52c943a84f73d8755 == 1)
+                else if (pstSizeLimitIndex == 1)
                 {
                     maxSize = 5368709120;
                 }
-                else if (c68747134db650fd52c943a84f73d8755 == 2)
+                else if (pstSizeLimitIndex == 2)
                 {
                     maxSize = 10737418240;
                 }
 
                 if (fileinfoPst.Length > maxSize)
                 {
-                    cec829cfbd4c031b5036d458e9b10cf28 = true;
-                    ce1c422384030a813bdfb78b2b9051633++;
+                    pstWasSplit = true;
+                    pstPartNumber++;
 
                     currentPst.Dispose();
 
                     String newPath = lastOutputPath;
                     newPath = newPath.Remove(newPath.Length - 4, 4);
-                    newPath = newPath + "_" + ce1c422384030a813bdfb78b2b9051633.ToString() + ".pst";
+                    newPath = newPath + "_" + pstPartNumber.ToString() + ".pst";
                     outputPath = newPath;
 
                     currentPst = PersonalStorage.Create(newPath, FileFormatVersion.Unicode);
 
-                    String strNewDisplayNamePstPath = storeDisplayName + "_" + ce1c422384030a813bdfb78b2b9051633.ToString();
+                    String strNewDisplayNamePstPath = storeDisplayName + "_" + pstPartNumber.ToString();
                     currentPst.Store.ChangeDisplayName(strNewDisplayNamePstPath);
 
                     String strFirstFolderName = string.Empty;
@@ -69,7 +69,7 @@ namespace DalveLia
                     try
                     {
                         folderInfo_Write = currentPst.RootFolder.AddSubFolder(strFirstFolderName);
-                        c3941cf5b9a1bd900b8d912c536799db4 = folderInfo_Write;
+                        splitPstFolder = folderInfo_Write;
                     }
                     catch
                     {

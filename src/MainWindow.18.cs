@@ -6,7 +6,7 @@ namespace DalveLia {
     /// </summary>
     public partial class MainWindow : System.Windows.Forms.Form {
         
-        private string cad11264bc4be16f9cd6dc45c61bd9f1d;
+        private string currentMboxFileName;
         
         private void btnStart_DocX_Click() {
             try {
@@ -97,7 +97,7 @@ namespace DalveLia {
                 string strTargetPath = this.folderNameTextBox.Text;
                 this.ResetUiState();
                 MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
-                if (this.c3719d296b73872718fe5e850980bcd9f) {
+                if (this.logHasEntries) {
                     strMessage = AppResources.string_1566;
                     MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
@@ -203,7 +203,7 @@ namespace DalveLia {
                 string strTargetPath = this.folderNameTextBox.Text;
                 this.ResetUiState();
                 MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
-                if (this.c3719d296b73872718fe5e850980bcd9f) {
+                if (this.logHasEntries) {
                     strMessage = AppResources.string_1566;
                     MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
@@ -301,7 +301,7 @@ namespace DalveLia {
                 string strTargetPath = this.folderNameTextBox.Text;
                 this.ResetUiState();
                 MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
-                if (this.c3719d296b73872718fe5e850980bcd9f) {
+                if (this.logHasEntries) {
                     strMessage = AppResources.string_1566;
                     MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
@@ -385,7 +385,7 @@ namespace DalveLia {
                 string strTargetPath = this.folderNameTextBox.Text;
                 this.ResetUiState();
                 MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
-                if (this.c3719d296b73872718fe5e850980bcd9f) {
+                if (this.logHasEntries) {
                     strMessage = AppResources.string_1566;
                     MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }
@@ -438,7 +438,7 @@ namespace DalveLia {
                         int intPosOfSlash = srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if ((intPosOfSlash != -1)) {
                             strMBoxFileName = srcMboxFiles[i].ToString().Substring((intPosOfSlash + 1));
-                            this.cad11264bc4be16f9cd6dc45c61bd9f1d = strMBoxFileName;
+                            this.currentMboxFileName = strMBoxFileName;
                         }
                         // Create the mailbox folder.
                         string strMBoxDirPath = (this.folderNameTextBox.Text + (AppResources.string_1388 + strMBoxFileName));
@@ -469,7 +469,7 @@ namespace DalveLia {
                 string strTargetPath = this.folderNameTextBox.Text;
                 this.ResetUiState();
                 MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
-                if (this.c3719d296b73872718fe5e850980bcd9f) {
+                if (this.logHasEntries) {
                     strMessage = AppResources.string_1566;
                     MainWindow.TopMostMessageBox.Show(strMessage, appCaption);
                 }

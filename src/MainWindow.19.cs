@@ -19,8 +19,8 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
-        private bool c0c7860a4a1e7befa7d7131dbba6a823a;
-        private TreeNode c976181ebbc99a296002b0abda172799f;
+        private bool filesSelected;
+        private TreeNode sourceRootNode;
 
         private void txtFileName_TextChanged(object sender, EventArgs e)
         {
@@ -107,15 +107,15 @@ namespace DalveLia
 
             try
             {
-                DialogResult dlgResult = cbaa52f0dc9bd4a20d043b12918cdebd5.ShowDialog();
+                DialogResult dlgResult = sourceFileDialog.ShowDialog();
 
                 if (dlgResult != DialogResult.Cancel)
                 {
-                    c0c7860a4a1e7befa7d7131dbba6a823a = true;
+                    filesSelected = true;
 
                     string[] strFiles;
                     int intFiles;
-                    strFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+                    strFiles = sourceFileDialog.FileNames;
                     intFiles = strFiles.Length;
 
                     if (intFiles > 0)
@@ -135,7 +135,7 @@ namespace DalveLia
             }
             catch
             {
-                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible=false;
+                scanProgressBar.Visible=false;
             }
         }
 
@@ -165,12 +165,12 @@ namespace DalveLia
 
 
         {
-            c52f3da33df3378cac9c3ac48826d391d.Text = strSource + StringResources.GetString(36149);
+            scanSourceLabel.Text = strSource + StringResources.GetString(36149);
 
 
             if (folderTree.Nodes.Count == 0)
             {
-                c976181ebbc99a296002b0abda172799f = folderTree.Nodes.Add(strSource, strSource,
+                sourceRootNode = folderTree.Nodes.Add(strSource, strSource,
                                                 iImage, yImage);
                 folderTree.SelectedNode = folderTree.Nodes[0];
                 folderTree.Focus();
@@ -179,13 +179,13 @@ namespace DalveLia
             {
                 if (treeNodes.Nodes.ContainsKey(strSource) == false)
                 {
-                    c976181ebbc99a296002b0abda172799f = treeNodes.Nodes.Add(strSource, strSource,
+                    sourceRootNode = treeNodes.Nodes.Add(strSource, strSource,
                                                     iImage, yImage);
-                    c976181ebbc99a296002b0abda172799f.Checked = true;
+                    sourceRootNode.Checked = true;
                 }
                 else
                 {
-                    c976181ebbc99a296002b0abda172799f = treeNodes.Nodes[strSource];
+                    sourceRootNode = treeNodes.Nodes[strSource];
                 }
             }
 
@@ -230,7 +230,7 @@ namespace DalveLia
                                                              srcNode, strFileName,
                                                              19, 20);
 
-                        tn = c976181ebbc99a296002b0abda172799f;
+                        tn = sourceRootNode;
                         tn.Tag = strSourceDirectory;
 
                         try
@@ -419,7 +419,7 @@ namespace DalveLia
                                 }
                                 catch
                                 {
-                                    c976181ebbc99a296002b0abda172799f.ForeColor = Color.Red;
+                                    sourceRootNode.ForeColor = Color.Red;
                                     tn.ForeColor = Color.Red;
                                 }
                             } //end using (FileStream stream = File.OpenRead(strRoutine)){
@@ -450,7 +450,7 @@ namespace DalveLia
                                                                 30, 30);
 
 
-                            tn = c976181ebbc99a296002b0abda172799f;
+                            tn = sourceRootNode;
                             tn.Tag = strSourceDirectory;
 
                         }
@@ -494,7 +494,7 @@ namespace DalveLia
                                                                     srcNode, strFileName,
                                                                     30, 30);
 
-                                tn = c976181ebbc99a296002b0abda172799f;
+                                tn = sourceRootNode;
                                 tn.Tag = strSourceDirectory;
                             }
                         }
@@ -581,7 +581,7 @@ namespace DalveLia
                             Object thisLock = folderTree.Invoke(new Add(Add1),
                                                                       srcNode, strFileName,
                                                                       29, 28);
-                            tn = c976181ebbc99a296002b0abda172799f;
+                            tn = sourceRootNode;
                             tn.Tag = strSourceDirectory;
 
                             ProcessExtractZip(strRoutine, tn);
@@ -740,7 +740,7 @@ namespace DalveLia
                     Object thisLock = folderTree.Invoke(new Add(Add1),
                                                         parentNode, strName,
                                                         iImage, iImage);
-                    tnChild = c976181ebbc99a296002b0abda172799f;
+                    tnChild = sourceRootNode;
                 }
                 else
                 {

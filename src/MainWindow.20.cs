@@ -15,9 +15,9 @@ namespace DalveLia
     public partial class MainWindow : Form
     {
         private string strNoMigrationVersion;
-        private bool c4318b4115935444cec09962de908d311;
-        private string cbaa983518887cfddae794b8ed361e239;
-        private List<string> cf80fc708ad120719b5224032e81c355b = new List<string>();
+        private bool folderSelected;
+        private string selectedSourcePath;
+        private List<string> scanResults = new List<string>();
 
         /// <summary>
         /// FillTree
@@ -49,7 +49,7 @@ namespace DalveLia
                 catch
                 { }
 
-                if (!c0c7860a4a1e7befa7d7131dbba6a823a)
+                if (!filesSelected)
                 {
                     bool boolEmpty = true;
                     try
@@ -73,7 +73,7 @@ namespace DalveLia
                     {
                         folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
 
-                        tn = c976181ebbc99a296002b0abda172799f;
+                        tn = sourceRootNode;
                     }
                     else
                     {
@@ -83,7 +83,7 @@ namespace DalveLia
                     // Find the top srce directory
                     folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
 
-                    tn = c976181ebbc99a296002b0abda172799f;
+                    tn = sourceRootNode;
 
                     tn.Tag = strSourceDirectory;
 
@@ -99,7 +99,7 @@ namespace DalveLia
 
                     string strSource = "";
 
-                    string[] arrSourceFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+                    string[] arrSourceFiles = sourceFileDialog.FileNames;
 
                     int intSourceFiles = arrSourceFiles.Length;
 
@@ -135,7 +135,7 @@ namespace DalveLia
                             {
                                 folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
 
-                                tn = c976181ebbc99a296002b0abda172799f;
+                                tn = sourceRootNode;
                             }
                             else
                             {
@@ -145,7 +145,7 @@ namespace DalveLia
                             // Find the top srce directory
                             folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
 
-                            tn = c976181ebbc99a296002b0abda172799f;
+                            tn = sourceRootNode;
 
                             tn.Tag = strSourceDirectory;
 
@@ -172,7 +172,7 @@ namespace DalveLia
                                 // Add a node so we can see it in the FolderTree 
                                 folderTree.Invoke(new Add(Add1), tn, strSourceOnly, 30, 30);
 
-                                TreeNode tnsrc = c976181ebbc99a296002b0abda172799f;
+                                TreeNode tnsrc = sourceRootNode;
 
                                 tnsrc.Tag = strSourceDirectory;
 
@@ -366,7 +366,7 @@ namespace DalveLia
                                             {
                                                 // Some partial archives don't have a CRC so they throw an exception when we try to copy the data
                                                 // Add them anyway so we give the user something to look at !!
-                                                c976181ebbc99a296002b0abda172799f.ForeColor = System.Drawing.Color.Red;
+                                                sourceRootNode.ForeColor = System.Drawing.Color.Red;
                                                 tnsrc.ForeColor = System.Drawing.Color.Red;
                                             }
                                         }
@@ -378,8 +378,8 @@ namespace DalveLia
                         }
 
                         // Display the first one
-                        cbaa52f0dc9bd4a20d043b12918cdebd5.FileName = arrSourceFiles[0];
-                        cbaa983518887cfddae794b8ed361e239 = cbaa52f0dc9bd4a20d043b12918cdebd5.FileName;
+                        sourceFileDialog.FileName = arrSourceFiles[0];
+                        selectedSourcePath = sourceFileDialog.FileName;
 
                         // Display everything
                         ShowEverything();
@@ -401,16 +401,16 @@ namespace DalveLia
                 }
                 else
                 {
-                    cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = false;
+                    readingSourceLabel.Visible = false;
                     cancelRequested = false;
 
-                    c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+                    scanProgressBar.Visible = false;
 
                     folderTree.Sort();
 
                     if (folderTree.Nodes.Count > 0)
                     {
-                        cbaa983518887cfddae794b8ed361e239 = folderTree.Nodes[0].FullPath;
+                        selectedSourcePath = folderTree.Nodes[0].FullPath;
                         folderTree.ExpandAll();
                         folderTree.SelectedNode = folderTree.Nodes[0];
 
@@ -418,7 +418,7 @@ namespace DalveLia
                     }
                     else
                     {
-                        cbaa983518887cfddae794b8ed361e239 = strSourceDirectory;
+                        selectedSourcePath = strSourceDirectory;
                         folderTree.ExpandAll();
                         bool boolFolderTreeFocus = folderTree.Focus();
                     }
@@ -498,7 +498,7 @@ namespace DalveLia
             }
             else
             {
-                c199cf039c01cb90c13c2e44157e4a8be.Enabled = false;
+                migrateButton.Enabled = false;
 
                 mainTabs.SelectedIndex = 0;
 
@@ -547,9 +547,9 @@ namespace DalveLia
         {
 
             mainTabs.SelectedIndex = 0; 
-            cb7af9825410b037f43f26fcec5b4c6ed.Visible = false;
-            c3d4fdb335364d454f3d896d3c0b72d4f.Visible = false;
-            c3d4fdb335364d454f3d896d3c0b72d4f.Text = "";
+            migrateStatusIcon.Visible = false;
+            migrateStatusLabel.Visible = false;
+            migrateStatusLabel.Text = "";
 
             exportFormat = strNoMigrationVersion;
 
@@ -557,20 +557,20 @@ namespace DalveLia
             folderPicker.Visible = false;
             formatLabel.Visible = false;
 
-            cebec79476d678e917483d3c5598b26c0.Visible = false;
+            saveToLabel.Visible = false;
             folderNameTextBox.Visible = false;
             browseButton.Visible = false;
 
-            cd3edb8f8122983544b28e0a6d873c37d.Visible = true;
-            c22ae7d62433dc47bee15ae4c927e9264.Visible = true;
+            accountLabel.Visible = true;
+            accountNameTextBox.Visible = true;
 
-            c065df7bd9342d216d951050d30d2668f.Visible = true;
-            cc94ac397415d60a5eac312264528e9ee.Visible = true;
+            passwordLabel.Visible = true;
+            passwordTextBox.Visible = true;
 
-            c22ae7d62433dc47bee15ae4c927e9264.Enabled = true;
-            cc94ac397415d60a5eac312264528e9ee.Enabled = true;
-            c7ee24ed32cd20bd071967b10ec04a91c.Enabled = true;
-            ca6c487db6b8d2e659917ca407528c3a4.Enabled = true;
+            accountNameTextBox.Enabled = true;
+            passwordTextBox.Enabled = true;
+            saveToTextBox.Enabled = true;
+            saveToOptionTextBox.Enabled = true;
 
             startButton.Text = "Migrate (Start)";
         }
@@ -600,38 +600,38 @@ namespace DalveLia
 
         private void chkReloadSource_CheckedChanged(object sender, EventArgs e)
         {
-            if (cb6e14f23a24f375a1ddf4b1656ab6694.Checked)
-                ce901fb4971bd7e706b429e2d1a75645a.Enabled = true;
+            if (chooseVersionCheckBox.Checked)
+                migrationVersionPicker.Enabled = true;
             else
-                ce901fb4971bd7e706b429e2d1a75645a.Enabled = false;
+                migrationVersionPicker.Enabled = false;
         }
 
         private void cmbMigrationVersions_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c25fd8eb54d92efe934c509b70c26137e = ce901fb4971bd7e706b429e2d1a75645a.SelectedIndex;
+            migrationVersionIndex = migrationVersionPicker.SelectedIndex;
         }
 
         private void btnSelectSource_Click(object sender, EventArgs e)
         {
             try
             {
-                DialogResult result = cbaa52f0dc9bd4a20d043b12918cdebd5.ShowDialog();
+                DialogResult result = sourceFileDialog.ShowDialog();
 
                 if (result != DialogResult.Cancel)
                 {
                     // Clear the existing tree
-                    if (c4318b4115935444cec09962de908d311)
+                    if (folderSelected)
                     {
-                        if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
-                            cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                        if (secondFolderTree != null)
+                            secondFolderTree.Nodes.Clear();
                         if (folderTree != null)
                             folderTree.Nodes.Clear();
                     }
 
-                    c4318b4115935444cec09962de908d311 = false;
-                    c0c7860a4a1e7befa7d7131dbba6a823a = true;
+                    folderSelected = false;
+                    filesSelected = true;
 
-                    string[] arrSourceFiles = cbaa52f0dc9bd4a20d043b12918cdebd5.FileNames;
+                    string[] arrSourceFiles = sourceFileDialog.FileNames;
 
                     int intSourceFiles = arrSourceFiles.Length;
                     if (intSourceFiles > 0)
@@ -656,17 +656,17 @@ namespace DalveLia
 
                         if (folderTree != null && folderTree.Nodes.Count == 0)
                         {
-                            if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
-                                cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                            if (secondFolderTree != null)
+                                secondFolderTree.Nodes.Clear();
                             if (folderTree != null)
                                 folderTree.Nodes.Clear();
                         }
 
-                        cf80fc708ad120719b5224032e81c355b.Clear();
+                        scanResults.Clear();
 
                         // --- Fill the tree on a new thread so we can display the progress bar - all on one thread will not update the UI
-                        c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = true;
-                        cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
+                        scanProgressBar.Visible = true;
+                        readingSourceLabel.Visible = true;
 
                         bgWorkerScan.RunWorkerAsync();
                     }
@@ -674,7 +674,7 @@ namespace DalveLia
             }
             catch
             {
-                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+                scanProgressBar.Visible = false;
             }
         } // btnSelectSource_Click(object sender, EventArgs e)
 
@@ -701,10 +701,10 @@ namespace DalveLia
 
                     if (folderSelect.ShowDialog(this.Handle))
                     {
-                        if (c0c7860a4a1e7befa7d7131dbba6a823a)
+                        if (filesSelected)
                         {
-                            if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
-                                cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                            if (secondFolderTree != null)
+                                secondFolderTree.Nodes.Clear();
                             if (folderTree != null)
                                 folderTree.Nodes.Clear();
                         }
@@ -712,8 +712,8 @@ namespace DalveLia
                         // Show the input directory
 
                         sourceNameBox.Text = folderSelect.FileName;
-                        c0c7860a4a1e7befa7d7131dbba6a823a = false;
-                        c4318b4115935444cec09962de908d311 = true;
+                        filesSelected = false;
+                        folderSelected = true;
 
                         strSourceDirectory = folderSelect.FileName;
 
@@ -728,17 +728,17 @@ namespace DalveLia
 
                             if (folderTree != null && folderTree.Nodes.Count == 0)
                             {
-                                if (cc27075b3a266b823f0ed8b6c6db93d89 != null)
-                                    cc27075b3a266b823f0ed8b6c6db93d89.Nodes.Clear();
+                                if (secondFolderTree != null)
+                                    secondFolderTree.Nodes.Clear();
                                 if (folderTree != null)
                                     folderTree.Nodes.Clear();
                             }
 
-                            cf80fc708ad120719b5224032e81c355b.Clear();
+                            scanResults.Clear();
 
                             // --- Fill the tree on a new thread so we can display the progress bar - all on one thread will not update the UI
-                            c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = true;
-                            cc8478ec4db8bf5f420ae2e7fde7dcae9.Visible = true;
+                            scanProgressBar.Visible = true;
+                            readingSourceLabel.Visible = true;
 
                             // Add a node for every directory and subdirectory in this directory
                             bgWorkerScan.RunWorkerAsync();
@@ -748,7 +748,7 @@ namespace DalveLia
             }
             catch
             {
-                c1ed3f918ebbe14d57e6f4147a95eccb5.Visible = false;
+                scanProgressBar.Visible = false;
             }
 
         }// btnInputFolder_Click(object sender, EventArgs e)

@@ -10,14 +10,14 @@ namespace DalveLia
 {
     public partial class MainWindow : System.Windows.Forms.Form
     {
-        private NotesDocument c11844675dd60f9d49f0d54dbf92e4b6a;
-        private string c32383d0947457599b80fe0d6603d695a;
-        private bool c3719d296b73872718fe5e850980bcd9f;
-        private bool ca5b9f6ce8223de8143c4cca84a152ac5;
-        private Aspose.Email.Clients.Exchange.ExchangeFolderInfo c3475f2098614c6ee54fbc5f847e2b2c5;
-        private Chilkat.Imap c7c126ad8c858a674e599f318975c867f;
-        private Imap c7d8156984431305400edd02a7f9cba94;
-        private ImapClient ce2d30fbcf0f9ee0d9857e07445aac48b;
+        private NotesDocument currentNotesDocument;
+        private string notesLogFilePath;
+        private bool logHasEntries;
+        private bool imapLogEnabled;
+        private Aspose.Email.Clients.Exchange.ExchangeFolderInfo exchangeFolder;
+        private Chilkat.Imap activeChilkatImap;
+        private Imap activeMailBeeImap;
+        private ImapClient activeImapClient;
 
         #region " Private Members "
 
@@ -108,9 +108,9 @@ namespace DalveLia
                         // Create NSF
                         try
                         {
-                            this.c11844675dd60f9d49f0d54dbf92e4b6a = null;
+                            this.currentNotesDocument = null;
                             this.notesDatabase = null;
-                            this.c32383d0947457599b80fe0d6603d695a = this.folderNameTextBox.Text + @"\" + message2 + ".log";
+                            this.notesLogFilePath = this.folderNameTextBox.Text + @"\" + message2 + ".log";
                             string path = this.folderNameTextBox.Text + @"\" + message2 + ".nsf";
                             string templateName = "mail" + strSource + ".ntf";
                             NotesDatabase objTemplateDatabase = this.notesSession.GetDatabase("", templateName, true);
@@ -118,7 +118,7 @@ namespace DalveLia
                             this.notesDatabase.GrantAccess("NotesUserName", ACLLEVEL.ACLLEVEL_READER);
 
                             ReadFolderStructure(10, null, "", srcMboxFiles[i].ToString(), message2, null, null, null, null, false, "", "");
-                            this.c11844675dd60f9d49f0d54dbf92e4b6a = null;
+                            this.currentNotesDocument = null;
                             this.notesDatabase = null;
                             objTemplateDatabase = null;
                         }
@@ -166,7 +166,7 @@ namespace DalveLia
                 ResetUiState();
                 DialogResult objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
 
-                if (this.c3719d296b73872718fe5e850980bcd9f)
+                if (this.logHasEntries)
                 {
                     message = "Please check the log file for the conversion details.";
                     objCompletedResult = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
@@ -295,10 +295,10 @@ namespace DalveLia
                             }
                             if ((bConnect) & (bLogin))
                             {
-                                this.c7c126ad8c858a674e599f318975c867f = objImap;
+                                this.activeChilkatImap = objImap;
                                 this.currentMboxFile = this.srcMboxFiles[i].ToString();
 
-                                ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.c3475f2098614c6ee54fbc5f847e2b2c5, null, objImap, null, false, "", "");
+                                ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.exchangeFolder, null, objImap, null, false, "", "");
 
                                 try
                                 {
@@ -383,7 +383,7 @@ namespace DalveLia
                                     ResetUiState();
                                     return;
                                 }
-                                this.ce2d30fbcf0f9ee0d9857e07445aac48b = objImapClient;
+                                this.activeImapClient = objImapClient;
                             }
                             else
                             {
@@ -408,11 +408,11 @@ namespace DalveLia
                                             {
                                                 objMailBeeImap.CreateFolder(strMailbox);
                                             }
-                                            this.c7d8156984431305400edd02a7f9cba94 = objMailBeeImap;
+                                            this.activeMailBeeImap = objMailBeeImap;
 
                                             try
                                             {
-                                                if (this.ca5b9f6ce8223de8143c4cca84a152ac5)
+                                                if (this.imapLogEnabled)
                                                 {
                                                     objMailBeeImap.Log.Enabled = true;
                                                     objMailBeeImap.Log.Filename = this.basePath + @"\IMAPLog.log.html";
@@ -434,7 +434,7 @@ namespace DalveLia
                             }
 
                             this.currentMboxFile = this.srcMboxFiles[i].ToString();
-                            ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.c3475f2098614c6ee54fbc5f847e2b2c5, objImapClient, null, objMailBeeImap, false, "", "");
+                            ReadFolderStructure(21, null, strMailbox, this.srcMboxFiles[i].ToString(), "", this.exchangeFolder, objImapClient, null, objMailBeeImap, false, "", "");
 
                             try
                             {
@@ -543,7 +543,7 @@ namespace DalveLia
                 ResetUiState();
                 DialogResult objResult1 = MainWindow.TopMostMessageBox.Show(message, this.appCaption);
 
-                if (this.c3719d296b73872718fe5e850980bcd9f)
+                if (this.logHasEntries)
                 {
                     message = "Please check the log file for the migration details.";
                     objResult1 = MainWindow.TopMostMessageBox.Show(message, this.appCaption);

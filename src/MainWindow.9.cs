@@ -4,11 +4,11 @@ namespace DalveLia
 {
     public partial class MainWindow : Form
     {
-        int c25fd8eb54d92efe934c509b70c26137e;
+        int migrationVersionIndex;
 
         void ApplyCulture(ref string st_html, ref string st_hour, ref string st_minute, ref string st_months, ref string st_to, ref string st_subject, ref string st_body)
         {
-            if (c25fd8eb54d92efe934c509b70c26137e == 0)
+            if (migrationVersionIndex == 0)
             {
                 st_html = "HTML";
                 st_hour = "hors";
@@ -19,7 +19,7 @@ namespace DalveLia
                 st_body = "Corps";
             }
             else
-                if (c25fd8eb54d92efe934c509b70c26137e == 1)
+                if (migrationVersionIndex == 1)
                 {
                     st_html = "HTML";
                     st_hour = "hours";
@@ -30,7 +30,7 @@ namespace DalveLia
                     st_body = "Body";
                 }
                 else
-                    if (c25fd8eb54d92efe934c509b70c26137e == 2)
+                    if (migrationVersionIndex == 2)
                     {
                         st_html = "HTML";
                         st_hour = "ore";
@@ -41,7 +41,7 @@ namespace DalveLia
                         st_body = "Corpo";
                     }
                     else
-                        if (c25fd8eb54d92efe934c509b70c26137e == 3)
+                        if (migrationVersionIndex == 3)
                         {
                             st_html = "HTML";
                             st_hour = "uren";
@@ -52,7 +52,7 @@ namespace DalveLia
                             st_body = "Lichaam";
                         }
                         else
-                            if (c25fd8eb54d92efe934c509b70c26137e == 4)
+                            if (migrationVersionIndex == 4)
                             {
                                 st_html = "HTML";
                                 st_hour = "uren";
@@ -63,7 +63,7 @@ namespace DalveLia
                                 st_body = "Lichaam";
                             }
                             else
-                                if (c25fd8eb54d92efe934c509b70c26137e == 5)
+                                if (migrationVersionIndex == 5)
                                 {
                                     st_html = "HTML";
                                     st_hour = "Horas";
@@ -74,7 +74,7 @@ namespace DalveLia
                                     st_body = "Organismo";
                                 }
                                 else
-                                    if (c25fd8eb54d92efe934c509b70c26137e == 6)
+                                    if (migrationVersionIndex == 6)
                                     {
                                         st_html = "HTML";
                                         st_hour = "timmar";

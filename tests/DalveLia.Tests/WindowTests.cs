@@ -29,8 +29,8 @@ namespace DalveLia.Tests
             {
                 window.Show();
                 // What btnSelectSource_Click leaves after its dialog, then the scan it starts.
-                TestSupport.Get<OpenFileDialog>(window, "cbaa52f0dc9bd4a20d043b12918cdebd5").FileName = mbox;
-                TestSupport.Set(window, "c0c7860a4a1e7befa7d7131dbba6a823a", true);
+                TestSupport.Get<OpenFileDialog>(window, "sourceFileDialog").FileName = mbox;
+                TestSupport.Set(window, "filesSelected", true);
                 RunScan(window);
 
                 Assert.Equal(dir, TestSupport.Get<string>(window, "strSourceDirectory"));
