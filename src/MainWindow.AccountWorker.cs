@@ -490,8 +490,7 @@ namespace DalveLia
                 }
                 try
                 {
-                    string textB = @"Summary Log is generated at " + path2;
-                    this.WriteLogForGenerate(textB);
+                    this.WriteLogForGenerate(@"Summary Log is generated at " + path2);
                     if (this.cancelRequested)
                     {
                         this.WriteLogForGenerate(@"Archiving is still in progress. Please do not cancel.");

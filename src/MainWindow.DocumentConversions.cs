@@ -526,8 +526,8 @@ namespace DalveLia {
                     for (int i = 0; (i 
                                 < oProc.Length); i++) {
                         System.Diagnostics.Process p = oProc[i];
-                        string pn = p.ProcessName.ToLower();
-                        if (pn.Contains(AppResources.string_26)) {
+                        string processName = p.ProcessName.ToLower();
+                        if (processName.Contains(AppResources.string_26)) {
                             p.Kill();
                         }
                     }

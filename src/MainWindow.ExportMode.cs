@@ -66,7 +66,7 @@ namespace DalveLia
                 // existing file.
                 string File = ListSelectedPath[i];
                 bool isdirpath = true;
-                bool isfinded = false;
+                bool isFound = false;
                 // For example, C:\a\box.mbox\Inbox\Sub is tried, then C:\a\box.mbox\Inbox, then
                 // C:\a\box.mbox, and it stops there if that file exists. If no backslash remains,
                 // the entry is skipped.
@@ -74,7 +74,7 @@ namespace DalveLia
                 {
                     if (System.IO.File.Exists(File))
                     {
-                        isfinded = true;
+                        isFound = true;
                         break;
                     }
                     else
@@ -92,7 +92,7 @@ namespace DalveLia
                 }
                 // Entries that never reach an existing file add nothing to srcMboxFiles or
                 // mailboxNameKeys.
-                if (isfinded == true)
+                if (isFound == true)
                 {
                     //compare with the old list
                     bool isfound = false;
@@ -127,7 +127,7 @@ namespace DalveLia
                         if (indx1 != -1)
                         {
                             strFileName = File.Substring(indx1 + 1);
-                            bool isfoundinstatic = false;
+                            bool keyFound = false;
                             // A name is skipped when an existing key matches its start, ignoring
                             // case. With the key box.mbox already stored, Box.mbox.bak matches at
                             // index 0 and is not added. A shorter name such as box is still added,
@@ -140,7 +140,7 @@ namespace DalveLia
                                 {
                                     if (strFileName.IndexOf(mailboxNameKeys[j], 0, strFileName.Length, StringComparison.OrdinalIgnoreCase) == 0)
                                     {
-                                        isfoundinstatic = true;
+                                        keyFound = true;
                                         break;
                                     }
                                 }
@@ -148,7 +148,7 @@ namespace DalveLia
                                 {
                                 }
                             }
-                            if (isfoundinstatic == false)
+                            if (keyFound == false)
                             {
                                 mailboxNameKeys.Add(strFileName);
                             }

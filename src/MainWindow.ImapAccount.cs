@@ -19,28 +19,28 @@ namespace DalveLia {
 
             MailBee.ImapMail.Imap imap = null;
 
-            bool fever = false;
+            bool hasError = false;
 
-            string MessageBoxG = string.Empty;
+            string messageText = string.Empty;
 
             if (emailTextBox.Text.Trim() == string.Empty || accountBox.Text.Trim() == string.Empty)
             {
                 if (exportMode == 19)
-                    MessageBoxG = StringResources.GetString(20602);
+                    messageText = StringResources.GetString(20602);
                 else if (exportMode == 21)
-                    MessageBoxG = StringResources.GetString(20697);
+                    messageText = StringResources.GetString(20697);
                 else if (exportMode == 25)
-                    MessageBoxG = StringResources.GetString(20792);
+                    messageText = StringResources.GetString(20792);
                 else if (exportMode == 26)
-                    MessageBoxG = StringResources.GetString(20891);
+                    messageText = StringResources.GetString(20891);
                 else if (exportMode == 27)
-                    MessageBoxG = StringResources.GetString(20994);
+                    messageText = StringResources.GetString(20994);
                 else if (exportMode == 28)
-                    MessageBoxG = StringResources.GetString(21109);
+                    messageText = StringResources.GetString(21109);
 
                 MessageBoxButtons buttons = MessageBoxButtons.OK;
 
-                DialogResult result2 = MessageBox.Show(MessageBoxG, appCaption, buttons, MessageBoxIcon.Exclamation);
+                DialogResult result2 = MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
 
                 ResetUiState();
 
@@ -86,12 +86,12 @@ namespace DalveLia {
                         if (codeTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                         {
                             if (codeTextBox.Text.Trim() == string.Empty)
-                                MessageBoxG = StringResources.GetString(21576);
+                                messageText = StringResources.GetString(21576);
                             else
-                                MessageBoxG = StringResources.GetString(21633);
+                                messageText = StringResources.GetString(21633);
 
                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            MessageBox.Show(MessageBoxG, appCaption, buttons, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
                             ResetUiState();
                             return false;
                         }
@@ -138,25 +138,25 @@ namespace DalveLia {
                             {
 
                                 // Creating new mailbox
-                                bool fevers = imap.CreateFolder(usernameEmail);
+                                bool mailboxCreated = imap.CreateFolder(usernameEmail);
 
                                 // Check if any error
-                                if (!fevers)
+                                if (!mailboxCreated)
                                 {
-                                    fever = true;
+                                    hasError = true;
                                 }
 
                                 // Identify if error
-                                if (fever)
+                                if (hasError)
                                 {
                                     usernameEmail = StringResources.GetString(23067) + usernameEmail;
                                     // Creating new mailbox
-                                    bool fevers2 = imap.CreateFolder(usernameEmail);
+                                    bool prefixedMailboxCreated = imap.CreateFolder(usernameEmail);
 
                                     // Identify if error
-                                    if (fevers2)
+                                    if (prefixedMailboxCreated)
                                     {
-                                        fever = false;
+                                        hasError = false;
                                         SetStatusText(usernameEmail);
                                         folderCreated = true;
                                     }
@@ -164,13 +164,13 @@ namespace DalveLia {
                             }
 
                             // check if any error
-                            if (!fever)
+                            if (!hasError)
                                 email = loginName;
 
                         }
                         else
                         {
-                            fever = true;
+                            hasError = true;
                         }
 
                         imap.Disconnect();
@@ -179,11 +179,11 @@ namespace DalveLia {
                 }
                 catch (Exception)
                 {
-                    fever = true;
+                    hasError = true;
                 }
 
                 // If featuring any error try the alternative server.
-                if (fever == true)
+                if (hasError == true)
                 {
                     if (exportMode == 26)
                     {
@@ -195,7 +195,7 @@ namespace DalveLia {
                         server = StringResources.GetString(21698);
                         port = 993;
                     }
-                    fever = false;
+                    hasError = false;
                     try
                     {
 
@@ -228,25 +228,25 @@ namespace DalveLia {
                                 {
 
                                     // Creating new mailbox
-                                    bool fevers = imap.CreateFolder(usernameEmail);
+                                    bool mailboxCreated = imap.CreateFolder(usernameEmail);
 
                                     // Check if any error
-                                    if (!fevers)
+                                    if (!mailboxCreated)
                                     {
-                                        fever = true;
+                                        hasError = true;
                                     }
 
-                                    if (fever)
+                                    if (hasError)
                                     {
 
                                         usernameEmail = StringResources.GetString(23067) + usernameEmail;
                                         // Creating of new mailbox 
-                                        bool fevers2 = imap.CreateFolder(usernameEmail);
+                                        bool prefixedMailboxCreated = imap.CreateFolder(usernameEmail);
 
-                                        if (fevers2)
+                                        if (prefixedMailboxCreated)
                                         {
 
-                                            fever = false;
+                                            hasError = false;
                                             SetStatusText(usernameEmail);
                                             folderCreated = true;
                                         }
@@ -255,7 +255,7 @@ namespace DalveLia {
                             }
                             else
                             {
-                                fever = true;
+                                hasError = true;
                             }
                             imap.Disconnect();
                         }
@@ -263,18 +263,18 @@ namespace DalveLia {
 
                     catch
                     {
-                        fever = true;
+                        hasError = true;
                     }
 
                 }
 
                 // Last attempt with a further server
-                if (fever == true && exportMode == 27)
+                if (hasError == true && exportMode == 27)
                 {
                     server = StringResources.GetString(21761);
                     port = 993;
 
-                    fever = false;
+                    hasError = false;
                     try
                     {
 
@@ -307,25 +307,25 @@ namespace DalveLia {
                                 {
 
                                     // Creating new mailbox
-                                    bool fevers = imap.CreateFolder(usernameEmail);
+                                    bool mailboxCreated = imap.CreateFolder(usernameEmail);
 
                                     // Check if any error
-                                    if (!fevers)
+                                    if (!mailboxCreated)
                                     {
-                                        fever = true;
+                                        hasError = true;
                                     }
 
-                                    if (fever)
+                                    if (hasError)
                                     {
 
                                         usernameEmail = StringResources.GetString(23067) + usernameEmail;
                                         // Creating of new mailbox 
-                                        bool fevers2 = imap.CreateFolder(usernameEmail);
+                                        bool prefixedMailboxCreated = imap.CreateFolder(usernameEmail);
 
-                                        if (fevers2)
+                                        if (prefixedMailboxCreated)
                                         {
 
-                                            fever = false;
+                                            hasError = false;
                                             SetStatusText(usernameEmail);
                                             folderCreated = true;
                                         }
@@ -334,7 +334,7 @@ namespace DalveLia {
                             }
                             else
                             {
-                                fever = true;
+                                hasError = true;
                             }
                             imap.Disconnect();
                         }
@@ -342,13 +342,13 @@ namespace DalveLia {
 
                     catch
                     {
-                        fever = true;
+                        hasError = true;
                     }
 
                 }
 
                 // Checking if any error else return
-                if (fever == true)
+                if (hasError == true)
                 {
                     return false;
                 }
@@ -376,7 +376,7 @@ namespace DalveLia {
 
             Aspose.Email.Clients.Imap.ImapClient client = null;
 
-            string MessageBoxG = string.Empty;
+            string messageText = string.Empty;
 
             exportStatus = 0;
 
@@ -386,19 +386,19 @@ namespace DalveLia {
                 {
 
                     if (exportMode == 19)
-                        MessageBoxG = StringResources.GetString(20602);
+                        messageText = StringResources.GetString(20602);
                     else if (exportMode == 25)
-                        MessageBoxG = StringResources.GetString(20792);
+                        messageText = StringResources.GetString(20792);
                     else if (exportMode == 21)
-                        MessageBoxG = StringResources.GetString(20697);
+                        messageText = StringResources.GetString(20697);
                     else if (exportMode == 26)
-                        MessageBoxG = StringResources.GetString(20891);
+                        messageText = StringResources.GetString(20891);
                     else if (exportMode == 27)
-                        MessageBoxG = StringResources.GetString(20994);
+                        messageText = StringResources.GetString(20994);
                     else if (exportMode == 28)
-                        MessageBoxG = StringResources.GetString(21109);
+                        messageText = StringResources.GetString(21109);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(MessageBoxG, appCaption, buttons, MessageBoxIcon.Exclamation);
+                    DialogResult result = MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
 
                     ResetUiState();
 
@@ -443,12 +443,12 @@ namespace DalveLia {
                         if (codeTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                         {
                             if (codeTextBox.Text.Trim() == string.Empty)
-                                MessageBoxG = StringResources.GetString(21576);
+                                messageText = StringResources.GetString(21576);
                             else
-                                MessageBoxG = StringResources.GetString(21633);
+                                messageText = StringResources.GetString(21633);
 
                             MessageBoxButtons buttons = MessageBoxButtons.OK;
-                            DialogResult result = MessageBox.Show(MessageBoxG, appCaption, buttons, MessageBoxIcon.Exclamation);
+                            DialogResult result = MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
                             ResetUiState();
                             return;
                         }
@@ -645,9 +645,9 @@ namespace DalveLia {
             catch (Exception)
             {
                 
-                MessageBoxG = StringResources.GetString(20217);
+                messageText = StringResources.GetString(20217);
                 MessageBoxButtons buttons = MessageBoxButtons.OK;
-                MessageBox.Show(MessageBoxG, appCaption, buttons, MessageBoxIcon.Exclamation);
+                MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
                 ResetUiState();
             }
 

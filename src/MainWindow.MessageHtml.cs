@@ -184,21 +184,21 @@ namespace DalveLia
 				// +++++++++++++++++++++++++++++
 				try
 				{
-					string tq = string.Empty;
+					string sectionStart = string.Empty;
 					string to = string.Empty;
 					if (mapiMessage.BodyType == Aspose.Email.Mapi.BodyContentType.Html)
 					{
-						tq = Embedded.StringResources.GetString(28668);
+						sectionStart = Embedded.StringResources.GetString(28668);
 						to = Embedded.StringResources.GetString(28715);
 					}
 					else
 					{
-						tq = Embedded.StringResources.GetString(28629);
+						sectionStart = Embedded.StringResources.GetString(28629);
 						to = Embedded.StringResources.GetString(28766);
 					}
 					// +++ remove old +++
 					// +++ remove old +++
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -215,7 +215,7 @@ namespace DalveLia
 					bodyText = bodyText.Replace(Embedded.StringResources.GetString(28809), Embedded.StringResources.GetString(28812));
 					bodyText = bodyText.Replace(Embedded.StringResources.GetString(28821), Embedded.StringResources.GetString(28824));
 					bodyText = new Ganss.Xss.HtmlSanitizer().Sanitize(bodyText);
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + bodyText + to;
+					sectionHtml = sectionStart + Embedded.StringResources.GetString(28164) + bodyText + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch
@@ -258,9 +258,9 @@ namespace DalveLia
 				// +++++++++++++++++++++++++++++
 				try
 				{
-					string tq = Embedded.StringResources.GetString(29320);
+					string sectionStart = Embedded.StringResources.GetString(29320);
 					string to = Embedded.StringResources.GetString(29377);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -288,9 +288,9 @@ namespace DalveLia
 				// +++++++++++++++++++++++++++++
 				try
 				{
-					string tq = Embedded.StringResources.GetString(29267);
+					string sectionStart = Embedded.StringResources.GetString(29267);
 					string to = Embedded.StringResources.GetString(29539);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -318,15 +318,15 @@ namespace DalveLia
 				// +++++++++++++++++++++++++++++
 				try
 				{
-					string tq = Embedded.StringResources.GetString(29693);
+					string sectionStart = Embedded.StringResources.GetString(29693);
 					string to = Embedded.StringResources.GetString(29738);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
 					// +++++++++++
 					string sectionHtml = string.Empty;
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + to;
+					sectionHtml = sectionStart + Embedded.StringResources.GetString(28164) + System.Net.WebUtility.HtmlEncode(mapiMessage.Subject) + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch
@@ -338,9 +338,9 @@ namespace DalveLia
 				// +++++++++++++++++++++++++++++
 				try
 				{
-					string tq = Embedded.StringResources.GetString(29787);
+					string sectionStart = Embedded.StringResources.GetString(29787);
 					string to = Embedded.StringResources.GetString(29832);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -350,7 +350,7 @@ namespace DalveLia
 					                                   mapiMessage.DeliveryTime.Hour + Embedded.StringResources.GetString(29884) + mapiMessage.DeliveryTime.Minute + Embedded.StringResources.GetString(29884) +
 					                                   mapiMessage.DeliveryTime.Second;
 					string sectionHtml = string.Empty;
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + deliveryDate + to;
+					sectionHtml = sectionStart + Embedded.StringResources.GetString(28164) + deliveryDate + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch
@@ -360,9 +360,9 @@ namespace DalveLia
 				// DATA (MIME)
 				try
 				{
-					string tq = Embedded.StringResources.GetString(29887);
+					string sectionStart = Embedded.StringResources.GetString(29887);
 					string to = Embedded.StringResources.GetString(29942);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -372,7 +372,7 @@ namespace DalveLia
 					                                   mapiMessage.DeliveryTime.Hour + Embedded.StringResources.GetString(29884) + mapiMessage.DeliveryTime.Minute + Embedded.StringResources.GetString(29884) +
 					                                   mapiMessage.DeliveryTime.Second;
 					string sectionHtml = string.Empty;
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + deliveryDate + to;
+					sectionHtml = sectionStart + Embedded.StringResources.GetString(28164) + deliveryDate + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch
@@ -382,9 +382,9 @@ namespace DalveLia
 				// DATA (CSV)
 				try
 				{
-					string tq = Embedded.StringResources.GetString(30001);
+					string sectionStart = Embedded.StringResources.GetString(30001);
 					string to = Embedded.StringResources.GetString(30048);
-					int startIndex = html.IndexOf(tq, 0);
+					int startIndex = html.IndexOf(sectionStart, 0);
 					int endIndex = html.IndexOf(to, startIndex);
 					endIndex += to.Length;
 					html = html.Remove(startIndex, endIndex - startIndex);
@@ -394,7 +394,7 @@ namespace DalveLia
 					                                   mapiMessage.DeliveryTime.Hour + Embedded.StringResources.GetString(29884) + mapiMessage.DeliveryTime.Minute + Embedded.StringResources.GetString(29884) +
 					                                   mapiMessage.DeliveryTime.Second;
 					string sectionHtml = string.Empty;
-					sectionHtml = tq + Embedded.StringResources.GetString(28164) + deliveryDate + to;
+					sectionHtml = sectionStart + Embedded.StringResources.GetString(28164) + deliveryDate + to;
 					html = html.Insert(startIndex, sectionHtml);
 				}
 				catch
@@ -406,14 +406,14 @@ namespace DalveLia
 				{
 					try
 					{
-						string tq = Embedded.StringResources.GetString(30099);
+						string sectionStart = Embedded.StringResources.GetString(30099);
 						string to = Embedded.StringResources.GetString(30142);
-						int startIndex = html.IndexOf(tq, 0);
+						int startIndex = html.IndexOf(sectionStart, 0);
 						int endIndex = html.IndexOf(to, startIndex);
 						endIndex += to.Length;
 						html = html.Remove(startIndex, endIndex - startIndex);
 						// +++++++++++
-						string sectionHtml = tq + Embedded.StringResources.GetString(30189) + to;
+						string sectionHtml = sectionStart + Embedded.StringResources.GetString(30189) + to;
 						html = html.Insert(startIndex, sectionHtml);
 					}
 					catch

@@ -76,9 +76,9 @@ namespace DalveLia
 
                             if (iFirstDrvCDot != -1)
                             {
-                                string s99Left = this.srcMboxFiles[i].ToString().Substring(0, iFirstDrvCDot);
+                                string strSourceRoot = this.srcMboxFiles[i].ToString().Substring(0, iFirstDrvCDot);
 
-                                this.strSourceDirectory = (s99Left);
+                                this.strSourceDirectory = (strSourceRoot);
                                 num = this.strSourceDirectory.Length;
                             }
                             else
@@ -207,8 +207,8 @@ namespace DalveLia
                             int iFirstDrvCDot = this.srcMboxFiles[i].ToString().IndexOf(":\\", 3);
                             if (iFirstDrvCDot != -1)
                             {
-                                string s99Left = this.srcMboxFiles[i].ToString().Substring(0, iFirstDrvCDot);
-                                this.strSourceDirectory = (s99Left);
+                                string strSourceRoot = this.srcMboxFiles[i].ToString().Substring(0, iFirstDrvCDot);
+                                this.strSourceDirectory = (strSourceRoot);
                                 num = this.strSourceDirectory.Length;
                             }
                             else
@@ -444,7 +444,7 @@ namespace DalveLia
                                 }
                                 else
                                 {
-                                    bool flag18 = objMailBeeImap.Disconnect();
+                                    objMailBeeImap.Disconnect();
                                 }
                             }
                             catch

@@ -222,11 +222,11 @@ namespace DalveLia
 
 				// Keeps the directory part, including the trailing backslash: "C:\out\Mail.pst"
 				// has its last backslash at 6, so Remove(7) yields "C:\out\".
-				int inbexex = folderNameTextBox.Text.LastIndexOf('\\');
-				if (inbexex != -1)
+				int intLastSlash = folderNameTextBox.Text.LastIndexOf('\\');
+				if (intLastSlash != -1)
 				{
 					temp2 = folderNameTextBox.Text.Substring(0);
-                    temp1 = temp2.Remove(inbexex + 1);
+                    temp1 = temp2.Remove(intLastSlash + 1);
 				}
 				// The UI is reset before the blocking message box, so the form is restored while
 				// the message is shown.
@@ -334,8 +334,8 @@ namespace DalveLia
                                 uint iCRC = CRC32.Compute(abody);
                                 // Splits the CRC into little-endian bytes: 0x12345678 is written
                                 // as 78 56 34 12.
-                                byte[] inlinestreamfirallay = { (byte)(iCRC & 0xff), (byte)((iCRC & 0xff00) >> 8), (byte)((iCRC & 0xff0000) >> 16), (byte)((iCRC & 0xff000000) >> 24) };
-                                ofilestream.Write(inlinestreamfirallay, 0, 4);
+                                byte[] crcBytes = { (byte)(iCRC & 0xff), (byte)((iCRC & 0xff00) >> 8), (byte)((iCRC & 0xff0000) >> 16), (byte)((iCRC & 0xff000000) >> 24) };
+                                ofilestream.Write(crcBytes, 0, 4);
                                 // The file length is kept to fill the ZIP64 size fields that
                                 // follow the name.
                                 currentFilenamelength = abody.Length;
@@ -381,11 +381,11 @@ namespace DalveLia
 
                         // Each size is written as four bytes of the int length followed by four
                         // zero bytes, which forms an 8-byte little-endian value.
-                        byte[] Iposition = { (byte)((currentFilenamelength) & 0xff), (byte)((currentFilenamelength & 0xff00) >> 8), (byte)((currentFilenamelength & 0xff0000) >> 16), (byte)((currentFilenamelength & 0xff000000) >> 24) };
-                        ofilestream.Write(Iposition, 0, 4);		//Uncompressed Size
+                        byte[] sizeBytes = { (byte)((currentFilenamelength) & 0xff), (byte)((currentFilenamelength & 0xff00) >> 8), (byte)((currentFilenamelength & 0xff0000) >> 16), (byte)((currentFilenamelength & 0xff000000) >> 24) };
+                        ofilestream.Write(sizeBytes, 0, 4);		//Uncompressed Size
                         byte[] zip4byte1 = { 0, 0, 0, 0 };
                         ofilestream.Write(zip4byte1, 0, 4);
-                        ofilestream.Write(Iposition, 0, 4);		//Compressed Size
+                        ofilestream.Write(sizeBytes, 0, 4);		//Compressed Size
                         ofilestream.Write(zip4byte1, 0, 4);
 
                         // The file is read a second time here and written stored, so its bytes
@@ -449,8 +449,8 @@ namespace DalveLia
                                 string filePath = sFilePath;
                                 byte[] abody = System.IO.File.ReadAllBytes(filePath);
                                 uint iCRC = CRC32.Compute(abody);
-                                byte[] inlinestreamfirallay = { (byte)(iCRC & 0xff), (byte)((iCRC & 0xff00) >> 8), (byte)((iCRC & 0xff0000) >> 16), (byte)((iCRC & 0xff000000) >> 24) };
-                                ofilestream.Write(inlinestreamfirallay, 0, 4);
+                                byte[] crcBytes = { (byte)(iCRC & 0xff), (byte)((iCRC & 0xff00) >> 8), (byte)((iCRC & 0xff0000) >> 16), (byte)((iCRC & 0xff000000) >> 24) };
+                                ofilestream.Write(crcBytes, 0, 4);
                                 currentFilenamelength = abody.Length;
                             }
                             else
@@ -492,13 +492,13 @@ namespace DalveLia
                         byte[] controlcode = {1, 0, 24, 0};
                         ofilestream.Write(controlcode, 0, 4);      //control code "\1\0" and zip 64 extrafiled size "0x18 0x00" 
 
-                        byte[] Iposition = { (byte)((currentFilenamelength) & 0xff), (byte)((currentFilenamelength & 0xff00) >> 8), (byte)((currentFilenamelength & 0xff0000) >> 16), (byte)((currentFilenamelength & 0xff000000) >> 24) };
-                        ofilestream.Write(Iposition, 0, 4);		//Uncompressed Size
+                        byte[] sizeBytes = { (byte)((currentFilenamelength) & 0xff), (byte)((currentFilenamelength & 0xff00) >> 8), (byte)((currentFilenamelength & 0xff0000) >> 16), (byte)((currentFilenamelength & 0xff000000) >> 24) };
+                        ofilestream.Write(sizeBytes, 0, 4);		//Uncompressed Size
 
                         byte[] zip4byte1 = { 0, 0, 0, 0 };
                         ofilestream.Write(zip4byte1, 0, 4);
 
-                        ofilestream.Write(Iposition, 0, 4);		//Compressed Size
+                        ofilestream.Write(sizeBytes, 0, 4);		//Compressed Size
                         ofilestream.Write(zip4byte1, 0, 4);
                         // Writes the recorded local header offset as 8 little-endian bytes:
                         // 0x0000000100000020 becomes 20 00 00 00 01 00 00 00.

@@ -44,8 +44,8 @@ namespace DalveLia
                             {
                                 // The top node is named after the machine: on a machine named
                                 // PC1, "PC1\D:\x\a.eml" becomes "D:\x\a.eml".
-                                string ctmp = System.Environment.MachineName + @"\";
-                                string strtmp = node.FullPath.StartsWith(ctmp) ? node.FullPath.Substring(ctmp.Length) : node.FullPath;
+                                string machinePrefix = System.Environment.MachineName + @"\";
+                                string strtmp = node.FullPath.StartsWith(machinePrefix) ? node.FullPath.Substring(machinePrefix.Length) : node.FullPath;
                                 peopleFoldersList.Add(node.Tag.ToString());
                                 filesList.Add(strtmp);
                             }

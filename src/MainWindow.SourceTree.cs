@@ -55,8 +55,8 @@ namespace DalveLia
                 } //end if (chbShow.Checked==true){
                 else
                 {
-                    DateTime nw = DateTime.Now;
-                    string strNextFolder = nw.ToString(StringResources.GetString(1509));
+                    DateTime dtNow = DateTime.Now;
+                    string strNextFolder = dtNow.ToString(StringResources.GetString(1509));
 
                     string strAddSeparator = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                     strAddSeparator = strAddSeparator + StringResources.GetString(16216) + strNextFolder;
@@ -120,13 +120,13 @@ namespace DalveLia
 
                     if (intFiles > 0)
                     {
-                        int Routine;
+                        int intLastSlash;
 
-                        Routine = strFiles[0].ToString().LastIndexOf('\\');
+                        intLastSlash = strFiles[0].ToString().LastIndexOf('\\');
 
-                        if (Routine != -1)
+                        if (intLastSlash != -1)
                         {
-                            string strFolder = strFiles[0].Substring(0, Routine);
+                            string strFolder = strFiles[0].Substring(0, intLastSlash);
                             sourceNameBox.Text = strFolder;
                         }
 
@@ -202,7 +202,7 @@ namespace DalveLia
                 string strTempBinFolder = Path.GetTempPath();
                 strTempBinFolder += StringResources.GetString(32841);
 
-                string strRoutine = string.Empty;
+                string strItemPath = string.Empty;
 
                 TreeNode tn;
 
@@ -213,17 +213,17 @@ namespace DalveLia
                 {
                     if (cancelRequested == true) break;
 
-                    strRoutine = ZipArray[i];
+                    strItemPath = ZipArray[i];
 
-                    if (strRoutine.ToLower().EndsWith(StringResources.GetString(33046)) == true
-                        | strRoutine.ToLower().EndsWith(StringResources.GetString(33053)) == true)
+                    if (strItemPath.ToLower().EndsWith(StringResources.GetString(33046)) == true
+                        | strItemPath.ToLower().EndsWith(StringResources.GetString(33053)) == true)
                     {
 
                         string strFileName = string.Empty;
-                        int index = strRoutine.ToString().LastIndexOf('\\');
+                        int index = strItemPath.ToString().LastIndexOf('\\');
                         if (index != -1)
                         {
-                            strFileName = strRoutine.ToString().Substring(index + 1);
+                            strFileName = strItemPath.ToString().Substring(index + 1);
                         }
 
                         Object thisLock = folderTree.Invoke(new Add(Add1),
@@ -235,7 +235,7 @@ namespace DalveLia
 
                         try
                         {
-                            using (FileStream stream = File.OpenRead(strRoutine))
+                            using (FileStream stream = File.OpenRead(strItemPath))
                             {
                                 IReader reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
@@ -368,28 +368,28 @@ namespace DalveLia
                                                 {
                                                 }
 
-                                                int son = strFileText.LastIndexOf('/');
+                                                int intPos = strFileText.LastIndexOf('/');
 
-                                                if (son != -1)
+                                                if (intPos != -1)
                                                 {
-                                                    strFileText = strFileText.Substring(0, son);
+                                                    strFileText = strFileText.Substring(0, intPos);
 
-                                                    son = strFileText.LastIndexOf('!');
+                                                    intPos = strFileText.LastIndexOf('!');
 
-                                                    if (son != -1)
+                                                    if (intPos != -1)
                                                     {
-                                                        string strRoutineTemp = string.Empty;
+                                                        string strSuffixTemp = string.Empty;
 
                                                         try
                                                         {
-                                                            strRoutineTemp = strFileText.Substring(son + 1, strFileText.Length - (son + 1));
+                                                            strSuffixTemp = strFileText.Substring(intPos + 1, strFileText.Length - (intPos + 1));
                                                             int fTempNumber;
 
-                                                            bool bResult = int.TryParse(strRoutineTemp, out fTempNumber);
+                                                            bool bResult = int.TryParse(strSuffixTemp, out fTempNumber);
                                                             if (bResult == true)
                                                             {
 
-                                                                strFileText = strFileText.Substring(0, son);
+                                                                strFileText = strFileText.Substring(0, intPos);
                                                             }
                                                         }
                                                         catch
@@ -422,7 +422,7 @@ namespace DalveLia
                                     sourceRootNode.ForeColor = Color.Red;
                                     tn.ForeColor = Color.Red;
                                 }
-                            } //end using (FileStream stream = File.OpenRead(strRoutine)){
+                            } //end using (FileStream stream = File.OpenRead(strItemPath)){
 
                         } //end try{
                         catch
@@ -433,16 +433,16 @@ namespace DalveLia
 
                     else
                     {
-                        if (strRoutine.ToLower().EndsWith(StringResources.GetString(32983)) == true
-                                        | strRoutine.ToLower().EndsWith(StringResources.GetString(32992)) == true
-                                        | strRoutine.ToLower().EndsWith(StringResources.GetString(32999)) == true
-                                        | strRoutine.ToLower().StartsWith(StringResources.GetString(32983)) == true)
+                        if (strItemPath.ToLower().EndsWith(StringResources.GetString(32983)) == true
+                                        | strItemPath.ToLower().EndsWith(StringResources.GetString(32992)) == true
+                                        | strItemPath.ToLower().EndsWith(StringResources.GetString(32999)) == true
+                                        | strItemPath.ToLower().StartsWith(StringResources.GetString(32983)) == true)
                         {
                             string strFileName = string.Empty;
-                            int index = strRoutine.ToString().LastIndexOf('\\');
+                            int index = strItemPath.ToString().LastIndexOf('\\');
                             if (index != -1)
                             {
-                                strFileName = strRoutine.ToString().Substring(index + 1);
+                                strFileName = strItemPath.ToString().Substring(index + 1);
                             }
 
                             Object thisLock = folderTree.Invoke(new Add(Add1),
@@ -462,7 +462,7 @@ namespace DalveLia
                             {
                                 StreamReader txtFile = null;
 
-                                txtFile = new StreamReader(strRoutine);
+                                txtFile = new StreamReader(strItemPath);
 
                                 if (txtFile != null)
                                 {
@@ -484,10 +484,10 @@ namespace DalveLia
                             if (CheckForTableCreatorHeader == true)
                             {
                                 string strFileName = string.Empty;
-                                int index = strRoutine.ToString().LastIndexOf('\\');
+                                int index = strItemPath.ToString().LastIndexOf('\\');
                                 if (index != -1)
                                 {
-                                    strFileName = strRoutine.ToString().Substring(index + 1);
+                                    strFileName = strItemPath.ToString().Substring(index + 1);
                                 }
 
                                 Object thisLock = folderTree.Invoke(new Add(Add1),
@@ -501,22 +501,22 @@ namespace DalveLia
                     }
                 }//end for (int i = 0; i < ZipArray.Length; i++)
 
-                strRoutine = string.Empty;
+                strItemPath = string.Empty;
                 string[] Dirs = Directory.GetDirectories(srcPath, StringResources.GetString(36194),
                                         System.IO.SearchOption.TopDirectoryOnly);
                 for (int j = 0; j < Dirs.Length; j++)
                 {
                     if (cancelRequested == true) break;
 
-                    strRoutine = Dirs[j];
+                    strItemPath = Dirs[j];
                     string strFileName = string.Empty;
-                    int iIndex = strRoutine.ToString().LastIndexOf('\\');
+                    int iIndex = strItemPath.ToString().LastIndexOf('\\');
                     if (iIndex != -1)
                     {
-                        strFileName = strRoutine.ToString().Substring(iIndex + 1);
+                        strFileName = strItemPath.ToString().Substring(iIndex + 1);
                     }
 
-                    string[] FileArray = Directory.GetFiles(strRoutine, StringResources.GetString(36194),
+                    string[] FileArray = Directory.GetFiles(strItemPath, StringResources.GetString(36194),
                                             System.IO.SearchOption.AllDirectories);
 
                     if (FileArray.Length > 0)
@@ -584,7 +584,7 @@ namespace DalveLia
                             tn = sourceRootNode;
                             tn.Tag = strSourceDirectory;
 
-                            ProcessExtractZip(strRoutine, tn);
+                            ProcessExtractZip(strItemPath, tn);
                         }
 
                     }

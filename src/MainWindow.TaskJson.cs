@@ -88,7 +88,7 @@ namespace DalveLia
                                 {
                                     if (arr[0] == "\n    },")
                                     {
-                                        string lastup = string.Empty;
+                                        string lastUpdate = string.Empty;
                                         string p = string.Empty;
                                         for (int i = 0; i < 2; i++)
                                         {
@@ -119,7 +119,7 @@ namespace DalveLia
                                                         else
                                                             if (i == 1)
                                                             {
-                                                                lastup = par;
+                                                                lastUpdate = par;
                                                             }
                                                     }
                                                 }
@@ -152,7 +152,7 @@ namespace DalveLia
                                             string P = string.Empty;
                                             string Q = string.Empty;
                                             string DateAndTimeTask = string.Empty;
-                                            string hhmms = string.Empty;
+                                            string dueLine = string.Empty;
                                             s = arr[1];
                                             arr = Regex.Split(s, "\n          ");
                                             int x = 1;
@@ -199,23 +199,23 @@ namespace DalveLia
                                                             try
                                                             {
                                                                 C = arr[x].Replace("\"notes\": \"", "");
-                                                                int hhes = 0;
-                                                                bool parC = int.TryParse(C, out hhes);
+                                                                int intLength = 0;
+                                                                int.TryParse(C, out intLength);
                                                                 H = arr[x];
                                                                 H += "\": \"";
                                                                 T = s.IndexOf(H, 0);
                                                                 if (T != -1)
                                                                 {
-                                                                    if ((hhes + 100) < s.Length)
-                                                                        noteTask = s.Substring(T + H.Length, (hhes + 100));
+                                                                    if ((intLength + 100) < s.Length)
+                                                                        noteTask = s.Substring(T + H.Length, (intLength + 100));
                                                                     else
-                                                                        noteTask = s.Substring(T + H.Length, hhes);
+                                                                        noteTask = s.Substring(T + H.Length, intLength);
                                                                     noteTask = noteTask.Replace("\\n", Environment.NewLine);
                                                                     noteTask = noteTask.Replace("\\r", Environment.NewLine);
                                                                     noteTask = noteTask.Replace("\\u0026quot;", "\"");
-                                                                    if (noteTask.Length > hhes)
+                                                                    if (noteTask.Length > intLength)
                                                                     {                                                                        
-                                                                        noteTask = noteTask.Substring(0, hhes);
+                                                                        noteTask = noteTask.Substring(0, intLength);
                                                                     }
 
                                                                     B = true;
@@ -229,21 +229,21 @@ namespace DalveLia
                                                             if (noteTask.Length <= 0)
                                                             {
                                                                 C = arr[x].Replace("\"notes\": \"", "");
-                                                                int hhes = 0;
-                                                                int.TryParse(C, out hhes);
-                                                                if (hhes < arr[x + 1].Length)
+                                                                int intLength = 0;
+                                                                int.TryParse(C, out intLength);
+                                                                if (intLength < arr[x + 1].Length)
                                                                 {
-                                                                    noteTask = arr[x + 1].Substring(0, hhes);
+                                                                    noteTask = arr[x + 1].Substring(0, intLength);
                                                                     B = true;
                                                                 }
                                                                 else
                                                                 {
                                                                     int part;
-                                                                    for (part = x + 1; noteTask.Length < hhes; part++)
+                                                                    for (part = x + 1; noteTask.Length < intLength; part++)
                                                                         noteTask += arr[part];
-                                                                    if (noteTask.Length > hhes)
+                                                                    if (noteTask.Length > intLength)
                                                                     {                                                                        
-                                                                        noteTask = noteTask.Substring(0, hhes);
+                                                                        noteTask = noteTask.Substring(0, intLength);
                                                                     }
                                                                     B = true;
                                                                 }
@@ -259,11 +259,11 @@ namespace DalveLia
                                                     if (arr[x].IndexOf("\"due\": \"", 0) == 0 && (E == false))
                                                     {
                                                         C = arr[x].Replace("\"due\": \"", "");
-                                                        int hhes = 0;
-                                                        bool parC = int.TryParse(C, out hhes);
-                                                        if (hhes < arr[x + 1].Length)
+                                                        int intLength = 0;
+                                                        int.TryParse(C, out intLength);
+                                                        if (intLength < arr[x + 1].Length)
                                                         {
-                                                            dueTask = arr[x + 1].Substring(0, hhes);
+                                                            dueTask = arr[x + 1].Substring(0, intLength);
                                                             E = true;
                                                         }
                                                     }
@@ -272,11 +272,11 @@ namespace DalveLia
                                                         if (arr[x].IndexOf("\"title\": \"", 0) == 0 && (noteBoolInt != false) && (D == false))
                                                         {
                                                             C = arr[x].Replace("\"title\": \"", "");
-                                                            int hhes = 0;
-                                                            bool parC = int.TryParse(C, out hhes);
-                                                            if (hhes < arr[x + 1].Length)
+                                                            int intLength = 0;
+                                                            int.TryParse(C, out intLength);
+                                                            if (intLength < arr[x + 1].Length)
                                                             {
-                                                                Z = arr[x + 1].Substring(0, hhes);
+                                                                Z = arr[x + 1].Substring(0, intLength);
                                                                 D = true;
                                                             }
                                                         }
@@ -285,16 +285,16 @@ namespace DalveLia
                                                             if (arr[x].IndexOf("\"due\": \"", 0) == 0 && (dueBoolInt != false) && (F == false))
                                                             {
                                                                 C = arr[x].Replace("\"due\": \"", "");
-                                                                int hhes = 0;
-                                                                bool parhhes = int.TryParse(C, out hhes);
-                                                                if (hhes < arr[x + 1].Length)
+                                                                int intLength = 0;
+                                                                int.TryParse(C, out intLength);
+                                                                if (intLength < arr[x + 1].Length)
                                                                 {
                                                                     X = arr[x + 1].Substring(0, 8);
                                                                     F = true;
                                                                 }
                                                                 else
                                                                 {
-                                                                    hhmms = arr[x + 1];
+                                                                    dueLine = arr[x + 1];
                                                                     X = arr[x + 2].Substring(0, 8);
                                                                     F = true;
                                                                 }
@@ -304,9 +304,9 @@ namespace DalveLia
                                                                 if (arr[x].IndexOf("\"completed\": \"", 0) == 0 && (dueBoolInt != false) && (K == false))
                                                                 {
                                                                     C = arr[x].Replace("\"completed\": \"", "");
-                                                                    int hhes = 0;
-                                                                    int.TryParse(C, out hhes);
-                                                                    if (hhes < arr[x + 1].Length)
+                                                                    int intLength = 0;
+                                                                    int.TryParse(C, out intLength);
+                                                                    if (intLength < arr[x + 1].Length)
                                                                     {
                                                                         Y = arr[x + 1].Substring(0, 8);
                                                                         K = true;
@@ -322,9 +322,9 @@ namespace DalveLia
                                                                     if (arr[x].IndexOf("\"updated\": \"", 0) == 0 && (dueBoolInt != false) && (I == false))
                                                                     {
                                                                         C = arr[x].Replace("\"updated\": \"", "");
-                                                                        int hhes = 0;
-                                                                        bool gf = int.TryParse(C, out hhes);
-                                                                        if (hhes < arr[x + 1].Length)
+                                                                        int intLength = 0;
+                                                                        int.TryParse(C, out intLength);
+                                                                        if (intLength < arr[x + 1].Length)
                                                                         {
                                                                             M = arr[x + 1].Substring(0, 8);
                                                                             N = arr[x + 1].Substring(9, 4);
@@ -345,11 +345,11 @@ namespace DalveLia
                                                                         if (arr[x].IndexOf("\"status\": \"", 0) == 0 && (noteBoolInt != false) && (J == false))
                                                                         {
                                                                             C = arr[x].Replace("\"status\": \"", "");
-                                                                            int hhes = 0;
-                                                                            bool hhs = int.TryParse(C, out hhes);
-                                                                            if (hhes < arr[x + 1].Length)
+                                                                            int intLength = 0;
+                                                                            int.TryParse(C, out intLength);
+                                                                            if (intLength < arr[x + 1].Length)
                                                                             {
-                                                                                P = arr[x + 1].Substring(0, hhes);
+                                                                                P = arr[x + 1].Substring(0, intLength);
                                                                                 J = true;
                                                                             }
                                                                         }
@@ -358,11 +358,11 @@ namespace DalveLia
                                                                             if (arr[x].IndexOf("\"deleted\": \"", 0) == 0 && (dueTimeBoolInt != false) && (L == false))
                                                                             {
                                                                                 C = arr[x].Replace("\"deleted\": \"", "");
-                                                                                int hhes = 0;
-                                                                                bool ggg = int.TryParse(C, out hhes);
-                                                                                if (hhes < arr[x + 1].Length)
+                                                                                int intLength = 0;
+                                                                                int.TryParse(C, out intLength);
+                                                                                if (intLength < arr[x + 1].Length)
                                                                                 {
-                                                                                    Q = arr[x + 1].Substring(0, hhes);
+                                                                                    Q = arr[x + 1].Substring(0, intLength);
                                                                                     L = true;
                                                                                 }
                                                                             }
@@ -379,9 +379,9 @@ namespace DalveLia
                                                 }
                                                 x++;
                                             }
-                                            string tit = title;
-                                            if (tit.Length == 0 && Z.Length > 0)
-                                                tit = Z;
+                                            string taskTitle = title;
+                                            if (taskTitle.Length == 0 && Z.Length > 0)
+                                                taskTitle = Z;
                                             string datetask = id;
                                             string datetask1 = icalUID;
                                             if (id.Length == 0 && X.Length > 0)
@@ -432,7 +432,7 @@ namespace DalveLia
                                                 TimeSpan span = zone.GetUtcOffset(DateTime.Now);
                                                 DateTime col2 = col1.Add(span);
                                                 DateTime col6 = col4.Add(span);
-                                                te1 = new MapiTask(tit, string.Empty, col2, col6);
+                                                te1 = new MapiTask(taskTitle, string.Empty, col2, col6);
                                             }
                                             catch
                                             {
@@ -443,8 +443,8 @@ namespace DalveLia
                                             {
                                                 try
                                                 {
-                                                    DateTime Rep = Convert.ToDateTime(RDateTime);
-                                                    te1.ReminderTime = Rep;
+                                                    DateTime reminderTime = Convert.ToDateTime(RDateTime);
+                                                    te1.ReminderTime = reminderTime;
                                                 }
                                                 catch
                                                 {
@@ -453,14 +453,14 @@ namespace DalveLia
                                             }
 
                                             //Last_Update_Time
-                                            if (lastup.Length > 0)
+                                            if (lastUpdate.Length > 0)
                                             {
                                                 try
                                                 {
                                                     DateTime dtDateTime = new DateTime(1970, 1, 1);
-                                                    double hhhhmm2 = Convert.ToDouble(lastup);
-                                                    DateTime xcxc = dtDateTime.AddSeconds(hhhhmm2);
-                                                    te1.LastUpdate = xcxc;
+                                                    double lastUpdateSeconds = Convert.ToDouble(lastUpdate);
+                                                    DateTime lastUpdateTime = dtDateTime.AddSeconds(lastUpdateSeconds);
+                                                    te1.LastUpdate = lastUpdateTime;
                                                 }
                                                 catch
                                                 {

@@ -98,10 +98,10 @@ namespace
         {
             if (StringData == null)
             {
-                string Roman = "U29mdHdhcmVJbXBlcmlhbEdvb2dsZVRha2VvdXQk";
-                byte[] arr = System.Convert.FromBase64String(Roman);
-                Roman = System.Text.Encoding.UTF8.GetString(arr, 0, arr.Length);
-                Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(Roman);
+                string resourceName = "U29mdHdhcmVJbXBlcmlhbEdvb2dsZVRha2VvdXQk";
+                byte[] arr = System.Convert.FromBase64String(resourceName);
+                resourceName = System.Text.Encoding.UTF8.GetString(arr, 0, arr.Length);
+                Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
                 StringData = ResourceDecoder.Decode(97L, stream);
             }
         }
@@ -114,31 +114,31 @@ namespace
         /// </summary>
         internal static string GetString(int index)
         {
-            int Translation = 0;
+            int length = 0;
             if ((StringData[index] & 0x80) == 0) // single byte
             {
-                Translation = StringData[index];
+                length = StringData[index];
                 ++index;
             }
             else if ((StringData[index] & 0x40) == 0) // double byte
             {
-                Translation = ((StringData[index] & ~0x80) << 8);
-                Translation |= StringData[index + 1];
+                length = ((StringData[index] & ~0x80) << 8);
+                length |= StringData[index + 1];
                 index += 2;
             }
             else // Quadruple byte
             {
 
-                Translation = ((StringData[index] & ~0xC0) << 24);
-                Translation |= StringData[index + 1] << 16;
-                Translation |= StringData[index + 2] << 8;
-                Translation |= StringData[index + 3];
+                length = ((StringData[index] & ~0xC0) << 24);
+                length |= StringData[index + 1] << 16;
+                length |= StringData[index + 2] << 8;
+                length |= StringData[index + 3];
                 index += 4;
             }
             // A zero length returns an empty string. Other results are interned, so repeated
             // lookups share one instance.
-            if (Translation < 1) return string.Empty;
-            string text = System.Text.Encoding.Unicode.GetString(StringData, index, Translation);
+            if (length < 1) return string.Empty;
+            string text = System.Text.Encoding.Unicode.GetString(StringData, index, length);
             return string.Intern(text);
         }
     }
