@@ -16,7 +16,7 @@ namespace DalveLia
         private bool m_OutputToNSF;
         private bool m_OutputFormatExchange;
 
-        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void connectWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -134,11 +134,11 @@ namespace DalveLia
             this.Office365Option();
         }
 
-        private void ShowElasped()
+        private void ShowElapsed()
         {
             if (this.lblElapsedTime.InvokeRequired)
             {
-                this.Invoke(new MethodInvoker(this.ShowElasped));
+                this.Invoke(new MethodInvoker(this.ShowElapsed));
                 return;
             }
             this.exportTimeWatch.Stop();
@@ -503,7 +503,7 @@ namespace DalveLia
                 catch
                 {
                 }
-                this.ShowElasped();
+                this.ShowElapsed();
                 DialogResult result2 = TopMostMessageBox.Show(msg, this.appCaption);
                 if ((this.m_OutputFormatExchange))
                 {

@@ -8,7 +8,7 @@ namespace DalveLia {
         
         private string currentMboxFileName;
         
-        private void btnStart_DocX_Click() {
+        private void ConvertMboxDocFiles() {
             try {
                 try {
                     pdfVisionSautinLibrary = new SautinSoft.UseOffice();
@@ -114,7 +114,7 @@ namespace DalveLia {
             }
         }
         
-        private void btnConvert_DocX_Click() {
+        private void ConvertMboxRtfFiles() {
             try {
                 try {
                     pdfVisionSautinLibrary = new SautinSoft.UseOffice();
@@ -220,7 +220,7 @@ namespace DalveLia {
             }
         }
         
-        private void btnConvert_Click() {
+        private void ConvertMboxCsvFiles() {
             try {
                 int intLen = this.strSourceDirectory.Length;
                 string strFolderPath = string.Empty;
@@ -318,7 +318,7 @@ namespace DalveLia {
             }
         }
         
-        private void btnMboxFile_Click() {
+        private void ConvertMboxLabelMboxFiles() {
             try {
                 int intLen = this.strSourceDirectory.Length;
                 string strFolderPath = string.Empty;
@@ -402,7 +402,7 @@ namespace DalveLia {
             }
         }
         
-        private void btnConvertOnlyMBoxFile_Click() {
+        private void ConvertMboxHtmlFiles() {
             try {
                 int intLen = this.strSourceDirectory.Length;
                 string strFolderPath = string.Empty;

@@ -590,7 +590,7 @@ namespace DalveLia
             this.cbtnProcessViewErrorLogFile.Click += new EventHandler(this.RunSetupAndVerify);
             this.tsmiToolsOption3.Name = "tsmiToolsOption3";
             this.tsmiToolsOption3.Text = "Stop the run...";
-            this.tsmiToolsOption3.Click += new EventHandler(this.btnConvert_Click);
+            this.tsmiToolsOption3.Click += new EventHandler(this.btnCancel_Click);
             //
             // cbtnViewErrorLogFile
             //
@@ -740,7 +740,7 @@ namespace DalveLia
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(96, 26);
             this.btnCancel.Text = "Stop";
-            this.btnCancel.Click += new EventHandler(this.btnConvert_Click);
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             //
             // rtbSummaryReport
             //
@@ -1442,7 +1442,7 @@ namespace DalveLia
             //
             // workers
             //
-            this.connectWorker.DoWork += new DoWorkEventHandler(this.backgroundWorker1_DoWork);
+            this.connectWorker.DoWork += new DoWorkEventHandler(this.connectWorker_DoWork);
             this.bgWorkerScan.DoWork += new DoWorkEventHandler(this.openLocalFolder_DoWork);
             //
             // MainWindow

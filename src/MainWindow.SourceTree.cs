@@ -139,7 +139,7 @@ namespace DalveLia
             }
         }
 
-        private void btnConvert_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             string strTest;
 
@@ -159,7 +159,7 @@ namespace DalveLia
                 cancelRequested = false;
         }
 
-        public void Add1(TreeNode treeNodes, string strSource,
+        public void AddTreeNode(TreeNode treeNodes, string strSource,
                     int iImage, int yImage)
 
 
@@ -226,7 +226,7 @@ namespace DalveLia
                             strFileName = strItemPath.ToString().Substring(index + 1);
                         }
 
-                        Object thisLock = folderTree.Invoke(new Add(Add1),
+                        Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
                                                              srcNode, strFileName,
                                                              19, 20);
 
@@ -445,7 +445,7 @@ namespace DalveLia
                                 strFileName = strItemPath.ToString().Substring(index + 1);
                             }
 
-                            Object thisLock = folderTree.Invoke(new Add(Add1),
+                            Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
                                                                 srcNode, strFileName,
                                                                 30, 30);
 
@@ -490,7 +490,7 @@ namespace DalveLia
                                     strFileName = strItemPath.ToString().Substring(index + 1);
                                 }
 
-                                Object thisLock = folderTree.Invoke(new Add(Add1),
+                                Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
                                                                     srcNode, strFileName,
                                                                     30, 30);
 
@@ -578,7 +578,7 @@ namespace DalveLia
                         if (bExitFlag == true)
                         {
 
-                            Object thisLock = folderTree.Invoke(new Add(Add1),
+                            Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
                                                                       srcNode, strFileName,
                                                                       29, 28);
                             tn = sourceRootNode;
@@ -737,7 +737,7 @@ namespace DalveLia
 
                 if (parentNode.Nodes.ContainsKey(strName) == false)
                 {
-                    Object thisLock = folderTree.Invoke(new Add(Add1),
+                    Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
                                                         parentNode, strName,
                                                         iImage, iImage);
                     tnChild = sourceRootNode;

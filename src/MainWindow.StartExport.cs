@@ -262,15 +262,15 @@ namespace DalveLia
 						        }
 						        else if(exportMode == 4)
 						        {
-						        	exportThread = new Thread(new ThreadStart(btnStart_DocX_Click));       
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxDocFiles));       
 						        }
 						        else if(exportMode == 5)
 								{
-						        	exportThread = new Thread(new ThreadStart(btnMboxFile_Click));
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxLabelMboxFiles));
 						        }
 						        else if(exportMode == 6 || exportMode == 7)
 								{
-						        	exportThread = new Thread(new ThreadStart(btnConvertOnlyMBoxFile_Click));
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxHtmlFiles));
 						    	}		   
 						        else if(exportMode == 8)
 						    	{
@@ -282,7 +282,7 @@ namespace DalveLia
 						        }
 						        else if(exportMode == 10)
 						        {
-						        	exportThread = new Thread(new ThreadStart(btnConvert_DocX_Click));
+						        	exportThread = new Thread(new ThreadStart(ConvertMboxRtfFiles));
 						        }	
 						        if(exportMode == 11 )
 						        {
@@ -351,7 +351,7 @@ namespace DalveLia
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date+StringResources.GetString(3290);
 									DirectoryInfo dirCreator = System.IO.Directory.CreateDirectory(outputFilePath);
 						        	folderNameTextBox.Text = outputFilePath;
-                                    exportThread = new Thread(new ThreadStart(btnConvert_Click));
+                                    exportThread = new Thread(new ThreadStart(ConvertMboxCsvFiles));
                                 }
                                 else if(exportMode == 18)
                                 {

@@ -71,7 +71,7 @@ namespace DalveLia
 
                     if (boolEmpty)
                     {
-                        folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+                        folderTree.Invoke(new Add(AddTreeNode), null, System.Environment.MachineName, 0, 0);
 
                         tn = sourceRootNode;
                     }
@@ -81,7 +81,7 @@ namespace DalveLia
                     }
 
                     // Find the top srce directory
-                    folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+                    folderTree.Invoke(new Add(AddTreeNode), tn, strSourceDirectory, 29, 28);
 
                     tn = sourceRootNode;
 
@@ -133,7 +133,7 @@ namespace DalveLia
 
                             if (boolEmpty)
                             {
-                                folderTree.Invoke(new Add(Add1), null, System.Environment.MachineName, 0, 0);
+                                folderTree.Invoke(new Add(AddTreeNode), null, System.Environment.MachineName, 0, 0);
 
                                 tn = sourceRootNode;
                             }
@@ -143,7 +143,7 @@ namespace DalveLia
                             }
 
                             // Find the top srce directory
-                            folderTree.Invoke(new Add(Add1), tn, strSourceDirectory, 29, 28);
+                            folderTree.Invoke(new Add(AddTreeNode), tn, strSourceDirectory, 29, 28);
 
                             tn = sourceRootNode;
 
@@ -170,7 +170,7 @@ namespace DalveLia
 
                                 // .part
                                 // Add a node so we can see it in the FolderTree 
-                                folderTree.Invoke(new Add(Add1), tn, strSourceOnly, 30, 30);
+                                folderTree.Invoke(new Add(AddTreeNode), tn, strSourceOnly, 30, 30);
 
                                 TreeNode tnsrc = sourceRootNode;
 
@@ -506,7 +506,7 @@ namespace DalveLia
                 if (exportMode == 22)
                 {
                     // Need to login into Notes
-                    ReqisterNotesAccount();
+                    RegisterNotesAccount();
                 }
                 else
                 {
@@ -538,7 +538,7 @@ namespace DalveLia
                 StartImportAlternate();
         }
 
-        private void ReqisterNotesAccount()
+        private void RegisterNotesAccount()
         {
             ProcessMaster();
         }

@@ -97,7 +97,7 @@ namespace DalveLia.Tests
                 TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
                 TestSupport.Get<TextBox>(window, "emailTextBox").Text = "test@localhost";
                 TestSupport.Get<TextBox>(window, "accountBox").Text = "secret";
-                TestSupport.RunWorker(window, "backgroundWorker1_DoWork", null, null);
+                TestSupport.RunWorker(window, "connectWorker_DoWork", null, null);
             }
             string target = Path.Combine(store, "test@localhost", "Import -> All mail.mbox");
             Assert.Contains("Subject: Fourth note", File.ReadAllText(Assert.Single(Directory.GetFiles(target, "*.eml"))));
@@ -133,7 +133,7 @@ namespace DalveLia.Tests
                 TestSupport.Get<CheckBox>(window, "confirmCheckBox").Checked = true;
                 TestSupport.Get<TextBox>(window, "codeTextBox").Text = store;
                 TestSupport.Get<TextBox>(window, "emailTextBox").Text = "admin@localhost";
-                TestSupport.RunWorker(window, "backgroundWorker1_DoWork", null, null);
+                TestSupport.RunWorker(window, "connectWorker_DoWork", null, null);
                 DataGridView grid = TestSupport.Get<DataGridView>(window, "dgvMBSelected");
                 grid.Rows.Clear();
                 grid.Rows.Add("ann", "Ann\\ann@localhost", "");

@@ -301,7 +301,7 @@ namespace DalveLia.Tests
             return new DragEventArgs(new DataObject(DataFormats.FileDrop, paths), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
         }
 
-        /// <summary>The nodes FillTree's Add1 leaves for a source folder: the machine's node, then the folder, ticked.</summary>
+        /// <summary>The nodes FillTree's AddTreeNode leaves for a source folder: the machine's node, then the folder, ticked.</summary>
         static TreeNode SourceNode(MainWindow window, string dir)
         {
             TreeView tree = TestSupport.Get<TreeView>(window, "folderTree");
