@@ -289,9 +289,9 @@ namespace DalveLia
             }
             try
             {
-                if (((object)objMailMessage.From).ToString().Length > 0)
+                if (objMailMessage.From.ToString().Length > 0)
                 {
-                    str5 = ((object)objMailMessage.From).ToString();
+                    str5 = objMailMessage.From.ToString();
                     str5 = str5.Trim();
                     str5 = str5.Replace(':', '_');
                     str5 = str5.Replace('*', '_');

@@ -113,16 +113,11 @@ namespace DalveLia
                 {
                     filesSelected = true;
 
-                    string[] strFiles;
-                    int intFiles;
-                    strFiles = sourceFileDialog.FileNames;
-                    intFiles = strFiles.Length;
+                    string[] strFiles = sourceFileDialog.FileNames;
 
-                    if (intFiles > 0)
+                    if (strFiles.Length > 0)
                     {
-                        int intLastSlash;
-
-                        intLastSlash = strFiles[0].ToString().LastIndexOf('\\');
+                        int intLastSlash = strFiles[0].LastIndexOf('\\');
 
                         if (intLastSlash != -1)
                         {
@@ -141,17 +136,7 @@ namespace DalveLia
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            string strTest;
-
-            strTest = StringResources.GetString(1380);
-
-            MessageBoxButtons buttons;
-
-            buttons = MessageBoxButtons.YesNo;
-
-            DialogResult result;
-
-            result = MessageBox.Show(strTest, appCaption, buttons, MessageBoxIcon.Question);
+            DialogResult result = MessageBox.Show(StringResources.GetString(1380), appCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
             if (result == DialogResult.Yes)
                 cancelRequested = true;
@@ -220,10 +205,10 @@ namespace DalveLia
                     {
 
                         string strFileName = string.Empty;
-                        int index = strItemPath.ToString().LastIndexOf('\\');
+                        int index = strItemPath.LastIndexOf('\\');
                         if (index != -1)
                         {
-                            strFileName = strItemPath.ToString().Substring(index + 1);
+                            strFileName = strItemPath.Substring(index + 1);
                         }
 
                         Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
@@ -439,10 +424,10 @@ namespace DalveLia
                                         | strItemPath.ToLower().StartsWith(StringResources.GetString(32983)) == true)
                         {
                             string strFileName = string.Empty;
-                            int index = strItemPath.ToString().LastIndexOf('\\');
+                            int index = strItemPath.LastIndexOf('\\');
                             if (index != -1)
                             {
-                                strFileName = strItemPath.ToString().Substring(index + 1);
+                                strFileName = strItemPath.Substring(index + 1);
                             }
 
                             Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
@@ -484,10 +469,10 @@ namespace DalveLia
                             if (CheckForTableCreatorHeader == true)
                             {
                                 string strFileName = string.Empty;
-                                int index = strItemPath.ToString().LastIndexOf('\\');
+                                int index = strItemPath.LastIndexOf('\\');
                                 if (index != -1)
                                 {
-                                    strFileName = strItemPath.ToString().Substring(index + 1);
+                                    strFileName = strItemPath.Substring(index + 1);
                                 }
 
                                 Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
@@ -510,10 +495,10 @@ namespace DalveLia
 
                     strItemPath = Dirs[j];
                     string strFileName = string.Empty;
-                    int iIndex = strItemPath.ToString().LastIndexOf('\\');
+                    int iIndex = strItemPath.LastIndexOf('\\');
                     if (iIndex != -1)
                     {
-                        strFileName = strItemPath.ToString().Substring(iIndex + 1);
+                        strFileName = strItemPath.Substring(iIndex + 1);
                     }
 
                     string[] FileArray = Directory.GetFiles(strItemPath, StringResources.GetString(36194),

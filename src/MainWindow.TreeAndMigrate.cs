@@ -107,12 +107,12 @@ namespace DalveLia
                     if (arrSourceFiles.Length > 0)
                     {
                         string strFileName = "";
-                        int intFile = arrSourceFiles[0].ToString().LastIndexOf('\\');
+                        int intFile = arrSourceFiles[0].LastIndexOf('\\');
                         if (intFile != -1)
                         {
-                            strFileName = arrSourceFiles[0].ToString().Substring(0, intFile + 1);
+                            strFileName = arrSourceFiles[0].Substring(0, intFile + 1);
 
-                            strSourceDirectory = arrSourceFiles[0].ToString().Substring(0, intFile);
+                            strSourceDirectory = arrSourceFiles[0].Substring(0, intFile);
 
                             bool boolEmpty = true;
                             try
@@ -155,10 +155,10 @@ namespace DalveLia
                                 strSource = arrSourceFiles[i];
 
                                 string strSourceOnly = "";
-                                int intSource = strSource.ToString().LastIndexOf('\\');
+                                int intSource = strSource.LastIndexOf('\\');
                                 if (intSource != -1)
                                 {
-                                    strSourceOnly = strSource.ToString().Substring(intSource + 1);
+                                    strSourceOnly = strSource.Substring(intSource + 1);
                                 }
 
                                 if (strSourceOnly.Length > 5)
@@ -636,7 +636,7 @@ namespace DalveLia
                     int intSourceFiles = arrSourceFiles.Length;
                     if (intSourceFiles > 0)
                     {
-                        int intFile = arrSourceFiles[0].ToString().LastIndexOf('\\');
+                        int intFile = arrSourceFiles[0].LastIndexOf('\\');
                         if (intFile != -1)
                         {
                             // Display the first file

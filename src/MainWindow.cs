@@ -95,7 +95,7 @@ namespace DalveLia
         TreeNode treePrevnode = null;
         bool blLoadedNotLaunched = false;
         bool blGenLogs = false;
-        private SautinSoft.PdfVision pdfSocket = null;
+        private SautinSoft.PdfVision pdfVision = null;
         private int iDefaultCalendar = 0;
         List<MapiTask> m_groupTask = new List<MapiTask>();
         PersonalStorage ouputstore = null;
