@@ -139,18 +139,18 @@ namespace DalveLia
                                         arr = Regex.Split(str, "\n        {");
                                         if (arr.Length > 0)
                                         {
-                                            bool B = false, D = false, E = false, F = false, I = false, J = false, K = false, L = false;                                          
-                                            string C = string.Empty;
-                                            string H = string.Empty;
-                                            int T;
-                                            string X = string.Empty, Y = string.Empty;
-                                            string Z = string.Empty;
+                                            bool notesRead = false, D = false, E = false, dueRead = false, I = false, J = false, K = false, L = false;                                          
+                                            string lengthText = string.Empty;
+                                            string notesKey = string.Empty;
+                                            int notesIndex;
+                                            string dueDate = string.Empty, Y = string.Empty;
+                                            string titleText = string.Empty;
                                             string noteTask = string.Empty;
                                             string dueTask = string.Empty;
-                                            string M = string.Empty;
-                                            string N = string.Empty;
-                                            string P = string.Empty;
-                                            string Q = string.Empty;
+                                            string updatedDate = string.Empty;
+                                            string updatedTime = string.Empty;
+                                            string statusText = string.Empty;
+                                            string deletedText = string.Empty;
                                             string DateAndTimeTask = string.Empty;
                                             string dueLine = string.Empty;
                                             s = arr[1];
@@ -163,15 +163,15 @@ namespace DalveLia
                                                     bool noteBoolInt = false;
                                                     bool dueBoolInt = false;
                                                     bool dueTimeBoolInt = false;
-                                                    string X1 = arr[x].Substring(1, 1);
-                                                    if (int.TryParse(X1.Trim(), out int n) == true)
+                                                    string digitText = arr[x].Substring(1, 1);
+                                                    if (int.TryParse(digitText.Trim(), out int n) == true)
                                                         noteBoolInt = true;
                                                     try
                                                     {
                                                         if (arr[x].Length >= 2)
                                                         {
-                                                            X1 = arr[x].Substring(2, 1);
-                                                            if (int.TryParse(X1.Trim(), out n) == true)
+                                                            digitText = arr[x].Substring(2, 1);
+                                                            if (int.TryParse(digitText.Trim(), out n) == true)
                                                                 dueBoolInt = true;
                                                         }
                                                     }
@@ -183,8 +183,8 @@ namespace DalveLia
                                                     {
                                                         if (arr[x].Length >= 6)
                                                         {
-                                                            X1 = arr[x].Substring(6, 1);
-                                                            if (int.TryParse(X1.Trim(), out n) == true)
+                                                            digitText = arr[x].Substring(6, 1);
+                                                            if (int.TryParse(digitText.Trim(), out n) == true)
                                                                 dueTimeBoolInt = true;
                                                         }
                                                     }
@@ -192,24 +192,24 @@ namespace DalveLia
                                                     {
 
                                                     }
-                                                    if (arr[x].IndexOf("\"notes\": \"", 0) == 0 && arr[x].IndexOf("\"notes\": \"\",", 0) != 0 && (B == false))
+                                                    if (arr[x].IndexOf("\"notes\": \"", 0) == 0 && arr[x].IndexOf("\"notes\": \"\",", 0) != 0 && (notesRead == false))
                                                     {
                                                         try
                                                         {
                                                             try
                                                             {
-                                                                C = arr[x].Replace("\"notes\": \"", "");
+                                                                lengthText = arr[x].Replace("\"notes\": \"", "");
                                                                 int intLength = 0;
-                                                                int.TryParse(C, out intLength);
-                                                                H = arr[x];
-                                                                H += "\": \"";
-                                                                T = s.IndexOf(H, 0);
-                                                                if (T != -1)
+                                                                int.TryParse(lengthText, out intLength);
+                                                                notesKey = arr[x];
+                                                                notesKey += "\": \"";
+                                                                notesIndex = s.IndexOf(notesKey, 0);
+                                                                if (notesIndex != -1)
                                                                 {
                                                                     if ((intLength + 100) < s.Length)
-                                                                        noteTask = s.Substring(T + H.Length, (intLength + 100));
+                                                                        noteTask = s.Substring(notesIndex + notesKey.Length, (intLength + 100));
                                                                     else
-                                                                        noteTask = s.Substring(T + H.Length, intLength);
+                                                                        noteTask = s.Substring(notesIndex + notesKey.Length, intLength);
                                                                     noteTask = noteTask.Replace("\\n", Environment.NewLine);
                                                                     noteTask = noteTask.Replace("\\r", Environment.NewLine);
                                                                     noteTask = noteTask.Replace("\\u0026quot;", "\"");
@@ -218,7 +218,7 @@ namespace DalveLia
                                                                         noteTask = noteTask.Substring(0, intLength);
                                                                     }
 
-                                                                    B = true;
+                                                                    notesRead = true;
                                                                 }
                                                             }
                                                             catch
@@ -228,13 +228,13 @@ namespace DalveLia
 
                                                             if (noteTask.Length <= 0)
                                                             {
-                                                                C = arr[x].Replace("\"notes\": \"", "");
+                                                                lengthText = arr[x].Replace("\"notes\": \"", "");
                                                                 int intLength = 0;
-                                                                int.TryParse(C, out intLength);
+                                                                int.TryParse(lengthText, out intLength);
                                                                 if (intLength < arr[x + 1].Length)
                                                                 {
                                                                     noteTask = arr[x + 1].Substring(0, intLength);
-                                                                    B = true;
+                                                                    notesRead = true;
                                                                 }
                                                                 else
                                                                 {
@@ -245,7 +245,7 @@ namespace DalveLia
                                                                     {                                                                        
                                                                         noteTask = noteTask.Substring(0, intLength);
                                                                     }
-                                                                    B = true;
+                                                                    notesRead = true;
                                                                 }
                                                                 noteTask = noteTask.Replace("\\n", Environment.NewLine);
                                                                 noteTask = noteTask.Replace("\\u0026quot;", "\"");
@@ -258,9 +258,9 @@ namespace DalveLia
                                                     }
                                                     if (arr[x].IndexOf("\"due\": \"", 0) == 0 && (E == false))
                                                     {
-                                                        C = arr[x].Replace("\"due\": \"", "");
+                                                        lengthText = arr[x].Replace("\"due\": \"", "");
                                                         int intLength = 0;
-                                                        int.TryParse(C, out intLength);
+                                                        int.TryParse(lengthText, out intLength);
                                                         if (intLength < arr[x + 1].Length)
                                                         {
                                                             dueTask = arr[x + 1].Substring(0, intLength);
@@ -271,41 +271,41 @@ namespace DalveLia
                                                     {
                                                         if (arr[x].IndexOf("\"title\": \"", 0) == 0 && (noteBoolInt != false) && (D == false))
                                                         {
-                                                            C = arr[x].Replace("\"title\": \"", "");
+                                                            lengthText = arr[x].Replace("\"title\": \"", "");
                                                             int intLength = 0;
-                                                            int.TryParse(C, out intLength);
+                                                            int.TryParse(lengthText, out intLength);
                                                             if (intLength < arr[x + 1].Length)
                                                             {
-                                                                Z = arr[x + 1].Substring(0, intLength);
+                                                                titleText = arr[x + 1].Substring(0, intLength);
                                                                 D = true;
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            if (arr[x].IndexOf("\"due\": \"", 0) == 0 && (dueBoolInt != false) && (F == false))
+                                                            if (arr[x].IndexOf("\"due\": \"", 0) == 0 && (dueBoolInt != false) && (dueRead == false))
                                                             {
-                                                                C = arr[x].Replace("\"due\": \"", "");
+                                                                lengthText = arr[x].Replace("\"due\": \"", "");
                                                                 int intLength = 0;
-                                                                int.TryParse(C, out intLength);
+                                                                int.TryParse(lengthText, out intLength);
                                                                 if (intLength < arr[x + 1].Length)
                                                                 {
-                                                                    X = arr[x + 1].Substring(0, 8);
-                                                                    F = true;
+                                                                    dueDate = arr[x + 1].Substring(0, 8);
+                                                                    dueRead = true;
                                                                 }
                                                                 else
                                                                 {
                                                                     dueLine = arr[x + 1];
-                                                                    X = arr[x + 2].Substring(0, 8);
-                                                                    F = true;
+                                                                    dueDate = arr[x + 2].Substring(0, 8);
+                                                                    dueRead = true;
                                                                 }
                                                             }
                                                             else
                                                             {
                                                                 if (arr[x].IndexOf("\"completed\": \"", 0) == 0 && (dueBoolInt != false) && (K == false))
                                                                 {
-                                                                    C = arr[x].Replace("\"completed\": \"", "");
+                                                                    lengthText = arr[x].Replace("\"completed\": \"", "");
                                                                     int intLength = 0;
-                                                                    int.TryParse(C, out intLength);
+                                                                    int.TryParse(lengthText, out intLength);
                                                                     if (intLength < arr[x + 1].Length)
                                                                     {
                                                                         Y = arr[x + 1].Substring(0, 8);
@@ -321,35 +321,35 @@ namespace DalveLia
                                                                 {
                                                                     if (arr[x].IndexOf("\"updated\": \"", 0) == 0 && (dueBoolInt != false) && (I == false))
                                                                     {
-                                                                        C = arr[x].Replace("\"updated\": \"", "");
+                                                                        lengthText = arr[x].Replace("\"updated\": \"", "");
                                                                         int intLength = 0;
-                                                                        int.TryParse(C, out intLength);
+                                                                        int.TryParse(lengthText, out intLength);
                                                                         if (intLength < arr[x + 1].Length)
                                                                         {
-                                                                            M = arr[x + 1].Substring(0, 8);
-                                                                            N = arr[x + 1].Substring(9, 4);
-                                                                            N += ":00";
+                                                                            updatedDate = arr[x + 1].Substring(0, 8);
+                                                                            updatedTime = arr[x + 1].Substring(9, 4);
+                                                                            updatedTime += ":00";
                                                                             I = true;
                                                                         }
                                                                         else
                                                                         {
-                                                                            M = arr[x + 2].Substring(0, 8);
-                                                                            N = arr[x + 2].Substring(9, 4);
-                                                                            N += ":00";
+                                                                            updatedDate = arr[x + 2].Substring(0, 8);
+                                                                            updatedTime = arr[x + 2].Substring(9, 4);
+                                                                            updatedTime += ":00";
                                                                             I = true;
                                                                         }
-                                                                        DateAndTimeTask = M + "T" + N;
+                                                                        DateAndTimeTask = updatedDate + "T" + updatedTime;
                                                                     }
                                                                     else
                                                                     {
                                                                         if (arr[x].IndexOf("\"status\": \"", 0) == 0 && (noteBoolInt != false) && (J == false))
                                                                         {
-                                                                            C = arr[x].Replace("\"status\": \"", "");
+                                                                            lengthText = arr[x].Replace("\"status\": \"", "");
                                                                             int intLength = 0;
-                                                                            int.TryParse(C, out intLength);
+                                                                            int.TryParse(lengthText, out intLength);
                                                                             if (intLength < arr[x + 1].Length)
                                                                             {
-                                                                                P = arr[x + 1].Substring(0, intLength);
+                                                                                statusText = arr[x + 1].Substring(0, intLength);
                                                                                 J = true;
                                                                             }
                                                                         }
@@ -357,12 +357,12 @@ namespace DalveLia
                                                                         {
                                                                             if (arr[x].IndexOf("\"deleted\": \"", 0) == 0 && (dueTimeBoolInt != false) && (L == false))
                                                                             {
-                                                                                C = arr[x].Replace("\"deleted\": \"", "");
+                                                                                lengthText = arr[x].Replace("\"deleted\": \"", "");
                                                                                 int intLength = 0;
-                                                                                int.TryParse(C, out intLength);
+                                                                                int.TryParse(lengthText, out intLength);
                                                                                 if (intLength < arr[x + 1].Length)
                                                                                 {
-                                                                                    Q = arr[x + 1].Substring(0, intLength);
+                                                                                    deletedText = arr[x + 1].Substring(0, intLength);
                                                                                     L = true;
                                                                                 }
                                                                             }
@@ -380,12 +380,12 @@ namespace DalveLia
                                                 x++;
                                             }
                                             string taskTitle = title;
-                                            if (taskTitle.Length == 0 && Z.Length > 0)
-                                                taskTitle = Z;
+                                            if (taskTitle.Length == 0 && titleText.Length > 0)
+                                                taskTitle = titleText;
                                             string datetask = id;
                                             string datetask1 = icalUID;
-                                            if (id.Length == 0 && X.Length > 0)
-                                                datetask = X;
+                                            if (id.Length == 0 && dueDate.Length > 0)
+                                                datetask = dueDate;
                                             if (icalUID.Length == 0 && Y.Length > 0)
                                                 datetask1 = Y;
                                             string startDateTime = datetask.Substring(0, 4);
@@ -481,22 +481,22 @@ namespace DalveLia
                                             }
                                             if (noteTask.Length > 0)
                                                 te1.Body = noteTask;
-                                            if (P.Length > 0)
+                                            if (statusText.Length > 0)
                                             {
 
-                                                if (P == "needsAction")
+                                                if (statusText == "needsAction")
                                                     te1.Status = MapiTaskStatus.NotStarted;
                                                 else
-                                                    if (P == "completed")
+                                                    if (statusText == "completed")
                                                     te1.Status = MapiTaskStatus.Complete;
                                                 else
-                                                    if (P == "waiting")
+                                                    if (statusText == "waiting")
                                                     te1.Status = MapiTaskStatus.WaitingOnOther;
                                                 else
-                                                    if (P == "inProgress")
+                                                    if (statusText == "inProgress")
                                                     te1.Status = MapiTaskStatus.InProgress;
                                                 else
-                                                    if (P == "deferred")
+                                                    if (statusText == "deferred")
                                                     te1.Status = MapiTaskStatus.Deferred;
 
                                             }
