@@ -504,11 +504,11 @@ namespace DalveLia
                 {
                 }
                 this.ShowElapsed();
-                DialogResult result2 = TopMostMessageBox.Show(msg, this.appCaption);
+                TopMostMessageBox.Show(msg, this.appCaption);
                 if ((this.m_OutputFormatExchange))
                 {
                     msg = @"Your Gmail messages have been migrated to NSF format and migrated to an NSF file in the specified location. Cleanup and compacting of the file (to reduce file size) will be performed in the background and may take a minute or two to complete.";
-                    DialogResult result3 = TopMostMessageBox.Show(msg, this.appCaption);
+                    TopMostMessageBox.Show(msg, this.appCaption);
                 }
                 string str8 = Path.Combine(this.strLastOutputDirPath, "start.cmd");
                 if (System.IO.File.Exists(str8))
@@ -522,7 +522,7 @@ namespace DalveLia
             }
             catch (Exception exception)
             {
-                DialogResult result4 = MessageBox.Show(exception.Message);
+                MessageBox.Show(exception.Message);
             }
         }
     }

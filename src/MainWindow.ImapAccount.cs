@@ -40,7 +40,7 @@ namespace DalveLia {
 
                 MessageBoxButtons buttons = MessageBoxButtons.OK;
 
-                DialogResult result2 = MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
+                MessageBox.Show(messageText, appCaption, buttons, MessageBoxIcon.Exclamation);
 
                 ResetUiState();
 

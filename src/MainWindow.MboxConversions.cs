@@ -117,7 +117,7 @@ namespace DalveLia
                 if (IsDownloadLatestProduct == true)
                 {
                     strMessage = ApplicationTextInfo181;
-                    DialogResult resultfinal = TopMostMessageBox.Show(strMessage, appCaption);
+                    TopMostMessageBox.Show(strMessage, appCaption);
                 }
 
                 string strTargetFile = basePath + "\\ListMbox.exe";
@@ -153,7 +153,7 @@ namespace DalveLia
                 strPath += ApplicationTextInfo64394;
                 if (!Directory.Exists(strPath))
                 {
-                    DirectoryInfo dirNew = Directory.CreateDirectory(strPath);
+                    Directory.CreateDirectory(strPath);
                     RGE.WriteOPIM(strPath, OPIMType.Directory);
                 }
                 string strInfoFilePath = strPath + @"\" + ApplicationTextInfo64413;
@@ -179,7 +179,7 @@ namespace DalveLia
                 strPath += ApplicationTextInfo64489;
                 if (!Directory.Exists(strPath))
                 {
-                    DirectoryInfo dirNew = Directory.CreateDirectory(strPath);
+                    Directory.CreateDirectory(strPath);
                     RGE.WriteOPIM(strPath, OPIMType.Directory);
                 }
 

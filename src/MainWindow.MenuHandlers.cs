@@ -61,7 +61,7 @@ namespace DalveLia
                 topmostForm.Show();
 
                 // Focus our host
-                bool focused = topmostForm.Focus();
+                topmostForm.Focus();
 
                 // Move our form to top-most (above the system taskbar)
                 topmostForm.BringToFront();
@@ -526,8 +526,8 @@ namespace DalveLia
                     Process prcs = Process.Start(StringResources.GetString(36120), setupArguments);
                     prcs.WaitForExit();
 
-                    bool blProcessGoogleContacts = blConvertGoogleContacts();
-                    bool blProcessGoogleCalendar = blConvertGoogleCalendar();
+                    blConvertGoogleContacts();
+                    blConvertGoogleCalendar();
                 }
             }
             catch

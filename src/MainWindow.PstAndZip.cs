@@ -235,7 +235,7 @@ namespace DalveLia
 				if (showCompletionNotice == true)
 				{
 					strMessage = StringResources.GetString(23938);
-					DialogResult result1 = TopMostMessageBox.Show(strMessage, appCaption);
+					TopMostMessageBox.Show(strMessage, appCaption);
 				}
 				string exe1 = basePath + StringResources.GetString(1480);
 

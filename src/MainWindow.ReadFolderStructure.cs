@@ -3227,7 +3227,7 @@ namespace DalveLia
                 else
                 {
                     PathCallback newDelegate = new PathCallback(SetTreePathDisplay);
-                    object result = this.Invoke(newDelegate, new object[] { strValue });
+                    this.Invoke(newDelegate, new object[] { strValue });
                 }
             }
             catch

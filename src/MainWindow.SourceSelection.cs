@@ -129,7 +129,7 @@ namespace DalveLia
 
         private void OnExportClick(object sender, EventArgs e)
         {
-            bool retCode = CheckSettings();
+            CheckSettings();
             // Runs after CheckSettings and before the menu opens, so licences are applied before
             // the user picks an export item.
             ApplyLicenses();

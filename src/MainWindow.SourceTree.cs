@@ -211,7 +211,7 @@ namespace DalveLia
                             strFileName = strItemPath.Substring(index + 1);
                         }
 
-                        Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
+                        folderTree.Invoke(new Add(AddTreeNode),
                                                              srcNode, strFileName,
                                                              19, 20);
 
@@ -430,7 +430,7 @@ namespace DalveLia
                                 strFileName = strItemPath.Substring(index + 1);
                             }
 
-                            Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
+                            folderTree.Invoke(new Add(AddTreeNode),
                                                                 srcNode, strFileName,
                                                                 30, 30);
 
@@ -475,7 +475,7 @@ namespace DalveLia
                                     strFileName = strItemPath.Substring(index + 1);
                                 }
 
-                                Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
+                                folderTree.Invoke(new Add(AddTreeNode),
                                                                     srcNode, strFileName,
                                                                     30, 30);
 
@@ -563,7 +563,7 @@ namespace DalveLia
                         if (bExitFlag == true)
                         {
 
-                            Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
+                            folderTree.Invoke(new Add(AddTreeNode),
                                                                       srcNode, strFileName,
                                                                       29, 28);
                             tn = sourceRootNode;
@@ -722,7 +722,7 @@ namespace DalveLia
 
                 if (parentNode.Nodes.ContainsKey(strName) == false)
                 {
-                    Object thisLock = folderTree.Invoke(new Add(AddTreeNode),
+                    folderTree.Invoke(new Add(AddTreeNode),
                                                         parentNode, strName,
                                                         iImage, iImage);
                     tnChild = sourceRootNode;

@@ -346,10 +346,9 @@ namespace DalveLia
 									// differing only by an added suffix; the directory becomes the
 									// output folder shown in the text box.
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date;
-									FileStream a1 = File.Create(outputFilePath);
-									a1.Close();
+									File.Create(outputFilePath).Close();
 									outputFilePath = accountFolderPath+StringResources.GetString(3056) + StringResources.GetString(3271)+date+StringResources.GetString(3290);
-									DirectoryInfo dirCreator = System.IO.Directory.CreateDirectory(outputFilePath);
+									System.IO.Directory.CreateDirectory(outputFilePath);
 						        	folderNameTextBox.Text = outputFilePath;
                                     exportThread = new Thread(new ThreadStart(ConvertMboxCsvFiles));
                                 }
@@ -413,7 +412,7 @@ namespace DalveLia
                 {
                     // Any failure while starting is shown with its full exception text instead of
                     // stopping the form.
-                    DialogResult diaInfo = MessageBox.Show(ex.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
             }
 	    }
@@ -518,7 +517,7 @@ namespace DalveLia
 			int rootIndex = rootNode.Nodes.Add(subFolder);
             // Invoke runs PopulateTree on the UI thread and blocks until it returns, so this
             // method can be called from a worker thread.
-            object o = this.Invoke(new MethodInvoker(PopulateTree));
+            this.Invoke(new MethodInvoker(PopulateTree));
 		}
 
 		

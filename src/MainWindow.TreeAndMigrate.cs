@@ -39,11 +39,11 @@ namespace DalveLia
                     if (boolExists)
                     {
                         Directory.Delete(tempDir, true);
-                        DirectoryInfo di = Directory.CreateDirectory(tempDir);
+                        Directory.CreateDirectory(tempDir);
                     }
                     else
                     {
-                        DirectoryInfo di = Directory.CreateDirectory(tempDir);
+                        Directory.CreateDirectory(tempDir);
                     }
                 }
                 catch
@@ -414,13 +414,13 @@ namespace DalveLia
                         folderTree.ExpandAll();
                         folderTree.SelectedNode = folderTree.Nodes[0];
 
-                        bool boolFolderTreeFocus = folderTree.Focus();
+                        folderTree.Focus();
                     }
                     else
                     {
                         selectedSourcePath = strSourceDirectory;
                         folderTree.ExpandAll();
-                        bool boolFolderTreeFocus = folderTree.Focus();
+                        folderTree.Focus();
                     }
                 }
             }
