@@ -257,31 +257,30 @@ namespace DalveLia
         private string CreatePDFFileName(Aspose.Email.Mapi.MapiMessage objMessage, Aspose.Email.MailMessage objMailMessage, int imessagenumcount)
         {
             string str = string.Empty;
-            string str2 = string.Empty;
-            string str3 = string.Empty;
-            string str4 = string.Empty;
-            string str5 = string.Empty;
-            string str6 = string.Empty;
-            string str7 = string.Empty;
-            string str8 = string.Empty;
-            string str9 = string.Empty;
+            string strHour = string.Empty;
+            string strSubject = string.Empty;
+            string strMinute = string.Empty;
+            string strSender = string.Empty;
+            string strSecond = string.Empty;
+            string strDay = string.Empty;
+            string strMonth = string.Empty;
+            string strYear = string.Empty;
             try
             {
                 if (objMailMessage.Subject.ToString().Length > 0)
                 {
-                    str3 = objMailMessage.Subject.ToString();
-                    string str10 = str3.Trim();
-                    str3 = str3.Replace(':', '_');
-                    str3 = str3.Replace('*', '_');
-                    str3 = str3.Replace('?', '_');
-                    str3 = str3.Replace('>', '_');
-                    str3 = str3.Replace('<', '_');
-                    str3 = str3.Replace('|', '_');
-                    str3 = str3.Replace('"', '_');
-                    str3 = str3.Replace('\\', '_');
-                    str3 = str3.Replace('/', '_');
-                    str3 = str3.Replace('\t', '_');
-                    str3 = str3.Replace('\n', '_');
+                    strSubject = objMailMessage.Subject.ToString();
+                    strSubject = strSubject.Replace(':', '_');
+                    strSubject = strSubject.Replace('*', '_');
+                    strSubject = strSubject.Replace('?', '_');
+                    strSubject = strSubject.Replace('>', '_');
+                    strSubject = strSubject.Replace('<', '_');
+                    strSubject = strSubject.Replace('|', '_');
+                    strSubject = strSubject.Replace('"', '_');
+                    strSubject = strSubject.Replace('\\', '_');
+                    strSubject = strSubject.Replace('/', '_');
+                    strSubject = strSubject.Replace('\t', '_');
+                    strSubject = strSubject.Replace('\n', '_');
                 }
             }
             catch
@@ -291,19 +290,19 @@ namespace DalveLia
             {
                 if (objMailMessage.From.ToString().Length > 0)
                 {
-                    str5 = objMailMessage.From.ToString();
-                    str5 = str5.Trim();
-                    str5 = str5.Replace(':', '_');
-                    str5 = str5.Replace('*', '_');
-                    str5 = str5.Replace('?', '_');
-                    str5 = str5.Replace('>', '_');
-                    str5 = str5.Replace('<', '_');
-                    str5 = str5.Replace('|', '_');
-                    str5 = str5.Replace('"', '_');
-                    str5 = str5.Replace('\\', '_');
-                    str5 = str5.Replace('/', '_');
-                    str5 = str5.Replace('\t', '_');
-                    str5 = str5.Replace('\n', '_');
+                    strSender = objMailMessage.From.ToString();
+                    strSender = strSender.Trim();
+                    strSender = strSender.Replace(':', '_');
+                    strSender = strSender.Replace('*', '_');
+                    strSender = strSender.Replace('?', '_');
+                    strSender = strSender.Replace('>', '_');
+                    strSender = strSender.Replace('<', '_');
+                    strSender = strSender.Replace('|', '_');
+                    strSender = strSender.Replace('"', '_');
+                    strSender = strSender.Replace('\\', '_');
+                    strSender = strSender.Replace('/', '_');
+                    strSender = strSender.Replace('\t', '_');
+                    strSender = strSender.Replace('\n', '_');
                 }
             }
             catch
@@ -311,57 +310,57 @@ namespace DalveLia
             }
             try
             {
-                str7 = objMessage.DeliveryTime.Day.ToString();
-                str8 = objMessage.DeliveryTime.Month.ToString();
-                str9 = objMessage.DeliveryTime.Year.ToString();
-                str2 = objMessage.DeliveryTime.Hour.ToString();
-                str4 = objMessage.DeliveryTime.Minute.ToString();
-                str6 = objMessage.DeliveryTime.Second.ToString();
+                strDay = objMessage.DeliveryTime.Day.ToString();
+                strMonth = objMessage.DeliveryTime.Month.ToString();
+                strYear = objMessage.DeliveryTime.Year.ToString();
+                strHour = objMessage.DeliveryTime.Hour.ToString();
+                strMinute = objMessage.DeliveryTime.Minute.ToString();
+                strSecond = objMessage.DeliveryTime.Second.ToString();
             }
             catch
             {
-                str7 = objMailMessage.Date.Day.ToString();
-                str8 = objMailMessage.Date.Month.ToString();
-                str9 = objMailMessage.Date.Year.ToString();
-                str2 = objMailMessage.Date.Hour.ToString();
-                str4 = objMailMessage.Date.Minute.ToString();
-                str6 = objMailMessage.Date.Second.ToString();
+                strDay = objMailMessage.Date.Day.ToString();
+                strMonth = objMailMessage.Date.Month.ToString();
+                strYear = objMailMessage.Date.Year.ToString();
+                strHour = objMailMessage.Date.Hour.ToString();
+                strMinute = objMailMessage.Date.Minute.ToString();
+                strSecond = objMailMessage.Date.Second.ToString();
             }
             if (this.selectedFormatIndex == 0)
             {
-                str = str3 + '_' + str7 + '_' + str8 + '_' + str9;
+                str = strSubject + '_' + strDay + '_' + strMonth + '_' + strYear;
             }
             else if (this.selectedFormatIndex == 1)
             {
-                str = str5 + '_' + str3 + '_' + str9 + '_' + str8 + '_' + str7;
+                str = strSender + '_' + strSubject + '_' + strYear + '_' + strMonth + '_' + strDay;
             }
             else if (this.selectedFormatIndex == 2)
             {
-                str = str5 + '_' + str3 + '_' + str7 + '_' + str8 + '_' + str9;
+                str = strSender + '_' + strSubject + '_' + strDay + '_' + strMonth + '_' + strYear;
             }
             else if (this.selectedFormatIndex == 3)
             {
-                str = str7 + '_' + str8 + '_' + str9 + '_' + str5 + '_' + str3;
+                str = strDay + '_' + strMonth + '_' + strYear + '_' + strSender + '_' + strSubject;
             }
             else if (this.selectedFormatIndex == 4)
             {
-                str = str9 + '_' + str8 + '_' + str7 + '_' + str2 + '_' + str4 + '_' + str6 + '_' + str5 + '_' + str3;
+                str = strYear + '_' + strMonth + '_' + strDay + '_' + strHour + '_' + strMinute + '_' + strSecond + '_' + strSender + '_' + strSubject;
             }
             else if (this.selectedFormatIndex == 5)
             {
-                str = str9 + '_' + str8 + '_' + str7 + '_' + str2 + str4;
+                str = strYear + '_' + strMonth + '_' + strDay + '_' + strHour + strMinute;
             }
             else if (this.selectedFormatIndex == 6)
             {
-                str = str5 + '_' + str9 + '_' + str8 + '_' + str7 + '_' + str2 + str4;
+                str = strSender + '_' + strYear + '_' + strMonth + '_' + strDay + '_' + strHour + strMinute;
             }
             else if (this.selectedFormatIndex == 7)
             {
-                str = str8 + '_' + str7 + '_' + str9 + '_' + str3 + '_' + str5;
+                str = strMonth + '_' + strDay + '_' + strYear + '_' + strSubject + '_' + strSender;
             }
             else if (this.selectedFormatIndex == 8)
             {
-                str = str9 + '_' + str8 + '_' + str7 + '_' + str5 + '_' + str3;
+                str = strYear + '_' + strMonth + '_' + strDay + '_' + strSender + '_' + strSubject;
             }
             else if (this.selectedFormatIndex == 9)
             {
