@@ -68,12 +68,12 @@ namespace DalveLia
                 }
                 try
                 {
-                    string text2 = msgItem.SenderEmailAddress;
-                    text2 = text2.Replace(Embedded.StringResources.GetString(28349), "");
+                    string senderText = msgItem.SenderEmailAddress;
+                    senderText = senderText.Replace(Embedded.StringResources.GetString(28349), "");
                     // The sender, To and Cc fields all get the same two substitutions: one
                     // resource string is removed and another is replaced.
-                    text2 = text2.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
-                    result = result + c.ToString() + text2 + c.ToString() + c2;
+                    senderText = senderText.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
+                    result = result + c.ToString() + senderText + c.ToString() + c2;
                 }
                 catch
                 {
@@ -81,10 +81,10 @@ namespace DalveLia
                 }
                 try
                 {
-                    string text3 = msgItem.DisplayTo;
-                    text3 = text3.Replace(Embedded.StringResources.GetString(28349), "");
-                    text3 = text3.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
-                    result = result + c.ToString() + text3 + c.ToString() + c2;
+                    string toText = msgItem.DisplayTo;
+                    toText = toText.Replace(Embedded.StringResources.GetString(28349), "");
+                    toText = toText.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
+                    result = result + c.ToString() + toText + c.ToString() + c2;
                 }
                 catch
                 {
@@ -92,10 +92,10 @@ namespace DalveLia
                 }
                 try
                 {
-                    string text4 = msgItem.DisplayCc;
-                    text4 = text4.Replace(Embedded.StringResources.GetString(28349), "");
-                    text4 = text4.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
-                    result = result + c.ToString() + text4 + c.ToString() + c2;
+                    string ccText = msgItem.DisplayCc;
+                    ccText = ccText.Replace(Embedded.StringResources.GetString(28349), "");
+                    ccText = ccText.Replace(Embedded.StringResources.GetString(30243), Embedded.StringResources.GetString(30246));
+                    result = result + c.ToString() + ccText + c.ToString() + c2;
                 }
                 catch
                 {
@@ -103,25 +103,25 @@ namespace DalveLia
                 }
                 try
                 {
-                    string text5 = string.Empty;
+                    string attachmentNames = string.Empty;
                     // Each name is taken from LongFileName, then DisplayName, then FileName. Names
                     // of length zero are skipped. Every kept name is followed by the separator
                     // resource, so the list ends with one.
                     foreach (Aspose.Email.Mapi.MapiAttachment attachment in msgItem.Attachments)
                     {
-                        string text6 = string.Empty;
+                        string attachmentName = string.Empty;
                         if (attachment.LongFileName != null)
-                            text6 = attachment.LongFileName;
+                            attachmentName = attachment.LongFileName;
                         else if (attachment.DisplayName != null)
-                            text6 = attachment.DisplayName;
+                            attachmentName = attachment.DisplayName;
                         else if (attachment.FileName != null)
-                            text6 = attachment.FileName;
-                        if (text6.Length > 0)
+                            attachmentName = attachment.FileName;
+                        if (attachmentName.Length > 0)
                         {
-                            text5 = text5 + text6 + Embedded.StringResources.GetString(30246);
+                            attachmentNames = attachmentNames + attachmentName + Embedded.StringResources.GetString(30246);
                         }
                     }
-                    result = result + c.ToString() + text5 + c.ToString() + c2;
+                    result = result + c.ToString() + attachmentNames + c.ToString() + c2;
                 }
                 catch
                 {
@@ -129,47 +129,47 @@ namespace DalveLia
                 }
                 try
                 {
-                    string text7 = string.Empty;
+                    string savedFolder = string.Empty;
                     // This second pass works out the names again and writes the files; its field
                     // records the folder, not the file names.
                     foreach (Aspose.Email.Mapi.MapiAttachment attachment2 in msgItem.Attachments)
                     {
-                        string text8 = string.Empty;
+                        string attachmentFileName = string.Empty;
                         if (attachment2.LongFileName != null)
-                            text8 = attachment2.LongFileName;
+                            attachmentFileName = attachment2.LongFileName;
                         else if (attachment2.DisplayName != null)
-                            text8 = attachment2.DisplayName;
+                            attachmentFileName = attachment2.DisplayName;
                         else if (attachment2.FileName != null)
-                            text8 = attachment2.FileName;
+                            attachmentFileName = attachment2.FileName;
                         try
                         {
-                            if (text8 == null)
+                            if (attachmentFileName == null)
                             {
                                 continue;
                             }
-                            string text9 = extractLocationPath + replace;
+                            string attachmentsFolder = extractLocationPath + replace;
                             // The file path is the folder, then a resource string, then the
                             // attachment name.
-                            string attachmentPath = text9 + Embedded.StringResources.GetString(3056) + text8;
+                            string attachmentPath = attachmentsFolder + Embedded.StringResources.GetString(3056) + attachmentFileName;
                             // Names that resolve outside the folder, for example through ".."
                             // segments, are skipped, and no folder is created for them.
-                            if (!IsPathInsideFolder(text9, attachmentPath))
+                            if (!IsPathInsideFolder(attachmentsFolder, attachmentPath))
                             {
                                 continue;
                             }
                             // The folder is created only once an attachment passes the check.
-                            if (!Directory.Exists(text9))
-                                Directory.CreateDirectory(text9);
+                            if (!Directory.Exists(attachmentsFolder))
+                                Directory.CreateDirectory(attachmentsFolder);
                             attachment2.Save(attachmentPath);
                             // This is set after each successful save, so the field stays empty if
                             // nothing was saved. A failed save skips only that attachment.
-                            text7 = text9;
+                            savedFolder = attachmentsFolder;
                         }
                         catch
                         {
                         }
                     }
-                    result = result + c.ToString() + text7 + c.ToString() + c2;
+                    result = result + c.ToString() + savedFolder + c.ToString() + c2;
                 }
                 catch
                 {
